@@ -1,0 +1,7 @@
+namespace OpenSeesPL
+{
+    public partial class TransferParams
+    {
+        public OpenSeesPLDoc plDoc;
+    }
+}
