@@ -926,7 +926,7 @@ namespace OpenSeesPL
 
         private void glc_Load(object sender, EventArgs e)
         {
-            OpenTK.Graphics.GL.ClearColor(System.Drawing.Color.White);
+            OpenTK.Graphics.OpenGL.GL.ClearColor(System.Drawing.Color.White);
 
             float[] orthoData = plDoc.m_dbaOrtho;
             meshView.SetupViewport(orthoData);

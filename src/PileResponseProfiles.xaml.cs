@@ -53,11 +53,11 @@ namespace OpenSeesPL
             Line1.Width = 3;
             XAxis.Font = "Microsoft Sans Serif";
             XAxis.FontSize = 12;
-            XAxis.FontWeight = FontWeights.Regular;
+            XAxis.FontWeight = System.Windows.FontWeights.Regular;
             XAxis.TitleFont = "Microsoft Sans Serif";
             XAxis.TitleColor = System.Windows.Media.Colors.Black;
             XAxis.TitleFontSize = 14;
-            XAxis.TitleFontWeight = FontWeights.Regular;
+            XAxis.TitleFontWeight = System.Windows.FontWeights.Regular;
             XAxis.AxisTitleDistance = 15;
             XAxis.MajorGridlineColor = System.Windows.Media.Colors.Gainsboro;
             XAxis.MajorGridlineThickness = 1;
@@ -65,11 +65,11 @@ namespace OpenSeesPL
             XAxis.MinorGridlineStyle = OxyPlot.LineStyle.Dot;
             YAxis.Font = "Microsoft Sans Serif";
             YAxis.FontSize = 12;
-            YAxis.FontWeight = FontWeights.Regular;
+            YAxis.FontWeight = System.Windows.FontWeights.Regular;
             YAxis.TitleFont = "Microsoft Sans Serif";
             YAxis.TitleColor = System.Windows.Media.Colors.Black;
             YAxis.TitleFontSize = 14;
-            YAxis.TitleFontWeight = FontWeights.Regular;
+            YAxis.TitleFontWeight = System.Windows.FontWeights.Regular;
             YAxis.AxisTitleDistance = 15;
             YAxis.MajorGridlineColor = System.Windows.Media.Colors.Gainsboro;
             YAxis.MajorGridlineThickness = 1;

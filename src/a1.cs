@@ -146,7 +146,7 @@ namespace OpenSeesPL
                     Color = Color20[ilayer],
                     StrokeThickness = 3,
                     Title = strTitle[ilayer],
-                    Smooth = false
+                    InterpolationAlgorithm = null
                 };
 
                 if (Type == 0)

@@ -75,11 +75,11 @@ namespace OpenSeesPL
 
             XAxis.Font = "Microsoft Sans Serif";
             XAxis.FontSize = 12.0;
-            XAxis.FontWeight = FontWeights.Regular;
+            XAxis.FontWeight = System.Windows.FontWeights.Regular;
             XAxis.TitleFont = "Microsoft Sans Serif";
             XAxis.TitleColor = Colors.Black;
             XAxis.TitleFontSize = 14.0;
-            XAxis.TitleFontWeight = FontWeights.Regular;
+            XAxis.TitleFontWeight = System.Windows.FontWeights.Regular;
             XAxis.AxisTitleDistance = 15.0;
             XAxis.MajorGridlineColor = Colors.Gainsboro;
             XAxis.MajorGridlineThickness = 1.0;
@@ -87,11 +87,11 @@ namespace OpenSeesPL
             XAxis.MinorGridlineStyle = OxyPlot.LineStyle.None;
             YAxis.Font = "Microsoft Sans Serif";
             YAxis.FontSize = 12.0;
-            YAxis.FontWeight = FontWeights.Regular;
+            YAxis.FontWeight = System.Windows.FontWeights.Regular;
             YAxis.TitleFont = "Microsoft Sans Serif";
             YAxis.TitleColor = Colors.Black;
             YAxis.TitleFontSize = 14.0;
-            YAxis.TitleFontWeight = FontWeights.Regular;
+            YAxis.TitleFontWeight = System.Windows.FontWeights.Regular;
             YAxis.AxisTitleDistance = 15.0;
             YAxis.MajorGridlineColor = Colors.Gainsboro;
             YAxis.MajorGridlineThickness = 1.0;

@@ -80,11 +80,11 @@ namespace OpenSeesPL
             Line1.Width = 3;
             XAxis.Font = "Microsoft Sans Serif";
             XAxis.FontSize = 12;
-            XAxis.FontWeight = FontWeights.Regular;
+            XAxis.FontWeight = System.Windows.FontWeights.Regular;
             XAxis.TitleFont = "Microsoft Sans Serif";
             XAxis.TitleColor = Colors.Black;
             XAxis.TitleFontSize = 14;
-            XAxis.TitleFontWeight = FontWeights.Regular;
+            XAxis.TitleFontWeight = System.Windows.FontWeights.Regular;
             XAxis.AxisTitleDistance = 15;
             XAxis.MajorGridlineColor = Colors.Gainsboro;
             XAxis.MajorGridlineThickness = 1;
@@ -92,11 +92,11 @@ namespace OpenSeesPL
             XAxis.MinorGridlineStyle = OxyPlot.LineStyle.Dot;
             YAxis.Font = "Microsoft Sans Serif";
             YAxis.FontSize = 12;
-            YAxis.FontWeight = FontWeights.Regular;
+            YAxis.FontWeight = System.Windows.FontWeights.Regular;
             YAxis.TitleFont = "Microsoft Sans Serif";
             YAxis.TitleColor = Colors.Black;
             YAxis.TitleFontSize = 14;
-            YAxis.TitleFontWeight = FontWeights.Regular;
+            YAxis.TitleFontWeight = System.Windows.FontWeights.Regular;
             YAxis.AxisTitleDistance = 15;
             YAxis.MajorGridlineColor = Colors.Gainsboro;
             YAxis.MajorGridlineThickness = 1;
@@ -757,6 +757,7 @@ namespace OpenSeesPL
         }
     }
 
+#if DUPLICATE_COPY // out of the build: the fuller OxyPlotData is 02_OpenSeesPL/OxyPlotData.cs
     public class OxyPlotData
     {
         public OxyPlotData()
@@ -767,4 +768,5 @@ namespace OpenSeesPL
         public string XTitle { get; set; }
         public string YTitle { get; set; }
     }
+#endif
 }

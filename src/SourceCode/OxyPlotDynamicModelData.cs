@@ -7,7 +7,6 @@ using System.Windows;
 using Xceed.Wpf.Toolkit;
 using System.Windows.Media;
 using OxyPlot.Axes;
-using Xceed.Wpf.Toolkit.Primitives;
 using OxyPlot.Annotations;
 
 namespace OpenSeesPL
@@ -161,7 +160,7 @@ namespace OpenSeesPL
       {
         Color = color,
         StrokeThickness = 1.0,
-        Smooth = false
+        InterpolationAlgorithm = null
       };
       lineSeriesObj.Points.Add(new OxyPlot.DataPoint(Cols[excLeftCol - 1], Rows[m_numRows - 1]));
       lineSeriesObj.Points.Add(new OxyPlot.DataPoint(Cols[excLeftCol - 1], Rows[excBotRow - 1]));
@@ -174,7 +173,7 @@ namespace OpenSeesPL
       {
         Color = OxyColors.Gray,
         StrokeThickness = 1.0,
-        Smooth = false
+        InterpolationAlgorithm = null
       };
 
       lineSeriesObj2.Points.Add(new OxyPlot.DataPoint(Cols[0], Rows[0]));
@@ -254,7 +253,7 @@ namespace OpenSeesPL
         MarkerFill = OxyColors.Red,
         MarkerStroke = OxyColors.Red,
         MarkerType = MarkerType.Circle,
-        Smooth = false
+        InterpolationAlgorithm = null
       };
 
       for (int i = m_intExcBotRow - 1;i < m_numRows;i++)
@@ -278,7 +277,7 @@ namespace OpenSeesPL
         MarkerFill = OxyColors.Red,
         MarkerStroke = OxyColors.Red,
         MarkerType = MarkerType.Circle,
-        Smooth = false
+        InterpolationAlgorithm = null
       };
 
         var arrowAnnotation1 = new OxyPlot.Annotations.ArrowAnnotation();
@@ -325,7 +324,7 @@ namespace OpenSeesPL
         MarkerFill = OxyColors.Red,
         MarkerStroke = OxyColors.Red,
         MarkerType = MarkerType.Circle,
-        Smooth = false
+        InterpolationAlgorithm = null
       };
 
 
@@ -351,7 +350,7 @@ namespace OpenSeesPL
         MarkerFill = OxyColors.Red,
         MarkerStroke = OxyColors.Red,
         MarkerType = MarkerType.Circle,
-        Smooth = false
+        InterpolationAlgorithm = null
       };
 
           var arrowAnnotation1 = new OxyPlot.Annotations.ArrowAnnotation();
@@ -398,7 +397,7 @@ namespace OpenSeesPL
         MarkerFill = OxyColors.Red,
         MarkerStroke = OxyColors.Red,
         MarkerType = MarkerType.Circle,
-        Smooth = false
+        InterpolationAlgorithm = null
       };
 
         for (int i=m_intExcLeftCol - 1;i < m_intExcRightCol;i++)
@@ -422,7 +421,7 @@ namespace OpenSeesPL
         MarkerFill = OxyColors.Red,
         MarkerStroke = OxyColors.Red,
         MarkerType = MarkerType.Circle,
-        Smooth = false
+        InterpolationAlgorithm = null
       };
 
           var arrowAnnotation1 = new OxyPlot.Annotations.ArrowAnnotation();

@@ -14,7 +14,6 @@ using OxyPlot.Annotations;
 using OxyPlot.Axes;
 using OxyPlot.Series;
 using OxyPlot.Wpf;
-using PlotLib;
 
 
 namespace OpenSeesPL

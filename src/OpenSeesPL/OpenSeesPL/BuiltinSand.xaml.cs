@@ -246,6 +246,7 @@ namespace OpenSeesPL
 
 
 
+#if DUPLICATE_COPY // out of the build: the BuiltinSandData with the rules is OpenSeesPL_XYZ/Render.xaml.cs
     public class BuiltinSandData : IDataErrorInfo, INotifyPropertyChanged
     {
         private string massDensity;
@@ -582,4 +583,5 @@ namespace OpenSeesPL
 
         #endregion
     }
+#endif
 }

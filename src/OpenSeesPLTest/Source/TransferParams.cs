@@ -2,9 +2,8 @@ using System;
 
 namespace OpenSeesPL
 {
-    public class TransferParams
+    public partial class TransferParams
     {
-        public OpenSeesPLDoc plDoc = null;
         public void CreateRandomModel()
         {
             Random r = new Random();

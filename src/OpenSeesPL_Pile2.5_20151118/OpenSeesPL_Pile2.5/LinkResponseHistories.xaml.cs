@@ -45,11 +45,11 @@ namespace OpenSeesPL
 
             this.XAxis.Font = "Microsoft Sans Serif";
             this.XAxis.FontSize = 12;
-            this.XAxis.FontWeight = FontWeights.Regular;
+            this.XAxis.FontWeight = System.Windows.FontWeights.Regular;
             this.XAxis.TitleFont = "Microsoft Sans Serif";
             this.XAxis.TitleColor = Colors.Black;
             this.XAxis.TitleFontSize = 14;
-            this.XAxis.TitleFontWeight = FontWeights.Regular;
+            this.XAxis.TitleFontWeight = System.Windows.FontWeights.Regular;
             this.XAxis.AxisTitleDistance = 15;
             this.XAxis.MajorGridlineColor = Colors.Gainsboro;
             this.XAxis.MajorGridlineThickness = 1;
@@ -58,11 +58,11 @@ namespace OpenSeesPL
 
             this.YAxis.Font = "Microsoft Sans Serif";
             this.YAxis.FontSize = 12;
-            this.YAxis.FontWeight = FontWeights.Regular;
+            this.YAxis.FontWeight = System.Windows.FontWeights.Regular;
             this.YAxis.TitleFont = "Microsoft Sans Serif";
             this.YAxis.TitleColor = Colors.Black;
             this.YAxis.TitleFontSize = 14;
-            this.YAxis.TitleFontWeight = FontWeights.Regular;
+            this.YAxis.TitleFontWeight = System.Windows.FontWeights.Regular;
             this.YAxis.AxisTitleDistance = 15;
             this.YAxis.MajorGridlineColor = Colors.Gainsboro;
             this.YAxis.MajorGridlineThickness = 1;

@@ -1,6 +1,6 @@
 using Microsoft.Win32;
 using OpenTK;
-using OpenTK.Graphics;
+using OpenTK.Graphics.OpenGL;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
