@@ -138,6 +138,7 @@ namespace OpenSeesPL
             m_dbPileHeightBelowSurface *= mToft;
             m_dbTotalPileLength *= mToft;
             m_dbPileHeadNodalMass *= MgTolbm;
+            m_dbPileHeadForce *= kNTokip;
             m_dbPierHeight *= mToft;
             m_dbPileBaseRotationX *= kNmTokipft;
             m_dbPileBaseRotationY *= kNmTokipft;
@@ -331,6 +332,7 @@ namespace OpenSeesPL
             m_dbPileHeightBelowSurface *= ftTom;
             m_dbTotalPileLength *= ftTom;
             m_dbPileHeadNodalMass *= lbmToMg;
+            m_dbPileHeadForce *= kipTokN;
             m_dbPierHeight *= ftTom;
             m_dbPileBaseRotationX *= kipftTokNm;
             m_dbPileBaseRotationY *= kipftTokNm;
