@@ -484,6 +484,7 @@ namespace OpenSeesPL
             glc.MouseDown += new System.Windows.Forms.MouseEventHandler(glc_MouseDown);
             glc.MouseUp += new System.Windows.Forms.MouseEventHandler(glc_MouseUp);
             glc.MouseWheel += new System.Windows.Forms.MouseEventHandler(glc_MouseWheel);
+            glc.Resize += new EventHandler(glc_Resize);
             host.Child = glc;
 
             if (plDoc.m_intUnit == 0)
@@ -2593,6 +2594,9 @@ n
             }
 
             mnuDisplayCompareWithDesra.IsEnabled = plDoc.m_blShearBeamAnalysis;
+            mnuDisplayPilePeakResponse.IsEnabled = (plDoc.m_intFEAType == (int)(OpenSeesPLDoc.FEAType.Dynamic));
+            mnuDisplayMaximumForces.IsEnabled = (plDoc.m_intFEAType == (int)(OpenSeesPLDoc.FEAType.Dynamic));
+            mnuDisplaySelectInputMotion.IsEnabled = (plDoc.m_intFEAType == (int)(OpenSeesPLDoc.FEAType.Dynamic));
         }
 
         private void btnChangePattern_Click(object sender, RoutedEventArgs e)

@@ -324,6 +324,7 @@ namespace OpenSeesPL
             glcDef.MouseDown += glcDef_MouseDown;
             glcDef.MouseUp += glcDef_MouseUp;
             glcDef.MouseWheel += glcDef_MouseWheel;
+            glcDef.Resize += glcDef_Resize;
             host.Child = glcDef;
             sldCurrStep.Minimum = 0;
             sldCurrStep.Maximum = plDoc.m_intNumOutSteps - 1;
