@@ -18,6 +18,7 @@ namespace OpenSeesPL
         public SoilMaterialSelector()
         {
             InitializeComponent();
+            cboSoilMaterial.ItemsSource = SoilStrataData.SoilMatTitleList;
 
             m_strMat = "";
         }

@@ -7,7 +7,7 @@ namespace OpenSeesPL
     {
         #region IDataErrorInfo Members
 
-        public double c2, d2;
+        private double contrationParameter2, dilationParameter2;
         public bool Advanced;
         public int dTmax;
         public double vVucetic, peakShear, ResidualShear;
@@ -37,6 +37,32 @@ namespace OpenSeesPL
 
 
  
+        public double c2
+        {
+            get { return this.contrationParameter2; }
+            set
+            {
+                if (this.contrationParameter2 != value)
+                {
+                    this.contrationParameter2 = value;
+                    this.NotifyPropertyChanged("c2");
+                }
+            }
+        }
+
+        public double d2
+        {
+            get { return this.dilationParameter2; }
+            set
+            {
+                if (this.dilationParameter2 != value)
+                {
+                    this.dilationParameter2 = value;
+                    this.NotifyPropertyChanged("d2");
+                }
+            }
+        }
+
         public string MassDensity
         {
             get { return this.massDensity; }

@@ -10,6 +10,12 @@ namespace OpenSeesPL
 		private int soilNo;
 		private string soilMatTitle;
 		public string SoilMat;
+		public static readonly string[] SoilMatTitleList = {
+			"Built-in Sand 1", "Built-in Sand 2", "Built-in Sand 3", "Built-in Sand 4", "Built-in Sand 5",
+			"Built-in Sand 6", "Built-in Sand 7", "Built-in Sand 8", "Built-in Sand 9", "Built-in Sand 10",
+			"Built-in Sand 11", "Built-in Sand 12", "Built-in Sand 13", "Built-in Sand 14", "Built-in Sand 15",
+			"Built-in Clay 1", "Built-in Clay 2", "Built-in Clay 3",
+			"U-Sand1A", "U-Sand1B", "U-Clay1", "U-Clay2", "U-Sand2A", "U-Sand2B" };
 		private bool enableApply;
 
 		private bool valid = true;
@@ -55,7 +61,7 @@ namespace OpenSeesPL
 
 		public string SoilMatTitle
 		{
-			get { return soilMatTitle; }
+			get { return SoilMatTitleList[soilNo]; }
 			set
 			{
 				if (soilMatTitle != value)
@@ -64,6 +70,11 @@ namespace OpenSeesPL
 					NotifyPropertyChanged("SoilNo");
 				}
 			}
+		}
+
+		public string[] SoilMatTitles
+		{
+			get { return SoilMatTitleList; }
 		}
 
 		public bool EnableApply
