@@ -208,6 +208,7 @@ namespace OpenSeesPL
             dlg.Owner = this;
 
             dlg.plDoc = plDoc;
+            dlg.mainWindow = soilParameters.mainWindow;
             dlg.m_dbMassDensity = rho;
             dlg.m_dbShearModulus = G; //kPa
             dlg.m_dbBulkModulus = K;
@@ -283,6 +284,7 @@ namespace OpenSeesPL
             dlg.Owner = this;
 
             dlg.plDoc = plDoc;
+            dlg.mainWindow = soilParameters.mainWindow;
             dlg.m_dbMassDensity = rho;
             dlg.m_dbShearModulus = G; //kPa
             dlg.m_dbBulkModulus = K;

@@ -305,6 +305,7 @@ namespace OpenSeesPL
             SingleElement singleElement = new SingleElement();
             singleElement.Owner = this;
             singleElement.plDoc = plDoc;
+            singleElement.mainWindow = soilParameters.mainWindow;
 
             singleElement.m_dbMassDensity = System.Convert.ToDouble(txtMassDensity.Text);
             singleElement.m_dbShearModulus = System.Convert.ToDouble(txtGmax.Text);
@@ -464,6 +465,7 @@ namespace OpenSeesPL
             StressStrainResponse singleElement = new StressStrainResponse();
             singleElement.Owner = this;
             singleElement.plDoc = plDoc;
+            singleElement.mainWindow = soilParameters.mainWindow;
 
             singleElement.m_dbMassDensity = System.Convert.ToDouble(txtMassDensity.Text);
             singleElement.m_dbShearModulus = System.Convert.ToDouble(txtGmax.Text);

@@ -260,6 +260,7 @@ namespace OpenSeesPL {
             SingleElement window = new SingleElement();
             window.Owner = this;
             window.plDoc = this.plDoc;
+            window.mainWindow = soilParameters.mainWindow;
             window.m_dbMassDensity = Convert.ToDouble(txtMassDensity.Text);
             window.m_dbShearModulus = Convert.ToDouble(txtGmax.Text);
             window.m_dbBulkModulus = Convert.ToDouble(txtBmax.Text);
@@ -425,6 +426,7 @@ namespace OpenSeesPL {
             StressStrainResponse window = new StressStrainResponse();
             window.Owner = this;
             window.plDoc = this.plDoc;
+            window.mainWindow = soilParameters.mainWindow;
             window.m_dbMassDensity = Convert.ToDouble(txtMassDensity.Text);
             window.m_dbShearModulus = Convert.ToDouble(txtGmax.Text);
             window.m_dbBulkModulus = Convert.ToDouble(txtBmax.Text);

@@ -359,6 +359,7 @@ namespace OpenSeesPL
 			SingleElement dlg = new SingleElement();
 			dlg.Owner = this;
 			dlg.plDoc = this.plDoc;
+			dlg.mainWindow = soilParameters.mainWindow;
 			dlg.m_dbMassDensity = Convert.ToDouble(txtMassDensity.Text);
 			dlg.m_dbShearModulus = Convert.ToDouble(txtGmax.Text);
 			dlg.m_dbBulkModulus = Convert.ToDouble(txtBmax.Text);
@@ -531,6 +532,7 @@ namespace OpenSeesPL
 			StressStrainResponse dlg = new StressStrainResponse();
 			dlg.Owner = this;
 			dlg.plDoc = this.plDoc;
+			dlg.mainWindow = soilParameters.mainWindow;
 			dlg.m_dbMassDensity = Convert.ToDouble(txtMassDensity.Text);
 			dlg.m_dbShearModulus = Convert.ToDouble(txtGmax.Text);
 			dlg.m_dbBulkModulus = Convert.ToDouble(txtBmax.Text);

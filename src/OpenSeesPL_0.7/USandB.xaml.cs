@@ -265,6 +265,7 @@ namespace OpenSeesPL
                 singleElement.Owner = this;
 
                 singleElement.plDoc = plDoc;
+                singleElement.mainWindow = soilParameters.mainWindow;
 
                 double dbMassDensity = Convert.ToDouble(txtMassDensity.Text);
                 double dbShearWaveVelocity = Convert.ToDouble(txtShearWaveVelocity.Text);
@@ -364,6 +365,7 @@ namespace OpenSeesPL
                 stressStrainResponse.Owner = this;
 
                 stressStrainResponse.plDoc = plDoc;
+                stressStrainResponse.mainWindow = soilParameters.mainWindow;
 
                 double dbMassDensity = Convert.ToDouble(txtMassDensity.Text);
                 double dbShearWaveVelocity = Convert.ToDouble(txtShearWaveVelocity.Text);

@@ -209,6 +209,7 @@ namespace OpenSeesPL
             dlgSingleElement.Owner = this;
 
             dlgSingleElement.plDoc = plDoc;
+            dlgSingleElement.mainWindow = soilParameters.mainWindow;
             dlgSingleElement.m_dbMassDensity = Convert.ToDouble(txtMassDensity.Text);
             dlgSingleElement.m_dbShearModulus = Convert.ToDouble(txtGmax.Text);
             dlgSingleElement.m_dbBulkModulus = Convert.ToDouble(txtBmax.Text);

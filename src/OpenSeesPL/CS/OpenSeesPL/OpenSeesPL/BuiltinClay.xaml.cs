@@ -253,6 +253,7 @@ namespace OpenSeesPL
             SingleElement dlg3 = new SingleElement();
             dlg3.Owner = this;
             dlg3.plDoc = this.plDoc;
+            dlg3.mainWindow = this.soilParameters.mainWindow;
 
             dlg3.m_dbMassDensity = Convert.ToDouble(this.txtMassDensity.Text);
             dlg3.m_dbShearModulus = Convert.ToDouble(this.txtGmax.Text);
