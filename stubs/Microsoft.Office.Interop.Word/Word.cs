@@ -96,7 +96,17 @@ namespace Microsoft.Office.Interop.Word
     {
         Font Font { get; set; }
         ParagraphFormat ParagraphFormat { get; set; }
+        InlineShapes InlineShapes { get; }
         void TypeText(string Text);
+    }
+
+    public interface InlineShapes
+    {
+        InlineShape AddPicture(string FileName, ref object LinkToFile, ref object SaveWithDocument, ref object Range);
+    }
+
+    public interface InlineShape
+    {
     }
 
     public enum WdHeaderFooterIndex
