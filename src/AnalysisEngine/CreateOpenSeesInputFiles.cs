@@ -1,0 +1,1906 @@
+using System;
+using System.IO;
+using System.Windows;
+
+namespace OpenSeesPL
+{
+    /// <summary>
+    /// Writes the OpenSees Tcl input file of the model (NAME.tcl in the current working folder)
+    /// </summary>
+    public partial class AnalysisEngine
+    {
+        // unit factors from the document's units to the units the Tcl script runs in
+        private double m_dbFL;          // length (m / ft)
+        private double m_dbFModulus;    // moduli (kPa / ksi)
+        private double m_dbFPress;      // pressures, strengths (kPa / psi)
+        private double m_dbFDen;        // mass density (ton/m^3 / pcf)
+        private double m_dbFPerm;       // permeability, velocity (m/s / ft/s)
+        private double m_dbFForce;      // force (kN / kip)
+        private double m_dbFMoment;     // moment (kN-m / kip-ft)
+        private double m_dbFMass;       // nodal mass (Mg / lbm)
+        private double m_dbFDiameter;   // pile diameter (m / in)
+        private double m_dbG;           // gravitational acceleration in Tcl units
+        private double m_dbPa;          // atmospheric pressure in Tcl units
+
+        private int m_intBeamTagOffset; // beam node tag = mesh tag (m_intNumnp + beam index + 1) + offset
+        private int m_intNdfSoil;
+        private bool m_blUP;
+        private int m_intNumSoilNodes;  // corner nodes (+ 20-node middle nodes)
+        private int m_intNumSoilEles;
+        private int[] m_intPileNodeTags;
+        private int[] m_intPierNodeTags;
+        private int m_intEleTagDashpot;
+        private int m_intEleTagPile;
+        private int m_intEleTagLink;
+        private int m_intEleTagCapLink;
+        private int m_intEleTagPier;
+
+        /// <summary>
+        /// Create the OpenSees input file (strFileName.tcl) for motion number num
+        /// </summary>
+        public bool CreateOpenSeesInputFiles(int num, String strFileName)
+        {
+            String tclFileName = strFileName + ".tcl";
+            String tmpStr;
+
+            SetTclUnitFactors();
+
+            if (plDoc.m_intFEAType == 2)
+            {
+                if (CreateBaseShakingMotionFiles() == false)
+                {
+                    return false;
+                }
+            }
+            else if (plDoc.m_intFEAType == 3 && plDoc.m_intBedrock > 0)
+            {
+                if (CreateVelocityFiles() == false)
+                {
+                    return false;
+                }
+            }
+
+            StreamWriter fp = null;
+            try
+            {
+                fp = new StreamWriter(tclFileName, false);
+            }
+            catch (Exception E)
+            {
+                tmpStr = String.Format("Error in writing file: '{0}'", E);
+                MessageBox.Show(tmpStr, "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                return false;
+            }
+
+            plDoc.WriteProductInfo(fp, tclFileName, "OpenSees input file for 3D pile-ground interaction");
+
+            WriteTclFile(fp, num, strFileName);
+
+            fp.Close();
+
+            return true;
+        }
+
+        /// <summary>
+        /// The whole script: model, stages, recorders and trace files
+        /// </summary>
+        public void WriteTclFile(StreamWriter fp, int num, String strFileName)
+        {
+            bool blShearBeam = plDoc.m_blShearBeamAnalysis;
+            bool blPile = !plDoc.m_blRemovePileAndRigidLinks && !blShearBeam;
+
+            fp.Write("# remove any existing old files so post-processing would not read wrong files\n");
+            fp.Write("file delete traceTot.txt traceCurr.txt traceStop.txt\n");
+            fp.Write("wipe\n\n");
+
+            WriteTclUnits(fp);
+
+            fp.Write("set name \"{0}\"\n", strFileName);
+            fp.Write("set accGravity {0:g}  ;# acceleration of gravity\n", m_dbG);
+            fp.Write("set pi 3.1415926535\n\n");
+
+            WriteTraceProcs(fp, num);
+
+            //
+            // soil domain
+            //
+            m_blUP = !plDoc.m_blNonUPFormulation;
+            m_intNdfSoil = m_blUP ? 4 : 3;
+
+            fp.Write("#############################################################\n");
+            fp.Write("# soil domain\n");
+            fp.Write("model BasicBuilder -ndm 3 -ndf {0:d}\n\n", m_intNdfSoil);
+
+            WriteSoilNodes(fp);
+            WriteSoilMaterials(fp);
+            WriteSoilElements(fp);
+            m_intEleTagDashpot = m_intNumSoilEles + 1;
+            WriteSoilBoundaryConditions(fp);
+            if (plDoc.m_intBedrock > 0)
+            {
+                WriteDashpots(fp);
+            }
+
+            //
+            // pile structure nodes (the elements are added after the soil gravity stages)
+            //
+            if (blPile)
+            {
+                WritePileNodes(fp);
+            }
+
+            WriteRecorderLists(fp, blPile);
+
+            //
+            // stages
+            //
+            int totalRunNo = GetTotalRunNumber(blPile);
+
+            if (!plDoc.m_blNoGravityApplied)
+            {
+                WriteGravityStages(fp, blPile, num);
+            }
+            else if (blPile)
+            {
+                WritePileElements(fp);
+            }
+
+            fp.Write("#############################################################\n");
+            fp.Write("# analysis stage\n");
+            fp.Write("wipeAnalysis\n");
+            fp.Write("remove recorders\n");
+            fp.Write("setTime 0.0\n");
+            fp.Write("loadConst -time 0.0\n\n");
+
+            if (plDoc.m_intFEAType == 1)
+            {
+                WriteModalStage(fp, blPile, totalRunNo);
+            }
+            else
+            {
+                WriteOutputRecorders(fp, blPile, "");
+                if (plDoc.m_intFEAType == 0)
+                {
+                    WritePushoverStage(fp, blPile, totalRunNo);
+                }
+                else
+                {
+                    WriteBaseShakingStage(fp, num, totalRunNo);
+                }
+            }
+
+            fp.Write("\n");
+            fp.Write("wipe  ;# flush output stream\n");
+        }
+
+        #region units
+
+        private void SetTclUnitFactors()
+        {
+            m_dbFL = 1.0; m_dbFModulus = 1.0; m_dbFPress = 1.0; m_dbFDen = 1.0; m_dbFPerm = 1.0;
+            m_dbFForce = 1.0; m_dbFMoment = 1.0; m_dbFMass = 1.0; m_dbFDiameter = 1.0;
+            m_dbG = 9.81;
+            m_dbPa = 101.0;
+
+            if (plDoc.m_intUnit == 1)
+            {
+                if (plDoc.m_blTclUseSI)
+                {
+                    m_dbFL = 0.3048;
+                    m_dbFModulus = 6894.757;
+                    m_dbFPress = 6.894757;
+                    m_dbFDen = 1.6018e-2;
+                    m_dbFPerm = 0.3048;
+                    m_dbFForce = 4.448222;
+                    m_dbFMoment = 1.355818;
+                    m_dbFMass = 1.0 / 2204.62;
+                    m_dbFDiameter = 0.0254;
+                }
+                else
+                {
+                    // in, kip, sec
+                    m_dbFL = 12.0;
+                    m_dbFModulus = 1.0;
+                    m_dbFPress = 0.001;
+                    m_dbFDen = 1.0 / 1000.0 / 1728.0 / 386.4;
+                    m_dbFPerm = 12.0;
+                    m_dbFForce = 1.0;
+                    m_dbFMoment = 12.0;
+                    m_dbFMass = 1.0 / 1000.0 / 386.4;
+                    m_dbFDiameter = 1.0;
+                    m_dbG = 386.4;
+                    m_dbPa = 101.0 / 6894.757;
+                }
+            }
+        }
+
+        private void WriteTclUnits(StreamWriter fp)
+        {
+            if (plDoc.m_intUnit == 0)
+            {
+                fp.Write("#SI units (m, s, KN, ton)\n");
+                fp.Write("set g 9.81\n\n");
+                return;
+            }
+
+            if (plDoc.m_blTclUseSI)
+            {
+                fp.Write("# the model is defined in English units and analysed in SI units (m, s, KN, ton)\n");
+                fp.Write("set g 9.81\n");
+            }
+            else
+            {
+                fp.Write("# define UNITS ---------------------------------------------\n");
+                fp.Write("set in 1.;              # define basic units -- output units\n");
+                fp.Write("set kip 1.;              # define basic units -- output units\n");
+                fp.Write("set sec 1.;             # define basic units -- output units\n");
+                fp.Write("set ft [expr 12.*$in];          # define engineering units\n");
+                fp.Write("set ft2 [expr $ft*$ft];                 \n");
+                fp.Write("set ft4 [expr $ft2*$ft2]; \n");
+                fp.Write("set ksi [expr $kip/pow($in,2)];\n");
+                fp.Write("set psi [expr $ksi/1000.];\n");
+                fp.Write("set lbf [expr $psi*$in*$in];                    # pounds force\n");
+                fp.Write("set pcf [expr $lbf/pow($ft,3)];         # pounds per cubic foot\n");
+                fp.Write("set psf [expr $lbf/pow($ft,2)];         # pounds per square foot\n");
+                fp.Write("set in2 [expr $in*$in];                                 # inch^2\n");
+                fp.Write("set in4 [expr $in*$in*$in*$in];                 # inch^4\n");
+                fp.Write("set g [expr 32.2*$ft/pow($sec,2)];      # gravitational acceleration\n");
+            }
+            fp.Write("\n");
+            fp.Write("set psfTokPa   4.788000e-002\n");
+            fp.Write("set psiTokPa   6.894757e+000\n");
+            fp.Write("set ksiTokPa   6.894757e+003\n");
+            fp.Write("set ftTom   3.048000e-001\n");
+            fp.Write("set inTom   2.540000e-002\n");
+            fp.Write("set kipsTokN   4.448222e+000\n");
+            fp.Write("set lbsTokN 4.448222e-3\n");
+            fp.Write("set kipsftTokNm   1.355818e+000\n");
+            fp.Write("set pcfToton_m3   1.601800e-002\n");
+            fp.Write("\n");
+        }
+
+        #endregion
+
+        #region trace files
+
+        // traceTot.txt: "run number, total time of the run"; traceCurr.txt: time reached in the run.
+        // Progress polls both (run 1 .. total run number); MultiProcessProgress (multiple motions)
+        // polls run 1 (own weight) and run 2 (base shaking) and stops a run through traceStop.txt.
+        private void WriteTraceProcs(StreamWriter fp, int num)
+        {
+            fp.Write("#create trace file for progress bar display\n");
+            fp.Write("set tracefnameTot \"traceTot.txt\"\n");
+            fp.Write("set tracefnameCurr \"traceCurr.txt\"\n");
+            fp.Write("set tracefnameStop \"traceStop.txt\"\n");
+            fp.Write("proc traceRun {runNo totTime} {\n");
+            fp.Write("    global tracefnameTot tracefnameCurr\n");
+            fp.Write("    set fileId [open $tracefnameTot \"w\"]\n");
+            fp.Write("    puts $fileId \"$runNo $totTime\"\n");
+            fp.Write("    close $fileId\n");
+            fp.Write("    set fileId [open $tracefnameCurr \"w\"]\n");
+            fp.Write("    puts $fileId 0\n");
+            fp.Write("    close $fileId\n");
+            fp.Write("}\n");
+            fp.Write("proc traceCurr {currTime} {\n");
+            fp.Write("    global tracefnameCurr\n");
+            fp.Write("    set fileId [open $tracefnameCurr \"w\"]\n");
+            fp.Write("    puts $fileId $currTime\n");
+            fp.Write("    close $fileId\n");
+            fp.Write("}\n\n");
+        }
+
+        private int GetTotalRunNumber(bool blPile)
+        {
+            if (plDoc.m_blNoGravityApplied)
+                return 1;
+            int total = blPile ? 4 : 3;
+            if (HasHorizontalGravity())
+                total++;
+            return total;
+        }
+
+        private bool HasHorizontalGravity()
+        {
+            return Math.Abs(plDoc.m_dbModelInclination) > 0.000001 &&
+                plDoc.m_intOSanalyzeNum_HoriGrav1 + plDoc.m_intOSanalyzeNum_HoriGrav2 > 0;
+        }
+
+        // run number written to traceTot.txt: the multi-motion window knows two runs only
+        private int TraceRunNumber(int runNo, int totalRunNo)
+        {
+            if (plDoc.m_intFEAType == 3 && plDoc.m_intMultiMotion_numOfThreads >= 1)
+            {
+                return (runNo == totalRunNo) ? 2 : 1;
+            }
+            return runNo;
+        }
+
+        #endregion
+
+        #region soil domain
+
+        private bool IsMiddleNode(int tag)
+        {
+            return tag > NumCornerNodes();
+        }
+
+        private int NumCornerNodes()
+        {
+            if (plDoc.m_blShearBeamAnalysis)
+                return plDoc.m_dbShearBeamCoor.GetLength(0);
+            return plDoc.m_intNumnp;
+        }
+
+        private int NumMiddleNodes()
+        {
+            if (plDoc.m_intElement94 != 1)
+                return 0;
+            if (plDoc.m_blShearBeamAnalysis)
+                return plDoc.m_intShearBeamNumnp9N;
+            return plDoc.m_intNumnp9N;
+        }
+
+        private void GetSoilNodeCoor(int tag, double[] xyz)
+        {
+            int nc = NumCornerNodes();
+            double[,] coor = plDoc.m_blShearBeamAnalysis ? plDoc.m_dbShearBeamCoor : plDoc.m_dbCoor;
+            double[,] coor9N = plDoc.m_blShearBeamAnalysis ? plDoc.m_dbShearBeamCoor9N : plDoc.m_dbCoor9N;
+            for (int k = 0; k < 3; k++)
+            {
+                if (tag <= nc)
+                    xyz[k] = coor[tag - 1, k];
+                else
+                    xyz[k] = coor9N[tag - nc - 1, k];
+            }
+        }
+
+        private int[,] SoilConnectivity()
+        {
+            if (plDoc.m_blShearBeamAnalysis)
+                return (plDoc.m_intElement94 == 1) ? plDoc.m_intShearBeamConn9N : plDoc.m_intShearBeamConn;
+            return (plDoc.m_intElement94 == 1) ? plDoc.m_intConn9N : plDoc.m_intConn;
+        }
+
+        private int SoilMaterialID(int ele)
+        {
+            if (plDoc.m_blShearBeamAnalysis)
+                return plDoc.m_intShearBeamMat[ele];
+            return plDoc.m_intMat[ele];
+        }
+
+        private void WriteSoilNodes(StreamWriter fp)
+        {
+            int nc = NumCornerNodes();
+            int n9 = NumMiddleNodes();
+            double[] xyz = new double[3];
+            m_intNumSoilNodes = nc + n9;
+
+            fp.Write("# soil nodes\n");
+            for (int i = 1; i <= nc + n9; i++)
+            {
+                GetSoilNodeCoor(i, xyz);
+                if (m_blUP && i > nc)
+                {
+                    // 20_8_BrickUP: pore pressure at the corner nodes only
+                    fp.Write("node {0,8:d} {1,15:e6} {2,15:e6} {3,15:e6} -ndf 3\n", i,
+                        xyz[0] * m_dbFL, xyz[1] * m_dbFL, xyz[2] * m_dbFL);
+                }
+                else
+                {
+                    fp.Write("node {0,8:d} {1,15:e6} {2,15:e6} {3,15:e6}\n", i,
+                        xyz[0] * m_dbFL, xyz[1] * m_dbFL, xyz[2] * m_dbFL);
+                }
+            }
+            fp.Write("\n");
+        }
+
+        // the soil model and the index of its parameters for a material ID of the mesh
+        private void GetSoilType(int matID, out int soilType, out int loc)
+        {
+            if (matID >= 1 && matID <= 100)
+            {
+                soilType = plDoc.m_intSoilLayerTypes[matID - 1];
+                loc = matID - 1;
+            }
+            else if (matID == 101)
+            {
+                soilType = plDoc.m_intPileAreaSoilType;
+                loc = plDoc.m_intPileZoneMatLoc;
+            }
+            else if (matID == 102)
+            {
+                soilType = plDoc.m_intInterfacingLayerSoilType;
+                loc = plDoc.m_intInterfacingLayerMatLoc;
+            }
+            else if (matID == 103)
+            {
+                soilType = plDoc.m_intOutermostZoneSoilType;
+                loc = plDoc.m_intOutermostZoneMatLoc;
+            }
+            else
+            {
+                soilType = plDoc.m_intPiledRaftSoilLayerType;
+                loc = plDoc.m_intPiledRaftZoneMatLoc;
+            }
+        }
+
+        // mass density, fluid mass density, fluid bulk modulus, horizontal and vertical permeability (Tcl units)
+        private void GetSoilFluidProperties(int matID, out double rho, out double rhoF, out double bulkF, out double permH, out double permV)
+        {
+            int t, loc;
+            GetSoilType(matID, out t, out loc);
+            bool en = plDoc.m_intUnit == 1;
+            double fBulkBuiltin = en ? m_dbFModulus / 1000.0 : m_dbFModulus; // built-in combined bulk modulus: kPa / ksf-like (see below)
+
+            rhoF = 1.0; bulkF = 2.2e6; permH = 1.0e-9; permV = 1.0e-9;
+            if (t < 15)
+            {
+                rho = en ? plDoc.m_dbBuildIn_massEn[t] : plDoc.m_dbBuildIn_mass[t];
+                rhoF = en ? plDoc.m_dbBuildIn_fmassEn[t] : plDoc.m_dbBuildIn_fmass[t];
+                bulkF = en ? plDoc.m_dbBuildIn_combinedBEn[t] : plDoc.m_dbBuildIn_combinedB[t];
+                permH = en ? plDoc.m_dbBuildIn_permEn[t] : plDoc.m_dbBuildIn_perm[t];
+                permV = permH;
+            }
+            else if (t < 18)
+            {
+                rho = en ? plDoc.m_dbBuildIn_massEn2[t - 15] : plDoc.m_dbBuildIn_mass2[t - 15];
+                rhoF = en ? plDoc.m_dbBuildIn_fmassEn2[t - 15] : plDoc.m_dbBuildIn_fmass2[t - 15];
+                bulkF = en ? plDoc.m_dbBuildIn_combinedBEn2[t - 15] : plDoc.m_dbBuildIn_combinedB2[t - 15];
+                permH = en ? plDoc.m_dbBuildIn_permEn2[t - 15] : plDoc.m_dbBuildIn_perm2[t - 15];
+                permV = permH;
+            }
+            else if (t == 18)
+            {
+                rho = plDoc.m_USand1A_Rho[loc]; rhoF = plDoc.m_USand1A_FluidRho[loc]; bulkF = plDoc.m_USand1A_FluidBulk[loc];
+                permH = plDoc.m_USand1A_HoriPerm[loc]; permV = plDoc.m_USand1A_VertPerm[loc];
+            }
+            else if (t == 19)
+            {
+                rho = plDoc.m_USand1B_Rho[loc]; permH = 6.6e-5; permV = permH;
+                if (en) { rhoF = 62.428; bulkF = 319.0; permH *= plDoc.mToft; permV = permH; }
+            }
+            else if (t == 20)
+            {
+                rho = plDoc.m_UClay1_Rho[loc]; rhoF = plDoc.m_UClay1_FluidRho[loc]; bulkF = plDoc.m_UClay1_FluidBulk[loc];
+                permH = plDoc.m_UClay1_HoriPerm[loc]; permV = plDoc.m_UClay1_VertPerm[loc];
+            }
+            else if (t == 21)
+            {
+                rho = plDoc.m_UClay2_Rho[loc];
+                if (en) { rhoF = 62.428; bulkF = 319.0; permH *= plDoc.mToft; permV = permH; }
+            }
+            else if (t == 22)
+            {
+                rho = plDoc.m_USand2A_Rho[loc]; rhoF = plDoc.m_USand2A_FluidRho[loc]; bulkF = plDoc.m_USand2A_FluidBulk[loc];
+                permH = plDoc.m_USand2A_HoriPerm[loc]; permV = plDoc.m_USand2A_VertPerm[loc];
+            }
+            else
+            {
+                rho = plDoc.m_USand2B_Rho[loc]; permH = 6.6e-5; permV = permH;
+                if (en) { rhoF = 62.428; bulkF = 319.0; permH *= plDoc.mToft; permV = permH; }
+            }
+
+            if (plDoc.m_blGlobalPermeabilityMat)
+            {
+                permH = plDoc.m_dbGlobalPermH;
+                permV = plDoc.m_dbGlobalPermV;
+            }
+
+            rho *= m_dbFDen;
+            rhoF *= m_dbFDen;
+            // fluid bulk modulus: kPa (SI), ksi (English)
+            bulkF *= m_dbFModulus;
+            // permeability k [length/s] -> k/(rhoF g) as OpenSees u-p elements take it
+            permH = permH * m_dbFPerm / (m_dbG * rhoF);
+            permV = permV * m_dbFPerm / (m_dbG * rhoF);
+        }
+
+        private void WriteSoilMaterials(StreamWriter fp)
+        {
+            int numEles = plDoc.m_blShearBeamAnalysis ? plDoc.m_intShearBeamConn.GetLength(0) : plDoc.m_intNumel;
+            m_intNumSoilEles = numEles;
+            bool[] used = new bool[105];
+            for (int i = 0; i < numEles; i++)
+            {
+                int id = SoilMaterialID(i);
+                if (id >= 1 && id <= 104) used[id] = true;
+            }
+
+            fp.Write("# soil materials\n");
+            for (int id = 1; id <= 104; id++)
+            {
+                if (!used[id]) continue;
+                WriteSoilMaterial(fp, id);
+            }
+            fp.Write("\n");
+        }
+
+        private void WriteBackbone(StreamWriter fp, bool activate, string curve, int nys)
+        {
+            double[] pts = null;
+            int n = 0;
+            if (activate && curve != null && curve.Trim().Length > 0 && plDoc.ConvertStringToNumbers(curve, 2, ref n, ref pts) && n > 0)
+            {
+                fp.Write(" -{0:d}", n);
+                for (int i = 0; i < n; i++)
+                {
+                    fp.Write(" {0:g} {1:g}", pts[i * 2] * 0.01, pts[i * 2 + 1]);
+                }
+            }
+            else
+            {
+                fp.Write(" {0:d}", nys);
+            }
+        }
+
+        private void WriteSoilMaterial(StreamWriter fp, int id)
+        {
+            int t, loc;
+            GetSoilType(id, out t, out loc);
+            bool en = plDoc.m_intUnit == 1;
+            double rho, rhoF, bulkF, permH, permV;
+            GetSoilFluidProperties(id, out rho, out rhoF, out bulkF, out permH, out permV);
+
+            if (plDoc.m_blGlobalElasticMat)
+            {
+                double nu = plDoc.m_dbGlobalK0 / (1.0 + plDoc.m_dbGlobalK0);
+                fp.Write("nDMaterial ElasticIsotropic {0:d} {1:e6} {2:g} {3:e6}\n", id,
+                    plDoc.m_dbGlobalE * m_dbFModulus, nu, rho);
+                return;
+            }
+
+            double fM = m_dbFModulus, fP = m_dbFPress;
+            if (t < 15)
+            {
+                // built-in sand (PressureDependMultiYield)
+                double G = en ? plDoc.m_dbBuildIn_GEn[t] : plDoc.m_dbBuildIn_G[t];
+                double B = en ? plDoc.m_dbBuildIn_BEn[t] : plDoc.m_dbBuildIn_B[t];
+                double refP = en ? plDoc.m_dbBuildIn_ref_pressEn[t] : plDoc.m_dbBuildIn_ref_press[t];
+                double y1 = en ? plDoc.m_dbBuildIn_y1En[t] : plDoc.m_dbBuildIn_y1[t];
+                fp.Write("nDMaterial PressureDependMultiYield {0:d} 3 {1:e6} {2:e6} {3:e6} {4:g} {5:g} {6:e6} {7:g} \\\n", id,
+                    rho, G * fM, B * fM, plDoc.m_dbBuildIn_friction_angle[t], plDoc.m_dbBuildIn_rmax[t] / 100.0,
+                    refP * fP, plDoc.m_dbBuildIn_press_depend_coeff[t]);
+                fp.Write("    {0:g} {1:g} {2:g} {3:g} {4:e6} {5:g} {6:g} {7:d} \\\n",
+                    plDoc.m_dbBuildIn_PT_angle[t], plDoc.m_dbBuildIn_c1[t], plDoc.m_dbBuildIn_d1[t], plDoc.m_dbBuildIn_d2[t],
+                    y1 * fP, plDoc.m_dbBuildIn_y2[t], plDoc.m_dbBuildIn_y3[t], plDoc.m_dbBuildIn_NYS[t]);
+                fp.Write("    {0:g} 0.9 0.02 0.7 {1:g} {2:e6}\n", plDoc.m_dbBuildIn_e[t], m_dbPa, plDoc.m_builtinSand_Cohesion[t] * fP);
+            }
+            else if (t < 18)
+            {
+                // built-in clay (PressureIndependMultiYield)
+                int c = t - 15;
+                double G = en ? plDoc.m_dbBuildIn_GEn2[c] : plDoc.m_dbBuildIn_G2[c];
+                double B = en ? plDoc.m_dbBuildIn_BEn2[c] : plDoc.m_dbBuildIn_B2[c];
+                double refP = en ? plDoc.m_dbBuildIn_ref_pressEn2[c] : plDoc.m_dbBuildIn_ref_press2[c];
+                double coh = en ? plDoc.m_dbBuildIn_cohesionEn[c] : plDoc.m_dbBuildIn_cohesion[c];
+                fp.Write("nDMaterial PressureIndependMultiYield {0:d} 3 {1:e6} {2:e6} {3:e6} {4:e6} {5:g} {6:g} {7:e6} {8:g} {9:d}\n", id,
+                    rho, G * fM, B * fM, coh * fP, plDoc.m_dbBuildIn_rmax2[c] / 100.0, plDoc.m_dbBuildIn_friction_angle2[c],
+                    refP * fP, plDoc.m_dbBuildIn_press_depend_coeff2[c], plDoc.m_dbBuildIn_NYS2[c]);
+            }
+            else if (t == 18)
+            {
+                // U-Sand1A
+                fp.Write("nDMaterial PressureDependMultiYield {0:d} 3 {1:e6} {2:e6} {3:e6} {4:g} {5:g} {6:e6} {7:g} \\\n", id,
+                    rho, plDoc.m_USand1A_Gmax[loc] * fM, plDoc.m_USand1A_Bmax[loc] * fM, plDoc.m_USand1A_FrictionAngle[loc],
+                    plDoc.m_USand1A_Rmax[loc] / 100.0, plDoc.m_USand1A_RefPress[loc] * fP, plDoc.m_USand1A_PressDependCoeff[loc]);
+                fp.Write("    {0:g} {1:g} {2:g} {3:g} {4:e6} {5:g} {6:g}", plDoc.m_USand1A_PTAngle[loc],
+                    plDoc.m_USand1A_c1[loc], plDoc.m_USand1A_d1[loc], plDoc.m_USand1A_d2[loc],
+                    plDoc.m_USand1A_y1[loc] * fP, plDoc.m_USand1A_y2[loc], plDoc.m_USand1A_y3[loc]);
+                WriteBackbone(fp, plDoc.m_USand1A_ActivateUBackbone[loc], plDoc.m_USand1A_ModulusReductionCurve[loc], plDoc.m_USand1A_NYS[loc]);
+                fp.Write(" \\\n    0.6 0.9 0.02 0.7 {0:g} {1:e6}\n", m_dbPa, plDoc.m_USand1A_Cohesion[loc] * fP);
+            }
+            else if (t == 19 || t == 23)
+            {
+                // U-Sand1B (PressureDependMultiYield) and U-Sand2B (PressureDependMultiYield02), given by Vs
+                if (t == 19)
+                {
+                    fp.Write("nDMaterial PressureDependMultiYield {0:d} 3 {1:e6} {2:e6} {3:e6} {4:g} {5:g} {6:e6} {7:g} \\\n", id,
+                        rho, plDoc.m_USand1B_Gmax[loc] * fM, plDoc.m_USand1B_Bmax[loc] * fM, plDoc.m_USand1B_FrictionAngle[loc],
+                        plDoc.m_USand1B_Rmax[loc] / 100.0, plDoc.m_USand1B_RefPress[loc] * fP, plDoc.m_USand1B_PressDependCoeff[loc]);
+                    fp.Write("    {0:g} 0.07 0.4 2 {1:e6} 0.01 1 {2:d} \\\n", plDoc.m_USand1B_FrictionAngle[loc] - 6.0,
+                        10.0 * m_dbPa / 101.0, plDoc.m_USand1B_NYS[loc]);
+                    fp.Write("    0.6 0.9 0.02 0.7 {0:g} {1:e6}\n", m_dbPa, plDoc.m_USand1B_Cohesion[loc] * fP);
+                }
+                else
+                {
+                    fp.Write("nDMaterial PressureDependMultiYield02 {0:d} 3 {1:e6} {2:e6} {3:e6} {4:g} {5:g} {6:e6} {7:g} \\\n", id,
+                        rho, plDoc.m_USand2B_Gmax[loc] * fM, plDoc.m_USand2B_Bmax[loc] * fM, plDoc.m_USand2B_FrictionAngle[loc],
+                        plDoc.m_USand2B_Rmax[loc] / 100.0, plDoc.m_USand2B_RefPress[loc] * fP, plDoc.m_USand2B_PressDependCoeff[loc]);
+                    fp.Write("    {0:g} 0.045 0.15 0.06 0.15 {1:d} \\\n", plDoc.m_USand2B_FrictionAngle[loc] - 8.0, plDoc.m_USand2B_NYS[loc]);
+                    fp.Write("    5.0 3.0 1.0 0.0 0.6 0.9 0.02 0.7 {0:g} {1:e6}\n", m_dbPa, plDoc.m_USand2B_Cohesion[loc] * fP);
+                }
+            }
+            else if (t == 20)
+            {
+                // U-Clay1
+                fp.Write("nDMaterial PressureIndependMultiYield {0:d} 3 {1:e6} {2:e6} {3:e6} {4:e6} {5:g} {6:g} {7:e6} {8:g}", id,
+                    rho, plDoc.m_UClay1_Gmax[loc] * fM, plDoc.m_UClay1_Bmax[loc] * fM, plDoc.m_UClay1_Cohesion[loc] * fP,
+                    plDoc.m_UClay1_Rmax[loc] / 100.0, plDoc.m_UClay1_FrictionAngle[loc], plDoc.m_UClay1_RefPress[loc] * fP,
+                    plDoc.m_UClay1_PressDependCoeff[loc]);
+                WriteBackbone(fp, plDoc.m_UClay1_ActivateUBackbone[loc], plDoc.m_UClay1_ModulusReductionCurve[loc], plDoc.m_UClay1_NYS[loc]);
+                fp.Write("\n");
+            }
+            else if (t == 21)
+            {
+                // U-Clay2, given by Vs
+                fp.Write("nDMaterial PressureIndependMultiYield {0:d} 3 {1:e6} {2:e6} {3:e6} {4:e6} {5:g} 0 {6:g} 0 {7:d}\n", id,
+                    rho, plDoc.m_UClay2_Gmax[loc] * fM, plDoc.m_UClay2_Bmax[loc] * fM, plDoc.m_UClay2_Cohesion[loc] * fP,
+                    plDoc.m_UClay2_Rmax[loc] / 100.0, 100.0 * m_dbPa / 101.0, plDoc.m_UClay2_NYS[loc]);
+            }
+            else
+            {
+                // U-Sand2A (PressureDependMultiYield02)
+                fp.Write("nDMaterial PressureDependMultiYield02 {0:d} 3 {1:e6} {2:e6} {3:e6} {4:g} {5:g} {6:e6} {7:g} \\\n", id,
+                    rho, plDoc.m_USand2A_Gmax[loc] * fM, plDoc.m_USand2A_Bmax[loc] * fM, plDoc.m_USand2A_FrictionAngle[loc],
+                    plDoc.m_USand2A_Rmax[loc] / 100.0, plDoc.m_USand2A_RefPress[loc] * fP, plDoc.m_USand2A_PressDependCoeff[loc]);
+                fp.Write("    {0:g} {1:g} {2:g} {3:g} {4:g}", plDoc.m_USand2A_PTAngle[loc],
+                    plDoc.m_USand2A_c1[loc], plDoc.m_USand2A_c3[loc], plDoc.m_USand2A_d1[loc], plDoc.m_USand2A_d3[loc]);
+                WriteBackbone(fp, plDoc.m_USand2A_ActivateUBackbone[loc], plDoc.m_USand2A_ModulusReductionCurve[loc], plDoc.m_USand2A_NYS[loc]);
+                fp.Write(" \\\n    {0:g} {1:g} 1.0 0.0 0.6 0.9 0.02 0.7 {2:g} {3:e6}\n", plDoc.m_USand2A_c2[loc], plDoc.m_USand2A_d2[loc],
+                    m_dbPa, plDoc.m_USand2A_Cohesion[loc] * fP);
+            }
+        }
+
+        private void WriteSoilElements(StreamWriter fp)
+        {
+            int[,] conn = SoilConnectivity();
+            int nen = (plDoc.m_intElement94 == 1) ? 20 : 8;
+            double rho, rhoF, bulkF, permH, permV;
+
+            fp.Write("# soil elements\n");
+            for (int i = 0; i < m_intNumSoilEles; i++)
+            {
+                int id = SoilMaterialID(i);
+                GetSoilFluidProperties(id, out rho, out rhoF, out bulkF, out permH, out permV);
+
+                string eleType;
+                if (plDoc.m_intElement94 == 1)
+                    eleType = m_blUP ? "20_8_BrickUP" : "20NodeBrick";
+                else if (plDoc.m_intElement94 == 2)
+                    eleType = m_blUP ? "bbarBrickUP" : "bbarBrick";
+                else
+                    eleType = m_blUP ? "brickUP" : "stdBrick";
+
+                fp.Write("element {0} {1,7:d}", eleType, i + 1);
+                for (int j = 0; j < nen; j++)
+                {
+                    fp.Write(" {0:d}", conn[i, j]);
+                }
+                if (m_blUP)
+                {
+                    fp.Write(" {0:d} {1:e6} {2:e6} {3:e6} {4:e6} {5:e6} 0.0 0.0 {6:g}\n", id, bulkF, rhoF, permH, permH, permV, -m_dbG);
+                }
+                else if (plDoc.m_intElement94 == 1)
+                {
+                    fp.Write(" {0:d} 0.0 0.0 {1:g} {2:e6}\n", id, -m_dbG, rho);
+                }
+                else
+                {
+                    fp.Write(" {0:d} 0.0 0.0 {1:e6}\n", id, -m_dbG * rho);
+                }
+            }
+            fp.Write("\n");
+        }
+
+        private void WriteSoilBoundaryConditions(StreamWriter fp)
+        {
+            int nc = NumCornerNodes();
+            int nAll = nc + NumMiddleNodes();
+            double tol = 0.00001;
+            double[] xyz = new double[3];
+            bool blShearBeam = plDoc.m_blShearBeamAnalysis;
+
+            int fixX = 0, fixY = 0;
+            if (!blShearBeam)
+            {
+                if ((plDoc.m_intFEAType == 0 && plDoc.m_intAppliedLocation == 0) || plDoc.m_intBoundaryConditionType == 1)
+                {
+                    fixX = 1; fixY = 1;
+                }
+                else if (plDoc.m_intMeshScale == 1)
+                {
+                    fixY = 1;
+                }
+                else if (plDoc.m_intMeshScale == 2)
+                {
+                    fixX = 1; fixY = 1;
+                }
+            }
+
+            fp.Write("# boundary conditions\n");
+            for (int i = 1; i <= nAll; i++)
+            {
+                GetSoilNodeCoor(i, xyz);
+                int fx = 0, fy = 0, fz = 0, fpp = 0;
+                bool onX = Math.Abs(xyz[0] - plDoc.m_dbBcX1) < tol || Math.Abs(xyz[0] - plDoc.m_dbBcX2) < tol;
+                bool onY = Math.Abs(xyz[1] - plDoc.m_dbBcY1) < tol || Math.Abs(xyz[1] - plDoc.m_dbBcY2) < tol;
+                if (Math.Abs(xyz[2] - plDoc.m_dbBcZ2) < tol)
+                {
+                    // base: rigid bedrock fixed; elastic bedrock carried by the dashpots horizontally
+                    fz = 1;
+                    if (plDoc.m_intBedrock == 0) { fx = 1; fy = 1; }
+                }
+                else if (onX && onY)
+                {
+                    fx = fixX; fy = fixY;
+                }
+                else if (onX)
+                {
+                    fx = fixX;
+                }
+                else if (onY)
+                {
+                    fy = fixY;
+                }
+                if (plDoc.m_blFixedVert && (onX || onY))
+                {
+                    fz = 1;
+                }
+
+                if (m_blUP && i <= nc)
+                {
+                    // pore pressure fixed (drained) above the water table and at a pervious ground surface
+                    double depth = -xyz[2];
+                    bool surface = Math.Abs(xyz[2]) < tol;
+                    if (!plDoc.m_blLiquefactionAnalysis || depth < plDoc.m_dbWaterTableDepth - tol ||
+                        (surface && !plDoc.m_blImperviousGroundSurface))
+                    {
+                        fpp = 1;
+                    }
+                    if (fx + fy + fz + fpp > 0)
+                        fp.Write("fix {0,8:d} {1:d} {2:d} {3:d} {4:d}\n", i, fx, fy, fz, fpp);
+                }
+                else if (fx + fy + fz > 0)
+                {
+                    fp.Write("fix {0,8:d} {1:d} {2:d} {3:d}\n", i, fx, fy, fz);
+                }
+            }
+
+            if (plDoc.m_blFixedVertGrav && !plDoc.m_blFixedVert)
+            {
+                fp.Write("# lateral boundaries fixed vertically during gravity (released afterwards)\n");
+                fp.Write("set gravVertFixNodes {}\n");
+                for (int i = 1; i <= nAll; i++)
+                {
+                    GetSoilNodeCoor(i, xyz);
+                    bool onX = Math.Abs(xyz[0] - plDoc.m_dbBcX1) < tol || Math.Abs(xyz[0] - plDoc.m_dbBcX2) < tol;
+                    bool onY = Math.Abs(xyz[1] - plDoc.m_dbBcY1) < tol || Math.Abs(xyz[1] - plDoc.m_dbBcY2) < tol;
+                    if ((onX || onY) && Math.Abs(xyz[2] - plDoc.m_dbBcZ2) >= tol)
+                        fp.Write("lappend gravVertFixNodes {0:d}\n", i);
+                }
+            }
+
+            // tied (equal DOF) lateral boundaries
+            if (plDoc.m_intBoundaryConditionType != 1 || blShearBeam)
+            {
+                int[,] ties;
+                int numTies;
+                if (blShearBeam)
+                {
+                    ties = plDoc.m_intShearBeamTiedNodes;
+                    numTies = ties.GetLength(0);
+                }
+                else if (plDoc.m_intElement94 == 1)
+                {
+                    ties = plDoc.m_intTiedNodes9N;
+                    numTies = plDoc.m_intNumTiedNodes9N;
+                }
+                else
+                {
+                    ties = plDoc.m_intTiedNodes;
+                    numTies = plDoc.m_intNumTiedNodes;
+                }
+                fp.Write("# tied lateral boundary nodes\n");
+                for (int i = 0; i < numTies; i++)
+                {
+                    if (ties[i, 0] <= 0 || ties[i, 1] <= 0 || ties[i, 0] == ties[i, 1])
+                        continue;
+                    string dofs = "";
+                    for (int k = 0; k < 3; k++)
+                    {
+                        if (ties[i, k + 2] != 0) dofs += String.Format(" {0:d}", k + 1);
+                    }
+                    if (dofs.Length > 0)
+                        fp.Write("equalDOF {0:d} {1:d}{2}\n", ties[i, 0], ties[i, 1], dofs);
+                }
+            }
+            fp.Write("\n");
+        }
+
+        private void WriteDashpots(StreamWriter fp)
+        {
+            double rockRho, rockVs;
+            if (plDoc.m_intBedrock == 4)
+            {
+                plDoc.CalculateURock();
+                rockRho = plDoc.dbUrockDensity;
+                rockVs = plDoc.dbUrockVelocity;
+            }
+            else
+            {
+                rockRho = plDoc.m_dbUrockMassDensity;
+                rockVs = plDoc.m_dbUrockShearWaveVelocity;
+            }
+            rockRho *= m_dbFDen;
+            rockVs *= m_dbFPerm;
+
+            int n = plDoc.m_intNumBaseDashpotEles;
+            double[] xyz = new double[3];
+            fp.Write("# Lysmer dashpots of the elastic bedrock (x through the first, y through the second dashpot node)\n");
+            fp.Write("set rockDen {0:e6}\n", rockRho);
+            fp.Write("set rockVs {0:e6}\n", rockVs);
+            for (int k = 0; k < n; k++)
+            {
+                int baseNode = plDoc.m_intBaseDashpotEles[k, 2];
+                GetSoilNodeCoor(baseNode, xyz);
+                string ndf = IsUpNode(baseNode) ? "4" : "3";
+                string fix = IsUpNode(baseNode) ? "1 1 1 1" : "1 1 1";
+                fp.Write("uniaxialMaterial Viscous {0:d} [expr $rockDen*$rockVs*{1:e6}] 1\n",
+                    100000 + k + 1, plDoc.m_dbBaseDashpotArea[k] * m_dbFL * m_dbFL);
+                for (int d = 0; d < 2; d++)
+                {
+                    int dn = plDoc.m_intBaseDashpotEles[k, d];
+                    fp.Write("node {0:d} {1:e6} {2:e6} {3:e6} -ndf {4}\n", dn, xyz[0] * m_dbFL, xyz[1] * m_dbFL, xyz[2] * m_dbFL, ndf);
+                    fp.Write("fix {0:d} {1}\n", dn, fix);
+                    fp.Write("element zeroLength {0:d} {1:d} {2:d} -mat {3:d} -dir {4:d}\n", m_intEleTagDashpot + 2 * k + d, dn, baseNode,
+                        100000 + k + 1, d + 1);
+                }
+            }
+            fp.Write("\n");
+        }
+
+        #endregion
+
+        #region pile structure
+
+        private int BeamTag(int beamIndex)
+        {
+            return plDoc.m_intNumnp + beamIndex + 1 + m_intBeamTagOffset;
+        }
+
+        // a node tag of the mesh (soil tag, or m_intNumnp + beam index + 1) as it is in the script
+        private int MeshNodeTag(int tag)
+        {
+            if (tag > plDoc.m_intNumnp)
+                return tag + m_intBeamTagOffset;
+            return tag;
+        }
+
+        private int NumPileElesPerPile()
+        {
+            if (plDoc.m_blPileGroup)
+                return plDoc.m_intNumPileEles / plDoc.m_intNumPilesInMesh;
+            return plDoc.m_intNumPileEles;
+        }
+
+        private void WritePileNodes(StreamWriter fp)
+        {
+            m_intBeamTagOffset = NumMiddleNodes();
+            if (plDoc.m_intBedrock > 0)
+                m_intBeamTagOffset += 2 * plDoc.m_intNumBaseDashpotEles;
+
+            fp.Write("#############################################################\n");
+            fp.Write("# pile nodes\n");
+            fp.Write("model BasicBuilder -ndm 3 -ndf 6\n");
+            for (int i = 0; i < plDoc.m_intNumBeamNodes; i++)
+            {
+                fp.Write("node {0,8:d} {1,15:e6} {2,15:e6} {3,15:e6}\n", BeamTag(i),
+                    plDoc.m_dbBeamCoor[i, 0] * m_dbFL, plDoc.m_dbBeamCoor[i, 1] * m_dbFL, plDoc.m_dbBeamCoor[i, 2] * m_dbFL);
+            }
+
+            // pile nodes in the order of the output side (pile after pile, from the base up)
+            int plCountPile0 = plDoc.m_intNumPileEles + 1;
+            if (plDoc.m_blPileGroup)
+            {
+                plCountPile0 = (plDoc.m_intNumPileEles / plDoc.m_intNumPilesInMesh + 1) * plDoc.m_intNumPilesInMesh;
+            }
+            m_intPileNodeTags = new int[plCountPile0];
+            if (plDoc.m_blPileGroup)
+            {
+                int above = plDoc.m_intNumPileElesAboveSurface;
+                if (plDoc.m_dbPileHeightAboveSurface <= 0) above = 0;
+                int numElesPerPile = (plDoc.m_intNumPileEles - plDoc.m_intNumPilesInMesh * above) / plDoc.m_intNumPilesInMesh;
+                int numEmbeddedEles = plDoc.m_intNumPilesInMesh * numElesPerPile;
+                int k = 0;
+                for (int i = 0; i < plDoc.m_intNumPilesInMesh; i++)
+                {
+                    for (int j = 0; j <= numElesPerPile; j++)
+                    {
+                        int beamNode = (j == numElesPerPile) ? plDoc.m_intPileEles[i * numElesPerPile + j - 1, 1] : plDoc.m_intPileEles[i * numElesPerPile + j, 0];
+                        if (k < plCountPile0) m_intPileNodeTags[k++] = BeamTag(beamNode);
+                    }
+                    for (int j = 0; j < above; j++)
+                    {
+                        int beamNode = plDoc.m_intPileEles[numEmbeddedEles + i * above + j, 1];
+                        if (k < plCountPile0) m_intPileNodeTags[k++] = BeamTag(beamNode);
+                    }
+                }
+            }
+            else
+            {
+                for (int i = 0; i < plCountPile0; i++)
+                {
+                    int beamNode = (i < plDoc.m_intNumPileEles) ? plDoc.m_intPileEles[i, 0] : plDoc.m_intPileEles[i - 1, 1];
+                    m_intPileNodeTags[i] = BeamTag(beamNode);
+                }
+            }
+
+            m_intPierNodeTags = new int[0];
+            if (plDoc.m_blPileGroup && plDoc.m_dbPierHeight > 0.0 && !plDoc.m_blRemovePileCap && plDoc.m_intPierEles != null)
+            {
+                m_intPierNodeTags = new int[plDoc.m_intNumPierBeamElements + 1];
+                for (int j = 0; j <= plDoc.m_intNumPierBeamElements; j++)
+                {
+                    int beamNode = (j == 0) ? plDoc.m_intPierEles[0, 0] : plDoc.m_intPierEles[j - 1, 1];
+                    m_intPierNodeTags[j] = BeamTag(beamNode);
+                }
+            }
+
+            // pile head nodal mass
+            if (plDoc.m_dbPileHeadNodalMass > 0)
+            {
+                double m = plDoc.m_dbPileHeadNodalMass * m_dbFMass;
+                fp.Write("mass {0:d} {1:e6} {1:e6} {1:e6} 0.0 0.0 0.0\n", MeshNodeTag(plDoc.m_intPointLoadNode), m);
+            }
+            fp.Write("\n");
+        }
+
+        private void WritePileSection(StreamWriter fp, int secTag, bool linkOrCap)
+        {
+            double E = plDoc.m_dbPileE * m_dbFModulus;
+            double G = plDoc.m_dbPileG * m_dbFModulus;
+            double A = plDoc.m_dbPileA * plDoc.m_dbPileCrackedAFactor * m_dbFL * m_dbFL;
+            double Iy = plDoc.m_dbPileIy * plDoc.m_dbPileCrackedIyFactor * Math.Pow(m_dbFL, 4);
+            double Iz = plDoc.m_dbPileIz * plDoc.m_dbPileCrackedIzFactor * Math.Pow(m_dbFL, 4);
+            double J = plDoc.m_dbPileJx * plDoc.m_dbPileCrackedJxFactor * Math.Pow(m_dbFL, 4);
+
+            if (plDoc.m_intBeamSectionType == 0)
+            {
+                // elastic section, 6 components (P My Mz Vy Vz T)
+                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 1, E * A);
+                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 2, E * Iy);
+                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 3, E * Iz);
+                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 4, G * A * 5.0 / 6.0);
+                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 5, G * J);
+                fp.Write("section Aggregator {0:d} {1:d} P {2:d} My {3:d} Mz {4:d} Vy {4:d} Vz {5:d} T\n", secTag,
+                    secTag * 10 + 1, secTag * 10 + 2, secTag * 10 + 3, secTag * 10 + 4, secTag * 10 + 5);
+            }
+            else
+            {
+                // nonlinear moment-curvature section (P My Mz T)
+                double fEI = m_dbFForce * m_dbFL * m_dbFL;
+                double fMy = m_dbFMoment;
+                if (plDoc.m_intUnit == 1 && !plDoc.m_blTclUseSI) fEI = 144.0;
+                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 1, plDoc.m_dbAggregatorSectionPYoungsModulus * m_dbFForce);
+                fp.Write("uniaxialMaterial Steel01 {0:d} {1:e6} {2:e6} {3:g}\n", secTag * 10 + 2,
+                    plDoc.m_dbAggregatorSectionYieldStress * fMy, plDoc.m_dbAggregatorSectionTangentStiffness * fEI,
+                    plDoc.m_dbAggregatorSectionModulusSlope);
+                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 3, plDoc.m_dbAggregatorSectionTYoungsModulus * fEI);
+                fp.Write("section Aggregator {0:d} {1:d} P {2:d} My {2:d} Mz {3:d} T\n", secTag,
+                    secTag * 10 + 1, secTag * 10 + 2, secTag * 10 + 3);
+            }
+        }
+
+        private void WritePileElements(StreamWriter fp)
+        {
+            double E = plDoc.m_dbPileE * m_dbFModulus;
+            double G = plDoc.m_dbPileG * m_dbFModulus;
+            double A = plDoc.m_dbPileA * plDoc.m_dbPileCrackedAFactor * m_dbFL * m_dbFL;
+            double Iy = plDoc.m_dbPileIy * plDoc.m_dbPileCrackedIyFactor * Math.Pow(m_dbFL, 4);
+            double Iz = plDoc.m_dbPileIz * plDoc.m_dbPileCrackedIzFactor * Math.Pow(m_dbFL, 4);
+            double J = plDoc.m_dbPileJx * plDoc.m_dbPileCrackedJxFactor * Math.Pow(m_dbFL, 4);
+            double rhoA = plDoc.m_dbPileRou * m_dbFDen * A;
+            double k = plDoc.m_dbRigidLinkStiffness;
+            int nint = Math.Max(plDoc.m_intNumIntPointsPile, 2);
+
+            fp.Write("#############################################################\n");
+            fp.Write("# pile structure\n");
+            fp.Write("model BasicBuilder -ndm 3 -ndf 6\n");
+            fp.Write("geomTransf Linear 1 0 1 0   ;# vertical members\n");
+            fp.Write("geomTransf Linear 2 0 0 1   ;# horizontal members (links, pile cap)\n");
+
+            if (!plDoc.m_blLinearPile)
+            {
+                WritePileSection(fp, 1, false);
+            }
+
+            m_intEleTagPile = m_intEleTagDashpot + ((plDoc.m_intBedrock > 0) ? 2 * plDoc.m_intNumBaseDashpotEles : 0);
+            fp.Write("# pile elements\n");
+            for (int i = 0; i < plDoc.m_intNumPileEles; i++)
+            {
+                int n1 = BeamTag(plDoc.m_intPileEles[i, 0]);
+                int n2 = BeamTag(plDoc.m_intPileEles[i, 1]);
+                WriteBeamElement(fp, m_intEleTagPile + i, n1, n2, 1, E, G, A, Iy, Iz, J, rhoA, nint);
+            }
+
+            // rigid links from the pile axis to the soil nodes around it
+            m_intEleTagLink = m_intEleTagPile + plDoc.m_intNumPileEles;
+            fp.Write("# rigid links\n");
+            for (int i = 0; i < plDoc.m_intNumLinkEles; i++)
+            {
+                int n1 = BeamTag(plDoc.m_intLinkEles[i, 0]);
+                int n2 = BeamTag(plDoc.m_intLinkEles[i, 1]);
+                fp.Write("element elasticBeamColumn {0:d} {1:d} {2:d} {3:e6} {4:e6} {5:e6} {6:e6} {7:e6} {8:e6} 2\n",
+                    m_intEleTagLink + i, n1, n2, A, E * k, G * k, J, Iy, Iz);
+            }
+
+            // the rigid links are tied to the soil nodes
+            fp.Write("# link nodes tied to the soil\n");
+            for (int i = 0; i < plDoc.m_intNumTiedPileNodes; i++)
+            {
+                if (plDoc.m_intTiedPileNodes[i, 0] <= 0)
+                    continue;
+                int soilNode = plDoc.m_intTiedPileNodes[i, 0];
+                int beamNode = MeshNodeTag(plDoc.m_intTiedPileNodes[i, 1]);
+                fp.Write("equalDOF {0:d} {1:d} 1 2 3\n", soilNode, beamNode);
+            }
+
+            // pile cap links (pile group)
+            m_intEleTagCapLink = m_intEleTagLink + plDoc.m_intNumLinkEles;
+            int numCapLinks = 0;
+            if (plDoc.m_blPileGroup && !plDoc.m_blRemovePileCap && (plDoc.m_dbPierHeight > 0 || plDoc.m_blFixedHead) && plDoc.m_ElePileCapLink != null)
+            {
+                fp.Write("# pile cap\n");
+                for (int i = 0; i < plDoc.m_ElePileCapLink.GetLength(0); i++)
+                {
+                    int b1 = plDoc.m_ElePileCapLink[i, 0];
+                    int b2 = plDoc.m_ElePileCapLink[i, 1];
+                    if (b1 == b2) continue;
+                    fp.Write("element elasticBeamColumn {0:d} {1:d} {2:d} {3:e6} {4:e6} {5:e6} {6:e6} {7:e6} {8:e6} 2\n",
+                        m_intEleTagCapLink + numCapLinks, BeamTag(b1), BeamTag(b2), A, E * k, G * k, J, Iy, Iz);
+                    numCapLinks++;
+                }
+            }
+
+            // pier
+            m_intEleTagPier = m_intEleTagCapLink + numCapLinks;
+            if (m_intPierNodeTags.Length > 1)
+            {
+                fp.Write("# pier\n");
+                for (int j = 0; j < plDoc.m_intNumPierBeamElements; j++)
+                {
+                    WriteBeamElement(fp, m_intEleTagPier + j, BeamTag(plDoc.m_intPierEles[j, 0]), BeamTag(plDoc.m_intPierEles[j, 1]),
+                        1, E, G, A, Iy, Iz, J, rhoA, nint);
+                }
+            }
+
+            // head and base conditions
+            int headNode = MeshNodeTag(plDoc.m_intPointLoadNode);
+            if (plDoc.m_blPileGroup)
+            {
+                if (plDoc.m_blNoRotationX || plDoc.m_blNoRotationY)
+                {
+                    fp.Write("fix {0:d} 0 0 0 {1:d} {2:d} 0\n", headNode, plDoc.m_blNoRotationX ? 1 : 0, plDoc.m_blNoRotationY ? 1 : 0);
+                }
+            }
+            else if (plDoc.m_blFixedHead)
+            {
+                fp.Write("fix {0:d} 0 0 0 1 1 0\n", headNode);
+            }
+
+            if (plDoc.m_blFlexiblePileBaseX || plDoc.m_blFlexiblePileBaseY)
+            {
+                fp.Write("# rotational springs at the pile base\n");
+                int perPile = m_intPileNodeTags.Length / Math.Max(plDoc.m_blPileGroup ? plDoc.m_intNumPilesInMesh : 1, 1);
+                int numPiles = plDoc.m_blPileGroup ? plDoc.m_intNumPilesInMesh : 1;
+                int springTag = m_intEleTagPier + plDoc.m_intNumPierBeamElements + 1;
+                int springNode = plDoc.m_intNumnp + m_intBeamTagOffset + plDoc.m_intNumBeamNodes + 1;
+                fp.Write("uniaxialMaterial Elastic 901 {0:e6}\n", plDoc.m_dbPileBaseRotationX * m_dbFMoment);
+                fp.Write("uniaxialMaterial Elastic 902 {0:e6}\n", plDoc.m_dbPileBaseRotationY * m_dbFMoment);
+                for (int p = 0; p < numPiles; p++)
+                {
+                    int baseNode = m_intPileNodeTags[p * perPile];
+                    fp.Write("node {0:d} [nodeCoord {1:d} 1] [nodeCoord {1:d} 2] [nodeCoord {1:d} 3]\n", springNode, baseNode);
+                    fp.Write("fix {0:d} 1 1 1 1 1 1\n", springNode);
+                    string mats = "", dirs = "";
+                    if (plDoc.m_blFlexiblePileBaseX) { mats += " 901"; dirs += " 4"; }
+                    if (plDoc.m_blFlexiblePileBaseY) { mats += " 902"; dirs += " 5"; }
+                    fp.Write("element zeroLength {0:d} {1:d} {2:d} -mat{3} -dir{4}\n", springTag, springNode, baseNode, mats, dirs);
+                    springTag++;
+                    springNode++;
+                }
+            }
+            fp.Write("\n");
+        }
+
+        private void WriteBeamElement(StreamWriter fp, int tag, int n1, int n2, int transf, double E, double G, double A,
+            double Iy, double Iz, double J, double rhoA, int nint)
+        {
+            if (plDoc.m_blLinearPile)
+            {
+                fp.Write("element elasticBeamColumn {0:d} {1:d} {2:d} {3:e6} {4:e6} {5:e6} {6:e6} {7:e6} {8:e6} {9:d} -mass {10:e6}\n",
+                    tag, n1, n2, A, E, G, J, Iy, Iz, transf, rhoA);
+            }
+            else if (plDoc.m_intBeamElementType == 0)
+            {
+                fp.Write("element dispBeamColumn {0:d} {1:d} {2:d} {3:d} 1 {4:d} -mass {5:e6}\n", tag, n1, n2, nint, transf, rhoA);
+            }
+            else
+            {
+                fp.Write("element forceBeamColumn {0:d} {1:d} {2:d} {3:d} 1 {4:d} -mass {5:e6}\n", tag, n1, n2, nint, transf, rhoA);
+            }
+        }
+
+        #endregion
+
+        #region recorders
+
+        // node lists that the recorders use
+        private void WriteRecorderLists(StreamWriter fp, bool blPile)
+        {
+            int nc = NumCornerNodes();
+            int nint = NintNodes();
+
+            fp.Write("# node lists for the recorders\n");
+            fp.Write("set soilNodes {}\n");
+            fp.Write("for {{set i 1}} {{$i <= {0:d}}} {{incr i}} {{lappend soilNodes $i}}\n", nint);
+            fp.Write("set cornerNodes {}\n");
+            fp.Write("for {{set i 1}} {{$i <= {0:d}}} {{incr i}} {{lappend cornerNodes $i}}\n", nc);
+            fp.Write("set pileNodes {");
+            if (blPile)
+            {
+                for (int i = 0; i < m_intPileNodeTags.Length; i++) fp.Write(" {0:d}", m_intPileNodeTags[i]);
+                for (int i = 0; i < m_intPierNodeTags.Length; i++) fp.Write(" {0:d}", m_intPierNodeTags[i]);
+            }
+            fp.Write(" }\n");
+            fp.Write("set pileOnlyNodes {");
+            if (blPile)
+            {
+                for (int i = 0; i < m_intPileNodeTags.Length; i++) fp.Write(" {0:d}", m_intPileNodeTags[i]);
+            }
+            fp.Write(" }\n");
+            fp.Write("set allNodes [concat $soilNodes $pileNodes]\n\n");
+        }
+
+        // number of soil nodes the output side reads (corner nodes, plus the middle nodes when shown)
+        private int NintNodes()
+        {
+            int n = NumCornerNodes();
+            if (plDoc.m_intElement94 == 1 && plDoc.m_blShowMiddleNodes)
+                n += NumMiddleNodes();
+            return n;
+        }
+
+        // number of integration points (stress files .sts1 ...) the output side reads
+        private int NumStressPoints()
+        {
+            if (plDoc.m_intElement94 == 1 && plDoc.m_blShowMiddleNodes)
+                return 27;
+            return plDoc.m_intNint;
+        }
+
+        // gravity recorders: sfx "0" (soil only, .dg0 .pg0 .sNg0 .strNg0) or "" (with the pile, .dg .pg .sNg .strNg .pileforceg .linkforceg)
+        private void WriteGravityRecorders(StreamWriter fp, bool blPile, string sfx)
+        {
+            string nodes = (sfx.Length > 0 || !blPile) ? "$soilNodes" : "$allNodes";
+            fp.Write("recorder Node -file $name.dg{0} -time -node {{*}}{1} -dof 1 2 3 disp\n", sfx, nodes);
+            if (m_blUP)
+                fp.Write("recorder Node -file $name.pg{0} -time -node {{*}}$cornerNodes -dof 4 vel\n", sfx);
+            int np = NumStressPoints();
+            for (int l = 1; l <= np; l++)
+            {
+                fp.Write("recorder Element -file $name.s{0:d}g{1} -time -eleRange 1 {2:d} material {0:d} stress\n", l, sfx, m_intNumSoilEles);
+                fp.Write("recorder Element -file $name.str{0:d}g{1} -time -eleRange 1 {2:d} material {0:d} strain\n", l, sfx, m_intNumSoilEles);
+            }
+            if (sfx.Length == 0 && blPile)
+            {
+                if (plDoc.m_intNumPileEles > 0)
+                    fp.Write("recorder Element -file $name.pileforceg -time -eleRange {0:d} {1:d} globalForce\n",
+                        m_intEleTagPile, m_intEleTagPile + plDoc.m_intNumPileEles - 1);
+                if (plDoc.m_intNumLinkEles > 0)
+                    fp.Write("recorder Element -file $name.linkforceg -time -eleRange {0:d} {1:d} globalForce\n",
+                        m_intEleTagLink, m_intEleTagLink + plDoc.m_intNumLinkEles - 1);
+                if (plDoc.m_intFEAType == 3)
+                {
+                    fp.Write("recorder Node -file $name.coldispg -time -node {0:d} -dof 1 2 3 4 5 6 disp\n", MeshNodeTag(plDoc.m_intPointLoadNode));
+                    fp.Write("recorder Node -file $name.abutdg -time -node {0} -dof 1 2 3 disp\n", AbutNodes());
+                }
+            }
+        }
+
+        // pile head, pile at the ground surface, pile base; free field at the ground surface and at the base
+        private string AbutNodes()
+        {
+            int head = MeshNodeTag(plDoc.m_intPointLoadNode);
+            int surf = MeshNodeTag(plDoc.m_intPileNodeAtSurface);
+            int bas = m_intPileNodeTags[0];
+            int nLoc = plDoc.m_intNumOutLocations;
+            int ffSurf = plDoc.m_intOutNodes[nLoc - 1, 0];
+            int ffBase = plDoc.m_intOutNodes[nLoc - 1, plDoc.m_intNumOutNodes - 1];
+            return String.Format("{0:d} {1:d} {2:d} {3:d} {4:d} {4:d}", head, surf, bas, ffSurf, ffBase);
+        }
+
+        // recorders of the analysis stage, read by AnalysisRead.ReadOpenSeesOutputFiles and ReadMultiMotionOutput
+        private void WriteOutputRecorders(StreamWriter fp, bool blPile, string dT)
+        {
+            fp.Write("# recorders\n");
+            fp.Write("recorder Node -file $name.tim -time{0} -node 1 -dof 1 disp\n", dT);
+            if (plDoc.m_blIncludeSoilDisplacement)
+                fp.Write("recorder Node -file $name.dsp -time{0} -node {{*}}$allNodes -dof 1 2 3 disp\n", dT);
+            if (plDoc.m_blIncludeSoilAcceleration)
+                fp.Write("recorder Node -file $name.acc -time{0} -node {{*}}$soilNodes -dof 1 2 3 accel\n", dT);
+            if (plDoc.m_blIncludePorePressure && m_blUP)
+                fp.Write("recorder Node -file $name.pwp -time{0} -node {{*}}$cornerNodes -dof 4 vel\n", dT);
+            int np = NumStressPoints();
+            for (int l = 1; l <= np; l++)
+            {
+                if (plDoc.m_blIncludeSoilStress)
+                    fp.Write("recorder Element -file $name.sts{0:d} -time{1} -eleRange 1 {2:d} material {0:d} stress\n", l, dT, m_intNumSoilEles);
+                if (plDoc.m_blIncludeSoilStrain && plDoc.m_blOutputStrains)
+                    fp.Write("recorder Element -file $name.str{0:d} -time{1} -eleRange 1 {2:d} material {0:d} strain\n", l, dT, m_intNumSoilEles);
+            }
+            if (blPile && plDoc.m_intNumPileEles > 0)
+            {
+                string pileEles = String.Format("-eleRange {0:d} {1:d}", m_intEleTagPile, m_intEleTagPile + plDoc.m_intNumPileEles - 1);
+                fp.Write("recorder Node -file $name.piledisp -time{0} -node {{*}}$pileOnlyNodes -dof 1 2 3 4 5 6 disp\n", dT);
+                fp.Write("recorder Node -file $name.pileacc -time{0} -node {{*}}$pileOnlyNodes -dof 1 2 3 accel\n", dT);
+                fp.Write("recorder Element -file $name.pileforce -time{0} {1} globalForce\n", dT, pileEles);
+                if (!plDoc.m_blLinearPile && plDoc.m_intBeamElementType != 0)
+                {
+                    int ns = Math.Max(Math.Max(plDoc.m_intNumIntPointsPile, plDoc.m_intBeamSectionNint), 2);
+                    for (int l = 1; l <= ns; l++)
+                    {
+                        fp.Write("recorder Element -file $name.for{0:d} -time{1} {2} section {0:d} force\n", l, dT, pileEles);
+                        fp.Write("recorder Element -file $name.def{0:d} -time{1} {2} section {0:d} deformation\n", l, dT, pileEles);
+                    }
+                }
+                if (plDoc.m_intNumLinkEles > 0)
+                {
+                    fp.Write("recorder Node -file $name.linkdisp -time{0} -node", dT);
+                    for (int i = 0; i < plDoc.m_intNumLinkEles; i++) fp.Write(" {0:d}", BeamTag(plDoc.m_intLinkEles[i, 1]));
+                    fp.Write(" -dof 1 2 3 disp\n");
+                    fp.Write("recorder Element -file $name.linkforce -time{0} -eleRange {1:d} {2:d} globalForce\n", dT,
+                        m_intEleTagLink, m_intEleTagLink + plDoc.m_intNumLinkEles - 1);
+                }
+                if (plDoc.m_intFEAType == 3)
+                {
+                    int head = MeshNodeTag(plDoc.m_intPointLoadNode);
+                    fp.Write("recorder Node -file $name.coldisp -time{0} -node {1:d} -dof 1 2 3 4 5 6 disp\n", dT, head);
+                    fp.Write("recorder Node -file $name.colacc -time{0} -node {1:d} -dof 1 2 3 accel\n", dT, head);
+                    fp.Write("recorder Node -file $name.abutdsp -time{0} -node {1} -dof 1 2 3 disp\n", dT, AbutNodes());
+                }
+            }
+            fp.Write("\n");
+        }
+
+        #endregion
+
+        #region stages
+
+        private void WriteSolver(StreamWriter fp, double tol, int maxIter, string system, string algorithm)
+        {
+            string constraints = "Transformation";
+            if (plDoc.m_intOpenSees_constraints == 1)
+                constraints = String.Format("Penalty {0:e} {1:e}", plDoc.m_dbOpenSees_alphaSP, plDoc.m_dbOpenSees_alphaMP);
+            else if (plDoc.m_intOpenSees_constraints == 2)
+                constraints = String.Format("Lagrange {0:e} {1:e}", plDoc.m_dbOpenSees_alphaSP, plDoc.m_dbOpenSees_alphaMP);
+            fp.Write("constraints {0}\n", constraints);
+            fp.Write("numberer {0}\n", plDoc.m_intOpenSees_numberer == 0 ? "Plain" : "RCM");
+            fp.Write("system {0}\n", system);
+            string test = "NormDispIncr";
+            if (plDoc.m_intOpenSees_test == 1) test = "NormUnbalance";
+            else if (plDoc.m_intOpenSees_test == 2) test = "EnergyIncr";
+            fp.Write("test {0} {1:g} {2:d} 0\n", test, tol, maxIter);
+            fp.Write("algorithm {0}\n", algorithm);
+        }
+
+        private string SystemString()
+        {
+            string s = plDoc.m_strOpenSeesSystem;
+            if (s == null || s.Trim().Length == 0) s = "SparseGeneral";
+            if (plDoc.m_strOpenSeesSystemParams != null && plDoc.m_strOpenSeesSystemParams.Trim().Length > 0)
+                s += " " + plDoc.m_strOpenSeesSystemParams.Trim();
+            return s;
+        }
+
+        private string AlgorithmString()
+        {
+            string s = plDoc.m_strOpenSeesAlgorithm;
+            if (s == null || s.Trim().Length == 0) s = "ModifiedNewton";
+            if (plDoc.m_strOpenSeesAlgorithmParams != null && plDoc.m_strOpenSeesAlgorithmParams.Trim().Length > 0)
+                s += " " + plDoc.m_strOpenSeesAlgorithmParams.Trim();
+            return s;
+        }
+
+        private void WriteMaterialStage(StreamWriter fp, int stage)
+        {
+            bool[] used = new bool[105];
+            for (int i = 0; i < m_intNumSoilEles; i++)
+            {
+                int id = SoilMaterialID(i);
+                if (id >= 1 && id <= 104) used[id] = true;
+            }
+            if (plDoc.m_blGlobalElasticMat)
+                return;
+            for (int id = 1; id <= 104; id++)
+            {
+                if (used[id])
+                    fp.Write("updateMaterialStage -material {0:d} -stage {1:d}\n", id, stage);
+            }
+        }
+
+        // gravity stages: run 1 elastic soil, (horizontal gravity), run 2 soil gravity, run 3 pile added
+        private void WriteGravityStages(StreamWriter fp, bool blPile, int num)
+        {
+            int at = OSParamIndex();
+            int totalRunNo = GetTotalRunNumber(blPile);
+            int runNo = 1;
+            double gamma = 5.0 / 6.0;
+
+            fp.Write("#############################################################\n");
+            fp.Write("# GRAVITY APPLICATION (elastic behavior)\n");
+            WriteMaterialStage(fp, 0);
+            if (plDoc.m_blFixedVertGrav && !plDoc.m_blFixedVert)
+            {
+                fp.Write("foreach n $gravVertFixNodes {fix $n 0 0 1" + (m_blUP ? " 0" : "") + "}\n");
+            }
+            WriteSolver(fp, plDoc.m_dbOStestTol1[at], plDoc.m_intOStestNumIter1[at], SystemString(), AlgorithmString());
+            fp.Write("integrator Newmark {0:g} [expr pow({0:g}+0.5, 2)/4]\n", gamma);
+            fp.Write("analysis Transient\n\n");
+
+            WriteGravityRecorders(fp, blPile, "0");
+            WriteAnalyzeSteps(fp, TraceRunNumber(runNo, totalRunNo), plDoc.m_intOSanalyzeNum1[at], plDoc.m_dbOStestDt1[at]);
+            fp.Write("puts \"Run {0:d} done.\"\n\n", runNo);
+            runNo++;
+
+            if (HasHorizontalGravity())
+            {
+                double ang = plDoc.m_dbModelInclination * Math.PI / 180.0;
+                fp.Write("# horizontal gravity due to the model inclination\n");
+                fp.Write("timeSeries Constant 10 -factor {0:e6}\n", -m_dbG * Math.Sin(ang));
+                fp.Write("pattern UniformExcitation 10 1 -accel 10\n");
+                WriteAnalyzeSteps(fp, TraceRunNumber(runNo, totalRunNo), plDoc.m_intOSanalyzeNum_HoriGrav1 + plDoc.m_intOSanalyzeNum_HoriGrav2,
+                    plDoc.m_dbOStestDt_HoriGrav);
+                fp.Write("puts \"Run {0:d} done.\"\n\n", runNo);
+                runNo++;
+            }
+
+            fp.Write("# soil gravity ({0})\n", plDoc.m_intAnalysisType == 1 ? "nonlinear" : "linearly elastic");
+            if (plDoc.m_intAnalysisType == 1)
+            {
+                WriteMaterialStage(fp, 1);
+            }
+            WriteAnalyzeSteps(fp, TraceRunNumber(runNo, totalRunNo), plDoc.m_intOSanalyzeNum2[at], plDoc.m_dbOStestDt2[at]);
+            fp.Write("puts \"Run {0:d} done.\"\n\n", runNo);
+            runNo++;
+
+            if (blPile)
+            {
+                fp.Write("#############################################################\n");
+                fp.Write("# GRAVITY APPLICATION (adding pile structure)\n");
+                fp.Write("remove recorders\n");
+                WritePileElements(fp);
+                fp.Write("wipeAnalysis\n");
+                WriteSolver(fp, plDoc.m_dbOStestTol3[at], plDoc.m_intOStestNumIter3[at], SystemString(), AlgorithmString());
+                fp.Write("integrator Newmark {0:g} [expr pow({0:g}+0.5, 2)/4]\n", gamma);
+                fp.Write("analysis Transient\n\n");
+                WriteGravityRecorders(fp, blPile, "");
+                WriteAnalyzeSteps(fp, TraceRunNumber(runNo, totalRunNo), plDoc.m_intOSanalyzeNum3[at], plDoc.m_dbOStestDt3[at]);
+                fp.Write("puts \"Run {0:d} done.\"\n\n", runNo);
+            }
+            else
+            {
+                fp.Write("remove recorders\n");
+            }
+
+            if (plDoc.m_blFixedVertGrav && !plDoc.m_blFixedVert)
+            {
+                fp.Write("foreach n $gravVertFixNodes {remove sp $n 3}\n");
+            }
+        }
+
+        // the index of the m_intOSanalyzeNum.../m_dbOStest... arrays: the soil material's analysis type,
+        // or the slot that holds the values when that one was never set
+        private int OSParamIndex()
+        {
+            int at = plDoc.m_intAnalysisType;
+            if (at < 0 || at >= plDoc.m_intOSanalyzeNum1.Length || plDoc.m_intOSanalyzeNum1[at] <= 0 || plDoc.m_dbOStestTol1[at] <= 0)
+            {
+                for (int i = 0; i < plDoc.m_intOSanalyzeNum1.Length; i++)
+                {
+                    if (plDoc.m_intOSanalyzeNum1[i] > 0 && plDoc.m_dbOStestTol1[i] > 0)
+                    {
+                        at = i;
+                        break;
+                    }
+                }
+            }
+            return at;
+        }
+
+        private void WriteAnalyzeSteps(StreamWriter fp, int runNo, int nSteps, double dt)
+        {
+            if (nSteps < 1) nSteps = 1;
+            fp.Write("traceRun {0:d} {1:g}\n", runNo, nSteps);
+            fp.Write("for {{set i 1}} {{$i <= {0:d}}} {{incr i}} {{\n", nSteps);
+            fp.Write("    set ok [analyze 1 {0:g}]\n", dt);
+            fp.Write("    if {$ok != 0} { return $ok }\n");
+            fp.Write("    traceCurr $i\n");
+            fp.Write("}\n");
+        }
+
+        private void WriteModalStage(StreamWriter fp, bool blPile, int totalRunNo)
+        {
+            int n = plDoc.m_intNumberOfNaturalFrequencies;
+            fp.Write("# eigenvalue analysis\n");
+            fp.Write("traceRun {0:d} 1\n", TraceRunNumber(totalRunNo, totalRunNo));
+            for (int i = 1; i <= n; i++)
+            {
+                fp.Write("recorder Node -file $name.eig{0:d} -node {{*}}$allNodes -dof 1 2 3 \"eigen {0:d}\"\n", i);
+            }
+            fp.Write("set lambda [eigen {0:d}]\n", n);
+            fp.Write("set fileId [open $name.frq \"w\"]\n");
+            fp.Write("foreach lam $lambda {puts $fileId $lam}\n");
+            fp.Write("close $fileId\n");
+            fp.Write("record\n");
+            fp.Write("traceCurr 1\n");
+        }
+
+        private void WriteRayleigh(StreamWriter fp)
+        {
+            double am = plDoc.m_dbAm, ak = plDoc.m_dbAk;
+            if (plDoc.m_blByDampingRatios)
+            {
+                double w1 = 2.0 * Math.PI * plDoc.m_dbFrequency1;
+                double w2 = 2.0 * Math.PI * plDoc.m_dbFrequency2;
+                double z1 = plDoc.m_dbDampingratio1 / 100.0, z2 = plDoc.m_dbDampingratio2 / 100.0;
+                if (Math.Abs(w2 * w2 - w1 * w1) > 1e-12)
+                {
+                    am = 2.0 * w1 * w2 * (z1 * w2 - z2 * w1) / (w2 * w2 - w1 * w1);
+                    ak = 2.0 * (z2 * w2 - z1 * w1) / (w2 * w2 - w1 * w1);
+                }
+            }
+            if (plDoc.m_intDampingType == 1)
+            {
+                // Luco damping: one ratio over the frequency range
+                double w1 = 2.0 * Math.PI * plDoc.m_dbFrequency1;
+                double w2 = 2.0 * Math.PI * plDoc.m_dbFrequency2;
+                am = 2.0 * plDoc.m_dbDampingRatio * w1 * w2 / (w1 + w2);
+                ak = 2.0 * plDoc.m_dbDampingRatio / (w1 + w2);
+            }
+            // stiffness proportional part on the initial, current or last committed tangent
+            if (plDoc.m_intTangentType == 1)
+                fp.Write("rayleigh {0:e6} {1:e6} 0.0 0.0\n", am, ak);
+            else if (plDoc.m_intTangentType == 2)
+                fp.Write("rayleigh {0:e6} 0.0 0.0 {1:e6}\n", am, ak);
+            else
+                fp.Write("rayleigh {0:e6} 0.0 {1:e6} 0.0\n", am, ak);
+        }
+
+        private void WriteTransientLoop(StreamWriter fp, int runNo, double dt, double totalTime, bool blStopFile)
+        {
+            fp.Write("traceRun {0:d} {1:g}\n", runNo, totalTime);
+            fp.Write("set dt {0:g}\n", dt);
+            fp.Write("set nSteps [expr int({0:g}/$dt + 0.5)]\n", totalTime);
+            fp.Write("set startT [clock seconds]\n");
+            fp.Write("for {set i 1} {$i <= $nSteps} {incr i} {\n");
+            fp.Write("    set ok [analyze 1 $dt]\n");
+            fp.Write("    if {$ok != 0} {\n");
+            fp.Write("        set ok [analyze 4 [expr $dt/4.0]]\n");
+            fp.Write("        if {$ok != 0} { break }\n");
+            fp.Write("    }\n");
+            fp.Write("    traceCurr [getTime]\n");
+            if (blStopFile)
+            {
+                fp.Write("    if {[file exists $tracefnameStop]} { break }\n");
+            }
+            fp.Write("}\n");
+            fp.Write("set endT [clock seconds]\n");
+            fp.Write("puts \"Execution time: [expr $endT-$startT] seconds.\"\n");
+        }
+
+        private void WriteDynamicAnalysis(StreamWriter fp)
+        {
+            fp.Write("wipeAnalysis\n");
+            WriteSolver(fp, plDoc.m_dbOStestTol4[OSParamIndex()], plDoc.m_intOStestNumIter4[OSParamIndex()], SystemString(), AlgorithmString());
+            double gamma = plDoc.m_dbOpenSees_gamma;
+            fp.Write("integrator Newmark {0:g} [expr pow({0:g}+0.5, 2)/4]\n", gamma);
+            WriteRayleigh(fp);
+            fp.Write("analysis Transient\n\n");
+        }
+
+        private string OutputDT(double dt)
+        {
+            if (plDoc.m_intOutputInterval > 1)
+                return String.Format(" -dT {0:g}", dt * plDoc.m_intOutputInterval);
+            return "";
+        }
+
+        private void WriteBaseShakingStage(StreamWriter fp, int num, int totalRunNo)
+        {
+            double dt, totalTime;
+            bool[] dirOn = new bool[3];
+            double[] scale = new double[3];
+            string[] sfx = { "", "Y", "Z" };
+
+            if (plDoc.m_intFEAType == 3)
+            {
+                dt = plDoc.m_dbMultiMotion_TimeStep;
+                double motionDt = plDoc.m_dbMultiMotionMotion_timeStep[num];
+                int startmnum = (int)(plDoc.m_dbComputeStartTime / motionDt + 0.5);
+                double duration = (plDoc.m_intMultiMotionMotion_numOfPoints[num] - startmnum) * motionDt;
+                if (plDoc.m_intMultiMotion_ComputeResponseType == 1)
+                    totalTime = plDoc.m_dbMultiMotion_TotalTime;
+                else
+                    totalTime = duration + plDoc.m_dbMultiMotion_FreeVibrationDuration;
+                dirOn[0] = true; dirOn[1] = true; dirOn[2] = true;
+            }
+            else
+            {
+                dt = plDoc.m_dbComputationTimeStep;
+                dirOn[0] = plDoc.m_blInputMotionX; dirOn[1] = plDoc.m_blInputMotionY; dirOn[2] = plDoc.m_blInputMotionZ;
+                totalTime = m_dbMotionDuration + plDoc.m_dbFreeVibrationDuration;
+            }
+            scale[0] = plDoc.m_dbScaleFactor; scale[1] = plDoc.m_dbScaleFactorY; scale[2] = plDoc.m_dbScaleFactorZ;
+
+            // the output recorders were written before, re-write them with the output interval
+            string dT = OutputDT(dt);
+            if (dT.Length > 0)
+            {
+                fp.Write("remove recorders\n");
+                WriteOutputRecorders(fp, !plDoc.m_blRemovePileAndRigidLinks && !plDoc.m_blShearBeamAnalysis, dT);
+            }
+
+            fp.Write("# base shaking\n");
+            for (int d = 0; d < 3; d++)
+            {
+                if (!dirOn[d]) continue;
+                if (plDoc.m_intBedrock > 0)
+                {
+                    // elastic bedrock: the input (upward) motion is a force rho*Vs*A*velocity on the base nodes
+                    fp.Write("timeSeries Path {0:d} -time {{", 20 + d);
+                    WriteFileValues(fp, "acc_time" + sfx[d] + ".txt");
+                    fp.Write("}} -values {{");
+                    WriteFileValues(fp, "vel_value" + sfx[d] + ".txt");
+                    fp.Write("}} -factor {0:e6}\n", scale[d] * (m_dbFL / (plDoc.m_intUnit == 1 ? 0.3048 : 1.0)));
+                    if (d < 2)
+                    {
+                        fp.Write("pattern Plain {0:d} {1:d} {{\n", 20 + d, 20 + d);
+                        for (int k = 0; k < plDoc.m_intNumBaseDashpotEles; k++)
+                        {
+                            double c = plDoc.m_dbBaseDashpotArea[k] * m_dbFL * m_dbFL;
+                            int node = plDoc.m_intBaseDashpotEles[k, 2];
+                            if (d == 0)
+                                fp.Write("    load {0:d} [expr 2.0*$rockDen*$rockVs*{1:e6}] 0.0 0.0{2}\n", node, c, IsUpNode(node) ? " 0.0" : "");
+                            else
+                                fp.Write("    load {0:d} 0.0 [expr 2.0*$rockDen*$rockVs*{1:e6}] 0.0{2}\n", node, c, IsUpNode(node) ? " 0.0" : "");
+                        }
+                        fp.Write("}\n");
+                    }
+                }
+                else
+                {
+                    fp.Write("timeSeries Path {0:d} -filePath acc_value{1}.txt -fileTime acc_time{1}.txt -factor [expr {2:e6}*$accGravity]\n",
+                        20 + d, sfx[d], scale[d]);
+                    fp.Write("pattern UniformExcitation {0:d} {1:d} -accel {0:d}\n", 20 + d, d + 1);
+                }
+            }
+            fp.Write("\n");
+
+            if (plDoc.m_intAnalysisType == 1)
+            {
+                WriteMaterialStage(fp, 1);
+            }
+            WriteDynamicAnalysis(fp);
+            WriteTransientLoop(fp, TraceRunNumber(totalRunNo, totalRunNo), dt, totalTime, true);
+        }
+
+        private bool IsUpNode(int node)
+        {
+            return m_blUP && node <= NumCornerNodes();
+        }
+
+        private void WriteFileValues(StreamWriter fp, string file)
+        {
+            string[] lines;
+            try
+            {
+                lines = File.ReadAllLines(file);
+            }
+            catch
+            {
+                return;
+            }
+            foreach (string s in lines)
+            {
+                if (s.Trim().Length > 0) fp.Write(" {0}", s.Trim());
+            }
+        }
+
+        #endregion
+
+        #region pushover
+
+        // the factor history of the pushover in units of the increment (force or displacement per step)
+        private double[] PushoverFactors(out double dtLoad)
+        {
+            dtLoad = 1.0;
+            int i, n;
+            double[] f;
+
+            if (plDoc.m_intPushoverType == 2)
+            {
+                // U-Push factors
+                double[] arr = null;
+                n = 0;
+                if (!plDoc.ConvertStringToNumbers(plDoc.m_strUPushInfo, 1, ref n, ref arr) || n <= 0)
+                {
+                    return new double[] { 0.0, 1.0 };
+                }
+                f = new double[n + 1];
+                f[0] = 0.0;
+                for (i = 0; i < n; i++) f[i + 1] = arr[i];
+                if (plDoc.m_blDynamicPushover) dtLoad = plDoc.m_dbDynamicPushoverDuration / n;
+                return f;
+            }
+
+            if (plDoc.m_intPushoverType == 1 && !plDoc.m_blDynamicPushover)
+            {
+                // cyclic: each cycle goes up a quarter, down a half and up a quarter of its steps
+                int total = (int)(plDoc.m_dbTotalLoadingTime + 0.5);
+                System.Collections.Generic.List<double> lst = new System.Collections.Generic.List<double>();
+                lst.Add(0.0);
+                double v = 0.0;
+                int cycle = 0;
+                while (lst.Count <= total)
+                {
+                    int steps = plDoc.m_intNumberOfStepsPerCycle + cycle * plDoc.m_intNumberOfIncreasingStepsPerCycle;
+                    if (steps < 4) steps = 4;
+                    int q = steps / 4;
+                    for (i = 0; i < q && lst.Count <= total; i++) { v += 1.0; lst.Add(v); }
+                    for (i = 0; i < 2 * q && lst.Count <= total; i++) { v -= 1.0; lst.Add(v); }
+                    for (i = 0; i < q && lst.Count <= total; i++) { v += 1.0; lst.Add(v); }
+                    cycle++;
+                }
+                return lst.ToArray();
+            }
+
+            if (plDoc.m_blDynamicPushover)
+            {
+                dtLoad = plDoc.m_dbDynamicPushoverTimeStep;
+                n = (int)(plDoc.m_dbDynamicTotalComputeTime / dtLoad + 0.5);
+                f = new double[n + 1];
+                for (i = 0; i <= n; i++)
+                {
+                    double t = i * dtLoad;
+                    if (plDoc.m_intPushoverType == 1)
+                    {
+                        // sine wave with increasing amplitude
+                        if (t <= plDoc.m_dbSineWaveDuration)
+                            f[i] = (1.0 + plDoc.m_dbSineWaveSlope * t) * Math.Sin(2.0 * Math.PI * plDoc.m_dbSineWaveFrequency * t);
+                        else if (plDoc.m_intLoadingAfterward == 0)
+                            f[i] = f[i - 1];
+                        else
+                            f[i] = 0.0;
+                    }
+                    else
+                    {
+                        // monotonic over the loading duration
+                        double tl = Math.Min(t, plDoc.m_dbDynamicPushoverDuration);
+                        f[i] = tl / dtLoad;
+                    }
+                }
+                return f;
+            }
+
+            // static monotonic
+            n = (int)(plDoc.m_dbTotalLoadingTime + 0.5);
+            f = new double[n + 1];
+            for (i = 0; i <= n; i++) f[i] = i;
+            return f;
+        }
+
+        // pile nodes that take the pushover and their factors
+        private void PushoverNodes(out int[] nodes, out double[] factors)
+        {
+            int head = MeshNodeTag(plDoc.m_intPointLoadNode);
+            if (plDoc.m_intAppliedLocation == 0 || m_intPileNodeTags == null || m_intPileNodeTags.Length == 0)
+            {
+                nodes = new int[] { head };
+                factors = new double[] { 1.0 };
+                return;
+            }
+
+            int perPile = NumPileElesPerPile() + 1;
+            double[] prof = null;
+            int np = 0;
+            if (plDoc.m_intAppliedLocation == 2)
+            {
+                plDoc.ConvertStringToNumbers(plDoc.m_strPushoverProfile, 2, ref np, ref prof);
+            }
+            System.Collections.Generic.List<int> lstN = new System.Collections.Generic.List<int>();
+            System.Collections.Generic.List<double> lstF = new System.Collections.Generic.List<double>();
+            double topZ = plDoc.m_dbPileHeightAboveSurface;
+            for (int j = 0; j < perPile && j < m_intPileNodeTags.Length; j++)
+            {
+                int beamIdx = m_intPileNodeTags[j] - plDoc.m_intNumnp - m_intBeamTagOffset - 1;
+                double depth = topZ - plDoc.m_dbBeamCoor[beamIdx, 2];
+                double fac = 0.0;
+                if (plDoc.m_intAppliedLocation == 1)
+                {
+                    if (depth <= plDoc.m_dbDistributionLength + 1e-9) fac = 1.0;
+                }
+                else if (np > 0)
+                {
+                    double[] x = new double[np];
+                    double[] y = new double[np];
+                    for (int k = 0; k < np; k++) { x[k] = prof[k * 2]; y[k] = prof[k * 2 + 1]; }
+                    fac = plDoc.Interp(x, y, depth, np);
+                }
+                if (fac != 0.0)
+                {
+                    lstN.Add(m_intPileNodeTags[j]);
+                    lstF.Add(fac);
+                }
+            }
+            nodes = lstN.ToArray();
+            factors = lstF.ToArray();
+        }
+
+        private void WritePushoverStage(StreamWriter fp, bool blPile, int totalRunNo)
+        {
+            double dtLoad;
+            double[] f = PushoverFactors(out dtLoad);
+            int[] nodes;
+            double[] factors;
+            PushoverNodes(out nodes, out factors);
+
+            fp.Write("# pushover\n");
+            fp.Write("timeSeries Path 30 -dt {0:g} -values {{", dtLoad);
+            for (int i = 0; i < f.Length; i++) fp.Write(" {0:g}", f[i]);
+            fp.Write(" }\n");
+            fp.Write("pattern Plain 30 30 {\n");
+            for (int i = 0; i < nodes.Length; i++)
+            {
+                if (plDoc.m_blForceBasedPushover)
+                {
+                    fp.Write("    load {0:d} {1:e6} {2:e6} {3:e6} {4:e6} {5:e6} {6:e6}\n", nodes[i],
+                        plDoc.m_dbForceX * m_dbFForce * factors[i], plDoc.m_dbForceY * m_dbFForce * factors[i],
+                        plDoc.m_dbForceZ * m_dbFForce * factors[i], plDoc.m_dbMomentX * m_dbFMoment * factors[i],
+                        plDoc.m_dbMomentY * m_dbFMoment * factors[i], plDoc.m_dbMomentZ * m_dbFMoment * factors[i]);
+                }
+                else
+                {
+                    SpecifyDisp(fp, nodes[i], factors[i]);
+                }
+            }
+            fp.Write("}\n\n");
+
+            double totalTime = (f.Length - 1) * dtLoad;
+            if (plDoc.m_blDynamicPushover)
+            {
+                if (plDoc.m_intAnalysisType == 1) WriteMaterialStage(fp, 1);
+                WriteDynamicAnalysis(fp);
+                WriteTransientLoop(fp, TraceRunNumber(totalRunNo, totalRunNo), plDoc.m_dbDynamicPushoverTimeStep,
+                    plDoc.m_dbDynamicTotalComputeTime, false);
+            }
+            else
+            {
+                if (plDoc.m_intAnalysisType == 1) WriteMaterialStage(fp, 1);
+                fp.Write("wipeAnalysis\n");
+                WriteSolver(fp, plDoc.m_dbOStestTol4[OSParamIndex()], plDoc.m_intOStestNumIter4[OSParamIndex()], SystemString(), AlgorithmString());
+                fp.Write("integrator LoadControl 1\n");
+                fp.Write("analysis Static\n\n");
+                fp.Write("traceRun {0:d} {1:d}\n", TraceRunNumber(totalRunNo, totalRunNo), f.Length - 1);
+                fp.Write("for {{set i 1}} {{$i <= {0:d}}} {{incr i}} {{\n", f.Length - 1);
+                fp.Write("    set ok [analyze 1]\n");
+                fp.Write("    if {$ok != 0} { break }\n");
+                fp.Write("    traceCurr $i\n");
+                fp.Write("}\n");
+            }
+        }
+
+        #endregion
+
+        #region base shaking input motion files
+
+        private double m_dbMotionDuration;
+
+        // acc_time*.txt / acc_value*.txt (and vel_value*.txt for an elastic bedrock) of the three directions
+        private bool CreateBaseShakingMotionFiles()
+        {
+            string[] sfx = { "", "Y", "Z" };
+            bool[] on = { plDoc.m_blInputMotionX, plDoc.m_blInputMotionY, plDoc.m_blInputMotionZ };
+            int[] type = { plDoc.m_intInputMotion, plDoc.m_intInputMotionY, plDoc.m_intInputMotionZ };
+            double[] freq = { plDoc.m_dbFrequency, plDoc.m_dbFrequencyY, plDoc.m_dbFrequencyZ };
+            int[] cycles = { plDoc.m_intNumberOfCycles, plDoc.m_intNumberOfCyclesY, plDoc.m_intNumberOfCyclesZ };
+            string[] cpl = { "cpl1.acc", "cpl1Y.acc", "cpl1Z.acc" };
+            m_dbMotionDuration = 0.0;
+
+            for (int d = 0; d < 3; d++)
+            {
+                if (on[d] && type[d] == 1)
+                {
+                    if (ReadUShake(d) == false) return false;
+                    double last = (d == 0) ? plDoc.m_dbUshakeNstep : ((d == 1) ? plDoc.m_dbUshakeNstepY : plDoc.m_dbUshakeNstepZ);
+                    m_dbMotionDuration = Math.Max(m_dbMotionDuration, last);
+                }
+                else
+                {
+                    StreamWriter sw = null;
+                    try
+                    {
+                        sw = new StreamWriter(cpl[d], false);
+                    }
+                    catch (Exception E)
+                    {
+                        MessageBox.Show(String.Format("Error in writing file: '{0}'", E), "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                        return false;
+                    }
+                    if (on[d] && freq[d] > 0 && cycles[d] > 0)
+                    {
+                        // harmonic base motion (g)
+                        double dur = cycles[d] / freq[d];
+                        double dt = plDoc.m_dbComputationTimeStep;
+                        int n = (int)(dur / dt + 0.5);
+                        sw.WriteLine("{0,10:F6} {1,15:E}", 0.0, 0.0);
+                        for (int i = 1; i <= n; i++)
+                        {
+                            double t = i * dt;
+                            sw.WriteLine("{0,10:F6} {1,15:E}", t, Math.Sin(2.0 * Math.PI * freq[d] * t));
+                        }
+                        m_dbMotionDuration = Math.Max(m_dbMotionDuration, n * dt);
+                    }
+                    else
+                    {
+                        sw.WriteLine("{0,10:F6} {1,15:E}", 0.0, 0.0);
+                        sw.WriteLine("{0,10:F6} {1,15:E}", 1.0e6, 0.0);
+                    }
+                    sw.Close();
+                }
+                if (!plDoc.SplitFile(cpl[d], "acc_time" + sfx[d] + ".txt", "acc_value" + sfx[d] + ".txt", "vel_value" + sfx[d] + ".txt"))
+                {
+                    MessageBox.Show(String.Format("Error in writing file: '{0}'", "acc_time" + sfx[d] + ".txt"), "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        // vel_value*.txt of the motion's acc files (multiple motions on an elastic bedrock), as SplitFile makes them
+        private bool CreateVelocityFiles()
+        {
+            string[] sfx = { "", "Y", "Z" };
+            for (int d = 0; d < 3; d++)
+            {
+                string[] times, accs;
+                try
+                {
+                    times = File.ReadAllLines("acc_time" + sfx[d] + ".txt");
+                    accs = File.ReadAllLines("acc_value" + sfx[d] + ".txt");
+                }
+                catch (Exception E)
+                {
+                    MessageBox.Show(String.Format("Error in reading file: '{0}'", E), "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                    return false;
+                }
+                StreamWriter sw = null;
+                try
+                {
+                    sw = new StreamWriter("vel_value" + sfx[d] + ".txt", false);
+                }
+                catch (Exception E)
+                {
+                    MessageBox.Show(String.Format("Error in writing file: '{0}'", E), "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                    return false;
+                }
+                double t0 = 0.0, a0 = 0.0, vel = 0.0;
+                int n = Math.Min(times.Length, accs.Length);
+                for (int i = 0; i < n; i++)
+                {
+                    if (times[i].Trim().Length == 0 || accs[i].Trim().Length == 0) continue;
+                    double t = Convert.ToDouble(times[i]);
+                    double a = Convert.ToDouble(accs[i]);
+                    vel += (a + a0) * (t - t0) * 9.81 / 2;
+                    t0 = t;
+                    a0 = a;
+                    sw.WriteLine("{0:g}", vel);
+                }
+                sw.Close();
+            }
+            return true;
+        }
+
+        #endregion
+    }
+}
