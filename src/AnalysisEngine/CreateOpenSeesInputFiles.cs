@@ -543,9 +543,13 @@ namespace OpenSeesPL
 
             if (plDoc.m_blGlobalElasticMat)
             {
+                // one elastic material (E, Poisson's ratio from K0) for the whole soil domain: a multi-yield
+                // material that is never switched to its plastic stage, so that its stress output keeps the
+                // 7 columns (6 stresses and the stress ratio) that the output side reads
                 double nu = plDoc.m_dbGlobalK0 / (1.0 + plDoc.m_dbGlobalK0);
-                fp.Write("nDMaterial ElasticIsotropic {0:d} {1:e6} {2:g} {3:e6}\n", id,
-                    plDoc.m_dbGlobalE * m_dbFModulus, nu, rho);
+                double E = plDoc.m_dbGlobalE * m_dbFModulus;
+                fp.Write("nDMaterial PressureIndependMultiYield {0:d} 3 {1:e6} {2:e6} {3:e6} {4:e6} 0.1\n", id,
+                    rho, E / (2.0 * (1.0 + nu)), E / (3.0 * (1.0 - 2.0 * nu)), E);
                 return;
             }
 
@@ -591,14 +595,14 @@ namespace OpenSeesPL
             }
             else if (t == 19 || t == 23)
             {
-                // U-Sand1B (PressureDependMultiYield) and U-Sand2B (PressureDependMultiYield02), given by Vs
+                // U-Sand1B (PressureDependMultiYield) and U-Sand2B (PressureDependMultiYield02), given by Vs:
+                // no phase transformation (85 deg) and no dilatancy, as the single-element test runs them
                 if (t == 19)
                 {
                     fp.Write("nDMaterial PressureDependMultiYield {0:d} 3 {1:e6} {2:e6} {3:e6} {4:g} {5:g} {6:e6} {7:g} \\\n", id,
                         rho, plDoc.m_USand1B_Gmax[loc] * fM, plDoc.m_USand1B_Bmax[loc] * fM, plDoc.m_USand1B_FrictionAngle[loc],
                         plDoc.m_USand1B_Rmax[loc] / 100.0, plDoc.m_USand1B_RefPress[loc] * fP, plDoc.m_USand1B_PressDependCoeff[loc]);
-                    fp.Write("    {0:g} 0.07 0.4 2 {1:e6} 0.01 1 {2:d} \\\n", plDoc.m_USand1B_FrictionAngle[loc] - 6.0,
-                        10.0 * m_dbPa / 101.0, plDoc.m_USand1B_NYS[loc]);
+                    fp.Write("    85 0 0 0 0 0 0 {0:d} \\\n", plDoc.m_USand1B_NYS[loc]);
                     fp.Write("    0.6 0.9 0.02 0.7 {0:g} {1:e6}\n", m_dbPa, plDoc.m_USand1B_Cohesion[loc] * fP);
                 }
                 else
@@ -606,7 +610,7 @@ namespace OpenSeesPL
                     fp.Write("nDMaterial PressureDependMultiYield02 {0:d} 3 {1:e6} {2:e6} {3:e6} {4:g} {5:g} {6:e6} {7:g} \\\n", id,
                         rho, plDoc.m_USand2B_Gmax[loc] * fM, plDoc.m_USand2B_Bmax[loc] * fM, plDoc.m_USand2B_FrictionAngle[loc],
                         plDoc.m_USand2B_Rmax[loc] / 100.0, plDoc.m_USand2B_RefPress[loc] * fP, plDoc.m_USand2B_PressDependCoeff[loc]);
-                    fp.Write("    {0:g} 0.045 0.15 0.06 0.15 {1:d} \\\n", plDoc.m_USand2B_FrictionAngle[loc] - 8.0, plDoc.m_USand2B_NYS[loc]);
+                    fp.Write("    85 0 0 0 0 {0:d} \\\n", plDoc.m_USand2B_NYS[loc]);
                     fp.Write("    5.0 3.0 1.0 0.0 0.6 0.9 0.02 0.7 {0:g} {1:e6}\n", m_dbPa, plDoc.m_USand2B_Cohesion[loc] * fP);
                 }
             }
@@ -939,20 +943,20 @@ namespace OpenSeesPL
             // pile head nodal mass
             if (plDoc.m_dbPileHeadNodalMass > 0)
             {
-                double m = plDoc.m_dbPileHeadNodalMass * m_dbFMass;
+                double m = plDoc.m_dbPileHeadNodalMass * m_dbFMass * MeshLoadScale();
                 fp.Write("mass {0:d} {1:e6} {1:e6} {1:e6} 0.0 0.0 0.0\n", MeshNodeTag(plDoc.m_intPointLoadNode), m);
             }
             fp.Write("\n");
         }
 
-        private void WritePileSection(StreamWriter fp, int secTag, bool linkOrCap)
+        private void WritePileSection(StreamWriter fp, int secTag, double r)
         {
             double E = plDoc.m_dbPileE * m_dbFModulus;
             double G = plDoc.m_dbPileG * m_dbFModulus;
-            double A = plDoc.m_dbPileA * plDoc.m_dbPileCrackedAFactor * m_dbFL * m_dbFL;
-            double Iy = plDoc.m_dbPileIy * plDoc.m_dbPileCrackedIyFactor * Math.Pow(m_dbFL, 4);
-            double Iz = plDoc.m_dbPileIz * plDoc.m_dbPileCrackedIzFactor * Math.Pow(m_dbFL, 4);
-            double J = plDoc.m_dbPileJx * plDoc.m_dbPileCrackedJxFactor * Math.Pow(m_dbFL, 4);
+            double A = plDoc.m_dbPileA * plDoc.m_dbPileCrackedAFactor * m_dbFL * m_dbFL * r;
+            double Iy = plDoc.m_dbPileIy * plDoc.m_dbPileCrackedIyFactor * Math.Pow(m_dbFL, 4) * r;
+            double Iz = plDoc.m_dbPileIz * plDoc.m_dbPileCrackedIzFactor * Math.Pow(m_dbFL, 4) * r;
+            double J = plDoc.m_dbPileJx * plDoc.m_dbPileCrackedJxFactor * Math.Pow(m_dbFL, 4) * r;
 
             if (plDoc.m_intBeamSectionType == 0)
             {
@@ -971,11 +975,11 @@ namespace OpenSeesPL
                 double fEI = m_dbFForce * m_dbFL * m_dbFL;
                 double fMy = m_dbFMoment;
                 if (plDoc.m_intUnit == 1 && !plDoc.m_blTclUseSI) fEI = 144.0;
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 1, plDoc.m_dbAggregatorSectionPYoungsModulus * m_dbFForce);
+                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 1, plDoc.m_dbAggregatorSectionPYoungsModulus * m_dbFForce * r);
                 fp.Write("uniaxialMaterial Steel01 {0:d} {1:e6} {2:e6} {3:g}\n", secTag * 10 + 2,
-                    plDoc.m_dbAggregatorSectionYieldStress * fMy, plDoc.m_dbAggregatorSectionTangentStiffness * fEI,
+                    plDoc.m_dbAggregatorSectionYieldStress * fMy * r, plDoc.m_dbAggregatorSectionTangentStiffness * fEI * r,
                     plDoc.m_dbAggregatorSectionModulusSlope);
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 3, plDoc.m_dbAggregatorSectionTYoungsModulus * fEI);
+                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 3, plDoc.m_dbAggregatorSectionTYoungsModulus * fEI * r);
                 fp.Write("section Aggregator {0:d} {1:d} P {2:d} My {2:d} Mz {3:d} T\n", secTag,
                     secTag * 10 + 1, secTag * 10 + 2, secTag * 10 + 3);
             }
@@ -1001,16 +1005,19 @@ namespace OpenSeesPL
 
             if (!plDoc.m_blLinearPile)
             {
-                WritePileSection(fp, 1, false);
+                WritePileSection(fp, 1, 1.0);
+                if (plDoc.m_intMeshScale >= 1) WritePileSection(fp, 2, 0.5);
+                if (plDoc.m_intMeshScale == 2) WritePileSection(fp, 4, 0.25);
             }
 
             m_intEleTagPile = m_intEleTagDashpot + ((plDoc.m_intBedrock > 0) ? 2 * plDoc.m_intNumBaseDashpotEles : 0);
-            fp.Write("# pile elements\n");
+            fp.Write("# pile elements (a pile cut by a symmetry plane of the mesh keeps its part of the section)\n");
             for (int i = 0; i < plDoc.m_intNumPileEles; i++)
             {
                 int n1 = BeamTag(plDoc.m_intPileEles[i, 0]);
                 int n2 = BeamTag(plDoc.m_intPileEles[i, 1]);
-                WriteBeamElement(fp, m_intEleTagPile + i, n1, n2, 1, E, G, A, Iy, Iz, J, rhoA, nint);
+                double r = 1.0 / PileMeshFactor(i);
+                WriteBeamElement(fp, m_intEleTagPile + i, n1, n2, 1, E, G, A * r, Iy * r, Iz * r, J * r, rhoA * r, nint, r);
             }
 
             // rigid links from the pile axis to the soil nodes around it
@@ -1020,8 +1027,9 @@ namespace OpenSeesPL
             {
                 int n1 = BeamTag(plDoc.m_intLinkEles[i, 0]);
                 int n2 = BeamTag(plDoc.m_intLinkEles[i, 1]);
+                double r = 1.0 / plDoc.m_dbLinkMeshFactor[i];
                 fp.Write("element elasticBeamColumn {0:d} {1:d} {2:d} {3:e6} {4:e6} {5:e6} {6:e6} {7:e6} {8:e6} 2\n",
-                    m_intEleTagLink + i, n1, n2, A, E * k, G * k, J, Iy, Iz);
+                    m_intEleTagLink + i, n1, n2, A * r, E * k, G * k, J * r, Iy * r, Iz * r);
             }
 
             // the rigid links are tied to the soil nodes
@@ -1059,8 +1067,9 @@ namespace OpenSeesPL
                 fp.Write("# pier\n");
                 for (int j = 0; j < plDoc.m_intNumPierBeamElements; j++)
                 {
+                    double r = MeshLoadScale();
                     WriteBeamElement(fp, m_intEleTagPier + j, BeamTag(plDoc.m_intPierEles[j, 0]), BeamTag(plDoc.m_intPierEles[j, 1]),
-                        1, E, G, A, Iy, Iz, J, rhoA, nint);
+                        1, E, G, A * r, Iy * r, Iz * r, J * r, rhoA * r, nint, r);
                 }
             }
 
@@ -1103,21 +1112,45 @@ namespace OpenSeesPL
             fp.Write("\n");
         }
 
+        // the factor by which the output side multiplies the forces of pile element j (AnalysisRead: npdsp)
+        private double PileMeshFactor(int j)
+        {
+            double npdsp = 1.0;
+            if (plDoc.m_intMeshScale == 1) npdsp = 2.0;
+            else if (plDoc.m_intMeshScale == 2) npdsp = 4.0;
+            if (plDoc.m_blPileGroup)
+            {
+                if (plDoc.m_intMeshScale == 0) { npdsp = 1.0; }
+                else if (plDoc.m_intNumPilesY / 2 * 2 == plDoc.m_intNumPilesY) { npdsp = 1.0; }
+                else if ((j >= 0) && (j < plDoc.m_intNumPilesX * plDoc.m_intNumPileEles / plDoc.m_intNumPilesInMesh)) { npdsp = 2.0; }
+                else { npdsp = 1.0; }
+            }
+            return npdsp;
+        }
+
+        // the part of the whole model that the mesh holds (full, half, quarter): loads and masses at the pile head
+        private double MeshLoadScale()
+        {
+            if (plDoc.m_intMeshScale == 1) return 0.5;
+            if (plDoc.m_intMeshScale == 2) return 0.25;
+            return 1.0;
+        }
+
         private void WriteBeamElement(StreamWriter fp, int tag, int n1, int n2, int transf, double E, double G, double A,
-            double Iy, double Iz, double J, double rhoA, int nint)
+            double Iy, double Iz, double J, double rhoA, int nint, double sectionScale)
         {
             if (plDoc.m_blLinearPile)
             {
                 fp.Write("element elasticBeamColumn {0:d} {1:d} {2:d} {3:e6} {4:e6} {5:e6} {6:e6} {7:e6} {8:e6} {9:d} -mass {10:e6}\n",
                     tag, n1, n2, A, E, G, J, Iy, Iz, transf, rhoA);
             }
-            else if (plDoc.m_intBeamElementType == 0)
-            {
-                fp.Write("element dispBeamColumn {0:d} {1:d} {2:d} {3:d} 1 {4:d} -mass {5:e6}\n", tag, n1, n2, nint, transf, rhoA);
-            }
             else
             {
-                fp.Write("element forceBeamColumn {0:d} {1:d} {2:d} {3:d} 1 {4:d} -mass {5:e6}\n", tag, n1, n2, nint, transf, rhoA);
+                int secTag = (sectionScale == 1.0) ? 1 : ((sectionScale == 0.5) ? 2 : 4);
+                if (plDoc.m_intBeamElementType == 0)
+                    fp.Write("element dispBeamColumn {0:d} {1:d} {2:d} {3:d} {4:d} {5:d} -mass {6:e6}\n", tag, n1, n2, nint, secTag, transf, rhoA);
+                else
+                    fp.Write("element forceBeamColumn {0:d} {1:d} {2:d} {3:d} {4:d} {5:d} -mass {6:e6}\n", tag, n1, n2, nint, secTag, transf, rhoA);
             }
         }
 
@@ -1133,9 +1166,9 @@ namespace OpenSeesPL
 
             fp.Write("# node lists for the recorders\n");
             fp.Write("set soilNodes {}\n");
-            fp.Write("for {{set i 1}} {{$i <= {0:d}}} {{incr i}} {{lappend soilNodes $i}}\n", nint);
+            fp.Write("for {{set i 1}} {{$i <= {0}}} {{incr i}} {{lappend soilNodes $i}}\n", nint);
             fp.Write("set cornerNodes {}\n");
-            fp.Write("for {{set i 1}} {{$i <= {0:d}}} {{incr i}} {{lappend cornerNodes $i}}\n", nc);
+            fp.Write("for {{set i 1}} {{$i <= {0}}} {{incr i}} {{lappend cornerNodes $i}}\n", nc);
             fp.Write("set pileNodes {");
             if (blPile)
             {
@@ -1202,7 +1235,10 @@ namespace OpenSeesPL
         private string AbutNodes()
         {
             int head = MeshNodeTag(plDoc.m_intPointLoadNode);
-            int surf = MeshNodeTag(plDoc.m_intPileNodeAtSurface);
+            int numPiles = plDoc.m_blPileGroup ? plDoc.m_intNumPilesInMesh : 1;
+            int above = (plDoc.m_dbPileHeightAboveSurface > 0) ? plDoc.m_intNumPileElesAboveSurface : 0;
+            int embedded = (plDoc.m_intNumPileEles - numPiles * above) / numPiles;
+            int surf = m_intPileNodeTags[Math.Min(Math.Max(embedded, 0), m_intPileNodeTags.Length - 1)];
             int bas = m_intPileNodeTags[0];
             int nLoc = plDoc.m_intNumOutLocations;
             int ffSurf = plDoc.m_intOutNodes[nLoc - 1, 0];
@@ -1412,7 +1448,7 @@ namespace OpenSeesPL
         {
             if (nSteps < 1) nSteps = 1;
             fp.Write("traceRun {0:d} {1:g}\n", runNo, nSteps);
-            fp.Write("for {{set i 1}} {{$i <= {0:d}}} {{incr i}} {{\n", nSteps);
+            fp.Write("for {{set i 1}} {{$i <= {0}}} {{incr i}} {{\n", nSteps);
             fp.Write("    set ok [analyze 1 {0:g}]\n", dt);
             fp.Write("    if {$ok != 0} { return $ok }\n");
             fp.Write("    traceCurr $i\n");
@@ -1430,7 +1466,10 @@ namespace OpenSeesPL
             }
             fp.Write("set lambda [eigen {0:d}]\n", n);
             fp.Write("set fileId [open $name.frq \"w\"]\n");
-            fp.Write("foreach lam $lambda {puts $fileId $lam}\n");
+            fp.Write("# natural frequencies (Hz); a negative eigenvalue is written as it is\n");
+            fp.Write("foreach lam $lambda {\n");
+            fp.Write("    if {$lam < 0} {puts $fileId $lam} else {puts $fileId [expr sqrt($lam)/(2.0*$pi)]}\n");
+            fp.Write("}\n");
             fp.Write("close $fileId\n");
             fp.Write("record\n");
             fp.Write("traceCurr 1\n");
@@ -1550,7 +1589,7 @@ namespace OpenSeesPL
                     // elastic bedrock: the input (upward) motion is a force rho*Vs*A*velocity on the base nodes
                     fp.Write("timeSeries Path {0:d} -time {{", 20 + d);
                     WriteFileValues(fp, "acc_time" + sfx[d] + ".txt");
-                    fp.Write("}} -values {{");
+                    fp.Write("} -values {");
                     WriteFileValues(fp, "vel_value" + sfx[d] + ".txt");
                     fp.Write("}} -factor {0:e6}\n", scale[d] * (m_dbFL / (plDoc.m_intUnit == 1 ? 0.3048 : 1.0)));
                     if (d < 2)
@@ -1744,6 +1783,11 @@ namespace OpenSeesPL
             int[] nodes;
             double[] factors;
             PushoverNodes(out nodes, out factors);
+            if (plDoc.m_blForceBasedPushover)
+            {
+                // forces on the part of the model the mesh holds; imposed displacements stay as they are
+                for (int i = 0; i < factors.Length; i++) factors[i] *= MeshLoadScale();
+            }
 
             fp.Write("# pushover\n");
             fp.Write("timeSeries Path 30 -dt {0:g} -values {{", dtLoad);
@@ -1782,7 +1826,7 @@ namespace OpenSeesPL
                 fp.Write("integrator LoadControl 1\n");
                 fp.Write("analysis Static\n\n");
                 fp.Write("traceRun {0:d} {1:d}\n", TraceRunNumber(totalRunNo, totalRunNo), f.Length - 1);
-                fp.Write("for {{set i 1}} {{$i <= {0:d}}} {{incr i}} {{\n", f.Length - 1);
+                fp.Write("for {{set i 1}} {{$i <= {0}}} {{incr i}} {{\n", f.Length - 1);
                 fp.Write("    set ok [analyze 1]\n");
                 fp.Write("    if {$ok != 0} { break }\n");
                 fp.Write("    traceCurr $i\n");
