@@ -89,6 +89,10 @@ namespace OpenSeesPL
             bool blShearBeam = plDoc.m_blShearBeamAnalysis;
             bool blPile = !plDoc.m_blRemovePileAndRigidLinks && !blShearBeam;
 
+            // integration points of the nonlinear pile elements: one section force/deformation file each (.forN, .defN);
+            // an elastic pile has no sections
+            plDoc.m_intBeamSectionNint = plDoc.m_blLinearPile ? 0 : Math.Max(plDoc.m_intNumIntPointsPile, 2);
+
             fp.Write("# remove any existing old files so post-processing would not read wrong files\n");
             fp.Write("file delete traceTot.txt traceCurr.txt traceStop.txt\n");
             fp.Write("wipe\n\n");
@@ -158,6 +162,16 @@ namespace OpenSeesPL
             }
             else
             {
+                if (plDoc.m_blNoGravityApplied && blPile && plDoc.m_intFEAType == 3)
+                {
+                    // without gravity stages the initial pile head and abutment-node displacements are recorded once here
+                    int head = MeshNodeTag(plDoc.m_intPointLoadNode);
+                    fp.Write("set rg1 [recorder Node -file $name.coldispg -time -node {0:d} -dof 1 2 3 4 5 6 disp]\n", head);
+                    fp.Write("set rg2 [recorder Node -file $name.abutdg -time -node {0} -dof 1 2 3 disp]\n", AbutNodes());
+                    fp.Write("record\n");
+                    fp.Write("remove recorder $rg1\n");
+                    fp.Write("remove recorder $rg2\n");
+                }
                 WriteOutputRecorders(fp, blPile, "");
                 if (plDoc.m_intFEAType == 0)
                 {
@@ -1273,7 +1287,7 @@ namespace OpenSeesPL
                 fp.Write("recorder Element -file $name.pileforce -time{0} {1} globalForce\n", dT, pileEles);
                 if (!plDoc.m_blLinearPile && plDoc.m_intBeamElementType != 0)
                 {
-                    int ns = Math.Max(Math.Max(plDoc.m_intNumIntPointsPile, plDoc.m_intBeamSectionNint), 2);
+                    int ns = plDoc.m_intBeamSectionNint;
                     for (int l = 1; l <= ns; l++)
                     {
                         fp.Write("recorder Element -file $name.for{0:d} -time{1} {2} section {0:d} force\n", l, dT, pileEles);
