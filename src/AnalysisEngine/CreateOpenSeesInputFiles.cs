@@ -1317,20 +1317,14 @@ namespace OpenSeesPL
 
         #region stages
 
+        // constraints, numberer, test and integrator: the one choice each that the document holds
+        // (Transformation, RCM, NormDispIncr, Newmark); system and algorithm as Analysis Options set them
         private void WriteSolver(StreamWriter fp, double tol, int maxIter, string system, string algorithm)
         {
-            string constraints = "Transformation";
-            if (plDoc.m_intOpenSees_constraints == 1)
-                constraints = String.Format("Penalty {0:e} {1:e}", plDoc.m_dbOpenSees_alphaSP, plDoc.m_dbOpenSees_alphaMP);
-            else if (plDoc.m_intOpenSees_constraints == 2)
-                constraints = String.Format("Lagrange {0:e} {1:e}", plDoc.m_dbOpenSees_alphaSP, plDoc.m_dbOpenSees_alphaMP);
-            fp.Write("constraints {0}\n", constraints);
-            fp.Write("numberer {0}\n", plDoc.m_intOpenSees_numberer == 0 ? "Plain" : "RCM");
+            fp.Write("constraints Transformation\n");
+            fp.Write("numberer RCM\n");
             fp.Write("system {0}\n", system);
-            string test = "NormDispIncr";
-            if (plDoc.m_intOpenSees_test == 1) test = "NormUnbalance";
-            else if (plDoc.m_intOpenSees_test == 2) test = "EnergyIncr";
-            fp.Write("test {0} {1:g} {2:d} 0\n", test, tol, maxIter);
+            fp.Write("test NormDispIncr {0:g} {1:d} 0\n", tol, maxIter);
             fp.Write("algorithm {0}\n", algorithm);
         }
 
@@ -1545,7 +1539,7 @@ namespace OpenSeesPL
         private void WriteDynamicAnalysis(StreamWriter fp)
         {
             fp.Write("wipeAnalysis\n");
-            WriteSolver(fp, plDoc.m_dbOStestTol4[OSParamIndex()], plDoc.m_intOStestNumIter4[OSParamIndex()], SystemString(), AlgorithmString());
+            WriteSolver(fp, plDoc.m_dbOpenSees_tol, plDoc.m_intOpenSees_maxNumIter, SystemString(), AlgorithmString());
             double gamma = plDoc.m_dbOpenSees_gamma;
             fp.Write("integrator Newmark {0:g} [expr pow({0:g}+0.5, 2)/4]\n", gamma);
             WriteRayleigh(fp);
@@ -1743,51 +1737,67 @@ namespace OpenSeesPL
             return f;
         }
 
-        // pile nodes that take the pushover and their factors
+        // nodes that take the pushover and their factors: the pile head, or the soil nodes of the far lateral
+        // boundary that the mesh chose for the shear-beam (factor 1) and profile pushover (m_dbAppliedNodesLoadFactor)
         private void PushoverNodes(out int[] nodes, out double[] factors)
         {
-            int head = MeshNodeTag(plDoc.m_intPointLoadNode);
-            if (plDoc.m_intAppliedLocation == 0 || m_intPileNodeTags == null || m_intPileNodeTags.Length == 0)
+            if (plDoc.m_intAppliedLocation == 0 || plDoc.m_intAppliedNodes == null || plDoc.m_blShearBeamAnalysis)
             {
-                nodes = new int[] { head };
+                int node = MeshNodeTag(plDoc.m_intPointLoadNode);
+                if (plDoc.m_blRemovePileAndRigidLinks && !plDoc.m_blShearBeamAnalysis)
+                {
+                    // no pile: the soil node that the pile would be tied to at the ground surface
+                    node = plDoc.m_intGroundSurfaceNodes[0];
+                    for (int i = 0; i < plDoc.m_intNumTiedPileNodes; i++)
+                    {
+                        if (plDoc.m_intTiedPileNodes[i, 1] == plDoc.m_intPileNodeAtSurface && plDoc.m_intTiedPileNodes[i, 0] > 0)
+                        {
+                            node = plDoc.m_intTiedPileNodes[i, 0];
+                            break;
+                        }
+                    }
+                }
+                nodes = new int[] { node };
                 factors = new double[] { 1.0 };
                 return;
             }
+            int n = plDoc.m_intNumAppliedNodes;
+            nodes = new int[n];
+            factors = new double[n];
+            for (int i = 0; i < n; i++)
+            {
+                nodes[i] = plDoc.m_intAppliedNodes[i];
+                factors[i] = (plDoc.m_intAppliedLocation == 2) ? plDoc.m_dbAppliedNodesLoadFactor[i] : 1.0;
+            }
+        }
 
-            int perPile = NumPileElesPerPile() + 1;
-            double[] prof = null;
-            int np = 0;
-            if (plDoc.m_intAppliedLocation == 2)
+        // surface load (pressure X, Y, Z per step) on the ground surface: nodal forces from the top faces of the surface elements
+        private void WriteSurfaceLoads(StreamWriter fp)
+        {
+            if (plDoc.m_dbSurfaceLoadX == 0 && plDoc.m_dbSurfaceLoadY == 0 && plDoc.m_dbSurfaceLoadZ == 0)
+                return;
+            if (plDoc.m_intSoilElementsAtGroundSurface == null)
+                return;
+            int[,] conn = plDoc.m_blShearBeamAnalysis ? plDoc.m_intShearBeamConn : plDoc.m_intConn;
+            double[] area = new double[NumCornerNodes() + 1];
+            double[] a = new double[3], b = new double[3], c = new double[3], d = new double[3];
+            foreach (int e in plDoc.m_intSoilElementsAtGroundSurface)
             {
-                plDoc.ConvertStringToNumbers(plDoc.m_strPushoverProfile, 2, ref np, ref prof);
+                if (e <= 0) continue;
+                GetSoilNodeCoor(conn[e - 1, 4], a);
+                GetSoilNodeCoor(conn[e - 1, 5], b);
+                GetSoilNodeCoor(conn[e - 1, 6], c);
+                GetSoilNodeCoor(conn[e - 1, 7], d);
+                double A = 0.5 * Math.Abs((c[0] - a[0]) * (d[1] - b[1]) - (d[0] - b[0]) * (c[1] - a[1]));
+                for (int k = 4; k < 8; k++) area[conn[e - 1, k]] += A / 4.0;
             }
-            System.Collections.Generic.List<int> lstN = new System.Collections.Generic.List<int>();
-            System.Collections.Generic.List<double> lstF = new System.Collections.Generic.List<double>();
-            double topZ = plDoc.m_dbPileHeightAboveSurface;
-            for (int j = 0; j < perPile && j < m_intPileNodeTags.Length; j++)
+            double f = m_dbFPress * m_dbFL * m_dbFL;
+            for (int n = 1; n < area.Length; n++)
             {
-                int beamIdx = m_intPileNodeTags[j] - plDoc.m_intNumnp - m_intBeamTagOffset - 1;
-                double depth = topZ - plDoc.m_dbBeamCoor[beamIdx, 2];
-                double fac = 0.0;
-                if (plDoc.m_intAppliedLocation == 1)
-                {
-                    if (depth <= plDoc.m_dbDistributionLength + 1e-9) fac = 1.0;
-                }
-                else if (np > 0)
-                {
-                    double[] x = new double[np];
-                    double[] y = new double[np];
-                    for (int k = 0; k < np; k++) { x[k] = prof[k * 2]; y[k] = prof[k * 2 + 1]; }
-                    fac = plDoc.Interp(x, y, depth, np);
-                }
-                if (fac != 0.0)
-                {
-                    lstN.Add(m_intPileNodeTags[j]);
-                    lstF.Add(fac);
-                }
+                if (area[n] <= 0) continue;
+                fp.Write("    load {0:d} {1:e6} {2:e6} {3:e6}{4}\n", n, plDoc.m_dbSurfaceLoadX * f * area[n],
+                    plDoc.m_dbSurfaceLoadY * f * area[n], -plDoc.m_dbSurfaceLoadZ * f * area[n], IsUpNode(n) ? " 0.0" : "");
             }
-            nodes = lstN.ToArray();
-            factors = lstF.ToArray();
         }
 
         private void WritePushoverStage(StreamWriter fp, bool blPile, int totalRunNo)
@@ -1810,7 +1820,14 @@ namespace OpenSeesPL
             fp.Write("pattern Plain 30 30 {\n");
             for (int i = 0; i < nodes.Length; i++)
             {
-                if (plDoc.m_blForceBasedPushover)
+                if (plDoc.m_blForceBasedPushover && nodes[i] <= m_intNumSoilNodes)
+                {
+                    // a soil node (translations, and the pore pressure dof)
+                    fp.Write("    load {0:d} {1:e6} {2:e6} {3:e6}{4}\n", nodes[i],
+                        plDoc.m_dbForceX * m_dbFForce * factors[i], plDoc.m_dbForceY * m_dbFForce * factors[i],
+                        plDoc.m_dbForceZ * m_dbFForce * factors[i], IsUpNode(nodes[i]) ? " 0.0" : "");
+                }
+                else if (plDoc.m_blForceBasedPushover)
                 {
                     fp.Write("    load {0:d} {1:e6} {2:e6} {3:e6} {4:e6} {5:e6} {6:e6}\n", nodes[i],
                         plDoc.m_dbForceX * m_dbFForce * factors[i], plDoc.m_dbForceY * m_dbFForce * factors[i],
@@ -1822,6 +1839,7 @@ namespace OpenSeesPL
                     SpecifyDisp(fp, nodes[i], factors[i]);
                 }
             }
+            WriteSurfaceLoads(fp);
             fp.Write("}\n\n");
 
             double totalTime = (f.Length - 1) * dtLoad;
@@ -1836,7 +1854,7 @@ namespace OpenSeesPL
             {
                 if (plDoc.m_intAnalysisType == 1) WriteMaterialStage(fp, 1);
                 fp.Write("wipeAnalysis\n");
-                WriteSolver(fp, plDoc.m_dbOStestTol4[OSParamIndex()], plDoc.m_intOStestNumIter4[OSParamIndex()], SystemString(), AlgorithmString());
+                WriteSolver(fp, plDoc.m_dbOpenSees_tol, plDoc.m_intOpenSees_maxNumIter, SystemString(), AlgorithmString());
                 fp.Write("integrator LoadControl 1\n");
                 fp.Write("analysis Static\n\n");
                 fp.Write("traceRun {0:d} {1:d}\n", TraceRunNumber(totalRunNo, totalRunNo), f.Length - 1);
