@@ -204,7 +204,7 @@ namespace OpenSeesPL
                     }
                     else
                     {
-                        xDataArray[countyData] = plDoc.m_dbMultiMotionMotion_timeStep[i] * (countyData + 1);
+                        xDataArray[countyData] = plDoc.m_dbMultiMotionMotion_timeStep[plDoc.m_intMultiMotion_currDisplayedMotion] * (countyData + 1);
                     }
                     yDataArray[countyData] = accscl * plDoc.m_dbScaleFactor * Convert.ToDouble(lines2[countyData]);
                 }
@@ -234,7 +234,7 @@ namespace OpenSeesPL
                     }
                     else
                     {
-                        xDataArray2[countyData] = plDoc.m_dbMultiMotionMotion_timeStep[i] * (countyData + 1);
+                        xDataArray2[countyData] = plDoc.m_dbMultiMotionMotion_timeStep[plDoc.m_intMultiMotion_currDisplayedMotion] * (countyData + 1);
                     }
                     yDataArray2[countyData] = accscl * plDoc.m_dbScaleFactorY * Convert.ToDouble(lines2[countyData]);
                 }
@@ -264,7 +264,7 @@ namespace OpenSeesPL
                     }
                     else
                     {
-                        xDataArray3[countyData] = plDoc.m_dbMultiMotionMotion_timeStep[i] * (countyData + 1);
+                        xDataArray3[countyData] = plDoc.m_dbMultiMotionMotion_timeStep[plDoc.m_intMultiMotion_currDisplayedMotion] * (countyData + 1);
                     }
                     yDataArray3[countyData] = accscl * plDoc.m_dbScaleFactorZ * Convert.ToDouble(lines2[countyData]);
                 }
