@@ -1143,7 +1143,7 @@ namespace OpenSeesPL
             plDoc.m_dbFreefieldSigmaV0 = new double[plDoc.m_intNumOutEles];
             for (j = 0; j < plDoc.m_intNumOutEles; j++)
             {
-                n = plDoc.m_intOutEles[numOutLocations - 1, j];
+                n = plDoc.m_intOutEles[plDoc.m_intMeshScale == 2 ? (numOutLocations - 1) / 2 : numOutLocations - 1, j];
                 cmassz01 = plDoc.m_dbEleMassDensity[n - 1] * 9.81;
                 nodedepth = plDoc.m_dbOutNodeDepths[j + 1];
                 hi1 = plDoc.m_dbOutNodeDepths[j + 1] - plDoc.m_dbOutNodeDepths[j];
