@@ -74,6 +74,19 @@ namespace OpenSeesPL
                 m_dbPileDiameter = plDoc.m_dbPileDiameter / 12.0;
             }
 
+            // pushover profile (depth, factor pairs) from the Pushover dialog's text
+            double[] dbProfile = null;
+            int intNumProfilePoints = 0;
+            if (plDoc.m_intAppliedLocation == 2 && plDoc.ConvertStringToNumbers(plDoc.m_strPushoverProfile, 2, ref intNumProfilePoints, ref dbProfile))
+            {
+                plDoc.m_intNumPushoverProfilePoints = intNumProfilePoints;
+                plDoc.m_dbPushoverProfile = new double[intNumProfilePoints, 2];
+                for (int i = 0; i < intNumProfilePoints * 2; i++)
+                {
+                    plDoc.m_dbPushoverProfile[i / 2, i % 2] = dbProfile[i];
+                }
+            }
+
             if (plDoc.m_blPileGroup)
             {
                 if (!CreateMxNPileGroupMesh())
