@@ -1221,7 +1221,8 @@ namespace OpenSeesPL
         {
             string nodes = (sfx.Length > 0 || !blPile) ? "$soilNodes" : "$allNodes";
             fp.Write("recorder Node -file $name.dg{0} -time -node {{*}}{1} -dof 1 2 3 disp\n", sfx, nodes);
-            if (m_blUP)
+            // non-u-p (dry) soil nodes have no dof 4: the Node recorder writes 0 for it, and the reader reads .pg/.pwp whenever pore pressure is included
+            if (m_blUP || plDoc.m_blIncludePorePressure)
                 fp.Write("recorder Node -file $name.pg{0} -time -node {{*}}$cornerNodes -dof 4 vel\n", sfx);
             int np = NumStressPoints();
             for (int l = 1; l <= np; l++)
@@ -1269,7 +1270,7 @@ namespace OpenSeesPL
                 fp.Write("recorder Node -file $name.dsp -time{0} -node {{*}}$allNodes -dof 1 2 3 disp\n", dT);
             if (plDoc.m_blIncludeSoilAcceleration)
                 fp.Write("recorder Node -file $name.acc -time{0} -node {{*}}$soilNodes -dof 1 2 3 accel\n", dT);
-            if (plDoc.m_blIncludePorePressure && m_blUP)
+            if (plDoc.m_blIncludePorePressure)
                 fp.Write("recorder Node -file $name.pwp -time{0} -node {{*}}$cornerNodes -dof 4 vel\n", dT);
             int np = NumStressPoints();
             for (int l = 1; l <= np; l++)
