@@ -296,7 +296,6 @@ namespace OpenSeesPL
             for (int i = 0; i < i1; i++)
             {
                 profile[i * 2] *= mToft;
-                profile[i * 2 + 1] *= mToin;
                 if (i == 0)
                 {
                     sLine1 = string.Format("{0:g} {1:g}", profile[i * 2], profile[i * 2 + 1]);
@@ -490,7 +489,6 @@ namespace OpenSeesPL
             for (int i = 0; i < i1; i++)
             {
                 profile[i * 2] *= ftTom;
-                profile[i * 2 + 1] *= inTom;
                 if (i == 0)
                 {
                     sLine1 = string.Format("{0:g} {1:g}", profile[i * 2], profile[i * 2 + 1]);
