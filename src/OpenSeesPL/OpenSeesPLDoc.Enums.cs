@@ -9,7 +9,7 @@ namespace OpenSeesPL
             Modal = 1,                      // rbtModeShape (.eig files)
             Static = 2,                     // rbtSingleMotionAnalysis (Base Shaking)
             Dynamic = 3,                    // rbtGroundShaking (Multiple Motions)
-            ElastoplasticUPwLinearPC = 4
+            ElastoplasticUPwLinearPC = 2    // a new model (initVariables): base shaking of elastoplastic u-p soil, linear pile
         }
 
         // m_intUnit
