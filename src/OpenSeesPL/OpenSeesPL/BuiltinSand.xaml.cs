@@ -133,9 +133,9 @@ namespace OpenSeesPL
                 buildinSandData.Bmax = plDoc.m_dbBuildIn_BEn[m_id].ToString();
                 buildinSandData.FluidMassDensity = plDoc.m_dbBuildIn_fmassEn[m_id].ToString();
                 buildinSandData.CombinedBulkModulus = plDoc.m_dbBuildIn_combinedBEn[m_id].ToString();
-                buildinSandData.HorizontalPermeability = plDoc.m_dbBuildIn_perm[m_id].ToString();
-                buildinSandData.VerticalPermeability = plDoc.m_dbBuildIn_perm[m_id].ToString();
-                buildinSandData.LiquefactionParameter1 = plDoc.m_dbBuildIn_y1[m_id].ToString();
+                buildinSandData.HorizontalPermeability = plDoc.m_dbBuildIn_permEn[m_id].ToString();
+                buildinSandData.VerticalPermeability = plDoc.m_dbBuildIn_permEn[m_id].ToString();
+                buildinSandData.LiquefactionParameter1 = plDoc.m_dbBuildIn_y1En[m_id].ToString();
             }
 
             String strTemp = Title;

@@ -177,7 +177,7 @@ namespace OpenSeesPL
                 this.builtinClayData.MeanConfinement = this.plDoc.m_dbBuildIn_ref_pressEn2[m_id].ToString();
                 this.builtinClayData.Gmax = this.plDoc.m_dbBuildIn_GEn2[m_id].ToString();
                 this.builtinClayData.Bmax = this.plDoc.m_dbBuildIn_BEn2[m_id].ToString();
-                this.builtinClayData.Cohesion = this.plDoc.m_dbBuildIn_cohesion[m_id].ToString();
+                this.builtinClayData.Cohesion = this.plDoc.m_dbBuildIn_cohesionEn[m_id].ToString();
                 this.builtinClayData.FluidMassDensity = this.plDoc.m_dbBuildIn_fmassEn2[m_id].ToString(); ;
                 this.builtinClayData.CombinedBulkModulus = this.plDoc.m_dbBuildIn_combinedBEn2[m_id].ToString();
                 this.builtinClayData.HorizontalPermeability = this.plDoc.m_dbBuildIn_permEn2[m_id].ToString();
