@@ -153,7 +153,7 @@ namespace OpenSeesPL
                 dbRefPress = plDoc.m_dbBuildIn_ref_pressEn[t] * ksiTopsf;
                 dbPressCoeff = plDoc.m_dbBuildIn_press_depend_coeff[t];
                 dbFrictionAngle = plDoc.m_dbBuildIn_friction_angle[t];
-                dbCohesion = plDoc.m_builtinSand_Cohesion[j] * psiTopsf;
+                dbCohesion = plDoc.m_builtinSand_Cohesion[t] * psiTopsf;
             }
             else if (t >= 15 && t < 18) // built-in clay
             {
