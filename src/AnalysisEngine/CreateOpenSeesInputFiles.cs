@@ -647,15 +647,24 @@ namespace OpenSeesPL
             }
             else
             {
-                // U-Sand2A (PressureDependMultiYield02)
-                fp.Write("nDMaterial PressureDependMultiYield02 {0:d} 3 {1:e6} {2:e6} {3:e6} {4:g} {5:g} {6:e6} {7:g} \\\n", id,
+                // U-Sand2A (PressureDependMultiYield02; PressureDependMultiYield02Res with the advanced parameters)
+                fp.Write("nDMaterial {8} {0:d} 3 {1:e6} {2:e6} {3:e6} {4:g} {5:g} {6:e6} {7:g} \\\n", id,
                     rho, plDoc.m_USand2A_Gmax[loc] * fM, plDoc.m_USand2A_Bmax[loc] * fM, plDoc.m_USand2A_FrictionAngle[loc],
-                    plDoc.m_USand2A_Rmax[loc] / 100.0, plDoc.m_USand2A_RefPress[loc] * fP, plDoc.m_USand2A_PressDependCoeff[loc]);
+                    plDoc.m_USand2A_Rmax[loc] / 100.0, plDoc.m_USand2A_RefPress[loc] * fP, plDoc.m_USand2A_PressDependCoeff[loc],
+                    plDoc.m_USand2A_Advanced[loc] ? "PressureDependMultiYield02Res" : "PressureDependMultiYield02");
                 fp.Write("    {0:g} {1:g} {2:g} {3:g} {4:g}", plDoc.m_USand2A_PTAngle[loc],
                     plDoc.m_USand2A_c1[loc], plDoc.m_USand2A_c3[loc], plDoc.m_USand2A_d1[loc], plDoc.m_USand2A_d3[loc]);
                 WriteBackbone(fp, plDoc.m_USand2A_ActivateUBackbone[loc], plDoc.m_USand2A_ModulusReductionCurve[loc], plDoc.m_USand2A_NYS[loc]);
-                fp.Write(" \\\n    {0:g} {1:g} 1.0 0.0 0.6 0.9 0.02 0.7 {2:g} {3:e6}\n", plDoc.m_USand2A_c2[loc], plDoc.m_USand2A_d2[loc],
+                fp.Write(" \\\n    {0:g} {1:g} 1.0 0.0 0.6 0.9 0.02 0.7 {2:g} {3:e6}", plDoc.m_USand2A_c2[loc], plDoc.m_USand2A_d2[loc],
                     m_dbPa, plDoc.m_USand2A_Cohesion[loc] * fP);
+                if (plDoc.m_USand2A_Advanced[loc])
+                {
+                    // dTmax vVucetic cRule peakShear residualShear, as the stress-strain test writes them
+                    fp.Write(" {0:d} {1:g} {2:d} {3:e6} {4:e6}", plDoc.m_USand2A_AdvancedPar_dTmax[loc], plDoc.m_USand2A_AdvancedPar_vVucetic[loc],
+                        plDoc.m_USand2A_AdvancedPar_ContractionRule2[loc] ? 1 : 0, plDoc.m_USand2A_AdvancedPar_peakShear[loc] * fP,
+                        plDoc.m_USand2A_AdvancedPar_ResidualShear[loc] * fP);
+                }
+                fp.Write("\n");
             }
         }
 
@@ -1422,6 +1431,10 @@ namespace OpenSeesPL
                 WriteGravityRecorders(fp, blPile, "");
                 WriteAnalyzeSteps(fp, TraceRunNumber(runNo, totalRunNo), plDoc.m_intOSanalyzeNum3[at], plDoc.m_dbOStestDt3[at]);
                 fp.Write("puts \"Run {0:d} done.\"\n\n", runNo);
+                if (plDoc.m_dbPileHeadForce != 0)
+                {
+                    WritePileHeadLoadStage(fp, TraceRunNumber(runNo, totalRunNo), gamma);
+                }
             }
             else
             {
@@ -1432,6 +1445,46 @@ namespace OpenSeesPL
             {
                 fp.Write("foreach n $gravVertFixNodes {remove sp $n 3}\n");
             }
+        }
+
+        // the axial load of Pile Parameters (per pile) on the pile head(s), downward (-z), applied after the pile is added
+        // and kept constant afterwards; steps and tolerances of the stage after the pile is added (3) that initVariables
+        // gives the vertical load (AnalysisType.GravityAnalysis_ForApplyVerticalLoadOnly). The gravity recorders of the
+        // pile stage go on recording, so their last row (read by the output side) holds the load. The progress window
+        // knows no run of its own for it: it is traced as the run of the pile stage.
+        private void WritePileHeadLoadStage(StreamWriter fp, int runNo, double gamma)
+        {
+            int at = (int)OpenSeesPLDoc.AnalysisType.GravityAnalysis_ForApplyVerticalLoadOnly;
+            int nSteps = Math.Max(plDoc.m_intOSanalyzeNum3[at], 1);
+            double dt = plDoc.m_dbOStestDt3[at];
+            double P = -plDoc.m_dbPileHeadForce * m_dbFForce;
+
+            fp.Write("#############################################################\n");
+            fp.Write("# GRAVITY APPLICATION (vertical load on the pile head)\n");
+            fp.Write("loadConst -time 0.0\n");
+            fp.Write("timeSeries Linear 40 -factor {0:e6}\n", 1.0 / (nSteps * dt));
+            fp.Write("pattern Plain 40 40 {\n");
+            if (plDoc.m_blPileGroup)
+            {
+                // each pile head; a pile cut by the symmetry plane of a half mesh keeps its part of the load
+                for (int i = 0; i < plDoc.m_intNumPilesInMesh; i++)
+                {
+                    double r = (i < plDoc.m_intNumPilesX) ? 1.0 / PileMeshFactor(0) : 1.0;
+                    fp.Write("    load {0:d} 0.0 0.0 {1:e6} 0.0 0.0 0.0\n", BeamTag(plDoc.m_intPileCapNodes[i]), P * r);
+                }
+            }
+            else
+            {
+                fp.Write("    load {0:d} 0.0 0.0 {1:e6} 0.0 0.0 0.0\n", MeshNodeTag(plDoc.m_intPointLoadNode), P * MeshLoadScale());
+            }
+            fp.Write("}\n");
+            fp.Write("wipeAnalysis\n");
+            WriteSolver(fp, plDoc.m_dbOStestTol3[at], plDoc.m_intOStestNumIter3[at], SystemString(), AlgorithmString());
+            fp.Write("integrator Newmark {0:g} [expr pow({0:g}+0.5, 2)/4]\n", gamma);
+            fp.Write("analysis Transient\n\n");
+            WriteAnalyzeSteps(fp, runNo, nSteps, dt);
+            fp.Write("loadConst -time 0.0\n");
+            fp.Write("puts \"Vertical load on the pile head done.\"\n\n");
         }
 
         // the index of the m_intOSanalyzeNum.../m_dbOStest... arrays: the soil material's analysis type,
