@@ -1,6 +1,7 @@
 // Stand-in for Microsoft.Office.Interop.Word, which no registry here serves. Types only:
-// the interfaces and enums that OpenSeesPL's report code names. Word itself is a host
-// program and is not rebuilt; the report needs it installed.
+// the interfaces and enums that OpenSeesPL's report code names; a Word COM object cannot be
+// cast to them. The build uses it only where Office's interop assembly is not installed (see
+// src/OpenSeesPL.csproj). Word itself is a host program and is not rebuilt.
 using System.Collections;
 
 namespace Microsoft.Office.Interop.Word
