@@ -1110,6 +1110,11 @@ namespace OpenSeesPL
 
             n6 = nnn5;
             n3 = 0;
+            plDoc.m_dbLinkMeshFactor = new double[plDoc.m_TotalRigidLinks];
+            for (i = 0; i < plDoc.m_TotalRigidLinks; i++)
+            {
+                plDoc.m_dbLinkMeshFactor[i] = 1;
+            }
             // create beam elements forming the piles
             for (k = 0; k < plDoc.m_intNumPilesInMesh; k++)
             {
@@ -1160,6 +1165,10 @@ namespace OpenSeesPL
                             if (ii == 0 || ii == num_links_per_pile || jj == n5 || (jj == 0 && n5 == num_links_per_pile))
                             {
                                 plDoc.m_EleRigidLink[n3, 0] = n6;
+                                if (n5 != num_links_per_pile && jj == 0)
+                                {
+                                    plDoc.m_dbLinkMeshFactor[n3] = 2;
+                                }
 
                                 plDoc.m_BeamCoor[n6, 0] = plDoc.m_X[n4];
                                 plDoc.m_BeamCoor[n6, 1] = plDoc.m_Y[n4];
@@ -1199,6 +1208,8 @@ namespace OpenSeesPL
                 }
             }
             plDoc.m_EleRigidLinkNew = plDoc.m_EleRigidLink;
+            plDoc.m_intNumLinkEles = plDoc.m_numRigidLinksInsidePile;
+            plDoc.m_intLinkEles = plDoc.m_EleRigidLinkNew;
 
             int kk1 = num_elems_in_Xdir * plDoc.m_intNumPilesInMesh;
             int icc = num_elems_in_Xdir;
