@@ -953,13 +953,14 @@ namespace OpenSeesPL
             }
 
             m_intPierNodeTags = new int[0];
-            if (plDoc.m_blPileGroup && plDoc.m_dbPierHeight > 0.0 && !plDoc.m_blRemovePileCap && plDoc.m_intPierEles != null)
+            if (plDoc.m_blPileGroup && plDoc.m_dbPierHeight > 0.0 && (plDoc.m_blRemovePileCap || plDoc.m_intPierEles != null))
             {
+                // without the pile cap the pier rows of the output hold the pile head
                 m_intPierNodeTags = new int[plDoc.m_intNumPierBeamElements + 1];
                 for (int j = 0; j <= plDoc.m_intNumPierBeamElements; j++)
                 {
-                    int beamNode = (j == 0) ? plDoc.m_intPierEles[0, 0] : plDoc.m_intPierEles[j - 1, 1];
-                    m_intPierNodeTags[j] = BeamTag(beamNode);
+                    m_intPierNodeTags[j] = plDoc.m_blRemovePileCap ? MeshNodeTag(plDoc.m_intPointLoadNode) :
+                        BeamTag((j == 0) ? plDoc.m_intPierEles[0, 0] : plDoc.m_intPierEles[j - 1, 1]);
                 }
             }
 
@@ -1085,7 +1086,7 @@ namespace OpenSeesPL
 
             // pier
             m_intEleTagPier = m_intEleTagCapLink + numCapLinks;
-            if (m_intPierNodeTags.Length > 1)
+            if (m_intPierNodeTags.Length > 1 && !plDoc.m_blRemovePileCap)
             {
                 fp.Write("# pier\n");
                 for (int j = 0; j < plDoc.m_intNumPierBeamElements; j++)
