@@ -1266,8 +1266,9 @@ namespace OpenSeesPL
             int surf = m_intPileNodeTags[Math.Min(Math.Max(embedded, 0), m_intPileNodeTags.Length - 1)];
             int bas = m_intPileNodeTags[0];
             int nLoc = plDoc.m_intNumOutLocations;
-            int ffSurf = plDoc.m_intOutNodes[nLoc - 1, 0];
-            int ffBase = plDoc.m_intOutNodes[nLoc - 1, plDoc.m_intNumOutNodes - 1];
+            int ff = plDoc.m_intMeshScale == 2 ? (nLoc - 1) / 2 : nLoc - 1;
+            int ffSurf = plDoc.m_intOutNodes[ff, 0];
+            int ffBase = plDoc.m_intOutNodes[ff, plDoc.m_intNumOutNodes - 1];
             return String.Format("{0:d} {1:d} {2:d} {3:d} {4:d} {4:d}", head, surf, bas, ffSurf, ffBase);
         }
 
