@@ -162,12 +162,12 @@ namespace OpenSeesPL
             }
             else
             {
-                if (plDoc.m_blNoGravityApplied && blPile && plDoc.m_intFEAType == 3)
+                if ((plDoc.m_blNoGravityApplied || !blPile) && plDoc.m_intFEAType == 3)
                 {
-                    // without gravity stages the initial pile head and abutment-node displacements are recorded once here
-                    int head = MeshNodeTag(plDoc.m_intPointLoadNode);
+                    // without gravity stages or without a pile the initial head and abutment-node displacements are recorded once here
+                    int head = HeadNode(blPile);
                     fp.Write("set rg1 [recorder Node -file $name.coldispg -time -node {0:d} -dof 1 2 3 4 5 6 disp]\n", head);
-                    fp.Write("set rg2 [recorder Node -file $name.abutdg -time -node {0} -dof 1 2 3 disp]\n", AbutNodes());
+                    fp.Write("set rg2 [recorder Node -file $name.abutdg -time -node {0} -dof 1 2 3 disp]\n", AbutNodes(blPile));
                     fp.Write("record\n");
                     fp.Write("remove recorder $rg1\n");
                     fp.Write("remove recorder $rg2\n");
@@ -1251,20 +1251,31 @@ namespace OpenSeesPL
                 if (plDoc.m_intFEAType == 3)
                 {
                     fp.Write("recorder Node -file $name.coldispg -time -node {0:d} -dof 1 2 3 4 5 6 disp\n", MeshNodeTag(plDoc.m_intPointLoadNode));
-                    fp.Write("recorder Node -file $name.abutdg -time -node {0} -dof 1 2 3 disp\n", AbutNodes());
+                    fp.Write("recorder Node -file $name.abutdg -time -node {0} -dof 1 2 3 disp\n", AbutNodes(blPile));
                 }
             }
         }
 
-        // pile head, pile at the ground surface, pile base; free field at the ground surface and at the base
-        private string AbutNodes()
+        // pile head; without a pile the ground surface node of the first out location (the pile axis, or the shear beam)
+        private int HeadNode(bool blPile)
         {
-            int head = MeshNodeTag(plDoc.m_intPointLoadNode);
-            int numPiles = plDoc.m_blPileGroup ? plDoc.m_intNumPilesInMesh : 1;
-            int above = (plDoc.m_dbPileHeightAboveSurface > 0) ? plDoc.m_intNumPileElesAboveSurface : 0;
-            int embedded = (plDoc.m_intNumPileEles - numPiles * above) / numPiles;
-            int surf = m_intPileNodeTags[Math.Min(Math.Max(embedded, 0), m_intPileNodeTags.Length - 1)];
-            int bas = m_intPileNodeTags[0];
+            return blPile ? MeshNodeTag(plDoc.m_intPointLoadNode) : plDoc.m_intOutNodes[0, 0];
+        }
+
+        // pile head, pile at the ground surface, pile base; free field at the ground surface and at the base;
+        // without a pile the first three are the surface, surface and base nodes of the first out location
+        private string AbutNodes(bool blPile)
+        {
+            int head = HeadNode(blPile);
+            int surf = head, bas = plDoc.m_intOutNodes[0, plDoc.m_intNumOutNodes - 1];
+            if (blPile)
+            {
+                int numPiles = plDoc.m_blPileGroup ? plDoc.m_intNumPilesInMesh : 1;
+                int above = (plDoc.m_dbPileHeightAboveSurface > 0) ? plDoc.m_intNumPileElesAboveSurface : 0;
+                int embedded = (plDoc.m_intNumPileEles - numPiles * above) / numPiles;
+                surf = m_intPileNodeTags[Math.Min(Math.Max(embedded, 0), m_intPileNodeTags.Length - 1)];
+                bas = m_intPileNodeTags[0];
+            }
             int nLoc = plDoc.m_intNumOutLocations;
             int ff = plDoc.m_intMeshScale == 2 ? (nLoc - 1) / 2 : nLoc - 1;
             int ffSurf = plDoc.m_intOutNodes[ff, 0];
@@ -1314,13 +1325,13 @@ namespace OpenSeesPL
                     fp.Write("recorder Element -file $name.linkforce -time{0} -eleRange {1:d} {2:d} globalForce\n", dT,
                         m_intEleTagLink, m_intEleTagLink + plDoc.m_intNumLinkEles - 1);
                 }
-                if (plDoc.m_intFEAType == 3)
-                {
-                    int head = MeshNodeTag(plDoc.m_intPointLoadNode);
-                    fp.Write("recorder Node -file $name.coldisp -time{0} -node {1:d} -dof 1 2 3 4 5 6 disp\n", dT, head);
-                    fp.Write("recorder Node -file $name.colacc -time{0} -node {1:d} -dof 1 2 3 accel\n", dT, head);
-                    fp.Write("recorder Node -file $name.abutdsp -time{0} -node {1} -dof 1 2 3 disp\n", dT, AbutNodes());
-                }
+            }
+            if (plDoc.m_intFEAType == 3)
+            {
+                int head = HeadNode(blPile);
+                fp.Write("recorder Node -file $name.coldisp -time{0} -node {1:d} -dof 1 2 3 4 5 6 disp\n", dT, head);
+                fp.Write("recorder Node -file $name.colacc -time{0} -node {1:d} -dof 1 2 3 accel\n", dT, head);
+                fp.Write("recorder Node -file $name.abutdsp -time{0} -node {1} -dof 1 2 3 disp\n", dT, AbutNodes(blPile));
             }
             fp.Write("\n");
         }
