@@ -185,6 +185,9 @@ namespace OpenSeesPL
 
             fp.Write("\n");
             fp.Write("wipe  ;# flush output stream\n");
+            fp.Write("set fileId [open $tracefnameCurr \"w\"]\n");
+            fp.Write("puts $fileId $traceLastTime\n");
+            fp.Write("close $fileId\n");
         }
 
         #region units
@@ -287,7 +290,9 @@ namespace OpenSeesPL
             fp.Write("set tracefnameCurr \"traceCurr.txt\"\n");
             fp.Write("set tracefnameStop \"traceStop.txt\"\n");
             fp.Write("proc traceRun {runNo totTime} {\n");
-            fp.Write("    global tracefnameTot tracefnameCurr\n");
+            fp.Write("    global tracefnameTot tracefnameCurr traceTotTime traceLastTime\n");
+            fp.Write("    set traceTotTime $totTime\n");
+            fp.Write("    set traceLastTime 0\n");
             fp.Write("    set fileId [open $tracefnameTot \"w\"]\n");
             fp.Write("    puts $fileId \"$runNo $totTime\"\n");
             fp.Write("    close $fileId\n");
@@ -295,10 +300,12 @@ namespace OpenSeesPL
             fp.Write("    puts $fileId 0\n");
             fp.Write("    close $fileId\n");
             fp.Write("}\n");
+            fp.Write("# the time reached stays under 99 % of the run until the final trace after wipe\n");
             fp.Write("proc traceCurr {currTime} {\n");
-            fp.Write("    global tracefnameCurr\n");
+            fp.Write("    global tracefnameCurr traceTotTime traceLastTime\n");
+            fp.Write("    set traceLastTime $currTime\n");
             fp.Write("    set fileId [open $tracefnameCurr \"w\"]\n");
-            fp.Write("    puts $fileId $currTime\n");
+            fp.Write("    puts $fileId [expr {min($currTime, 0.99*$traceTotTime)}]\n");
             fp.Write("    close $fileId\n");
             fp.Write("}\n\n");
         }
