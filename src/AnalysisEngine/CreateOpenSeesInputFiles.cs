@@ -162,12 +162,12 @@ namespace OpenSeesPL
             }
             else
             {
-                if (plDoc.m_blNoGravityApplied && blPile && plDoc.m_intFEAType == 3)
+                if ((plDoc.m_blNoGravityApplied || !blPile) && plDoc.m_intFEAType == 3)
                 {
-                    // without gravity stages the initial pile head and abutment-node displacements are recorded once here
-                    int head = MeshNodeTag(plDoc.m_intPointLoadNode);
+                    // without gravity stages or without a pile the initial head and abutment-node displacements are recorded once here
+                    int head = HeadNode(blPile);
                     fp.Write("set rg1 [recorder Node -file $name.coldispg -time -node {0:d} -dof 1 2 3 4 5 6 disp]\n", head);
-                    fp.Write("set rg2 [recorder Node -file $name.abutdg -time -node {0} -dof 1 2 3 disp]\n", AbutNodes());
+                    fp.Write("set rg2 [recorder Node -file $name.abutdg -time -node {0} -dof 1 2 3 disp]\n", AbutNodes(blPile));
                     fp.Write("record\n");
                     fp.Write("remove recorder $rg1\n");
                     fp.Write("remove recorder $rg2\n");
@@ -185,6 +185,9 @@ namespace OpenSeesPL
 
             fp.Write("\n");
             fp.Write("wipe  ;# flush output stream\n");
+            fp.Write("set fileId [open $tracefnameCurr \"w\"]\n");
+            fp.Write("puts $fileId $traceLastTime\n");
+            fp.Write("close $fileId\n");
         }
 
         #region units
@@ -287,7 +290,9 @@ namespace OpenSeesPL
             fp.Write("set tracefnameCurr \"traceCurr.txt\"\n");
             fp.Write("set tracefnameStop \"traceStop.txt\"\n");
             fp.Write("proc traceRun {runNo totTime} {\n");
-            fp.Write("    global tracefnameTot tracefnameCurr\n");
+            fp.Write("    global tracefnameTot tracefnameCurr traceTotTime traceLastTime\n");
+            fp.Write("    set traceTotTime $totTime\n");
+            fp.Write("    set traceLastTime 0\n");
             fp.Write("    set fileId [open $tracefnameTot \"w\"]\n");
             fp.Write("    puts $fileId \"$runNo $totTime\"\n");
             fp.Write("    close $fileId\n");
@@ -295,10 +300,12 @@ namespace OpenSeesPL
             fp.Write("    puts $fileId 0\n");
             fp.Write("    close $fileId\n");
             fp.Write("}\n");
+            fp.Write("# the time reached stays under 99 % of the run until the final trace after wipe\n");
             fp.Write("proc traceCurr {currTime} {\n");
-            fp.Write("    global tracefnameCurr\n");
+            fp.Write("    global tracefnameCurr traceTotTime traceLastTime\n");
+            fp.Write("    set traceLastTime $currTime\n");
             fp.Write("    set fileId [open $tracefnameCurr \"w\"]\n");
-            fp.Write("    puts $fileId $currTime\n");
+            fp.Write("    puts $fileId [expr {min($currTime, 0.99*$traceTotTime)}]\n");
             fp.Write("    close $fileId\n");
             fp.Write("}\n\n");
         }
@@ -953,13 +960,14 @@ namespace OpenSeesPL
             }
 
             m_intPierNodeTags = new int[0];
-            if (plDoc.m_blPileGroup && plDoc.m_dbPierHeight > 0.0 && !plDoc.m_blRemovePileCap && plDoc.m_intPierEles != null)
+            if (plDoc.m_blPileGroup && plDoc.m_dbPierHeight > 0.0 && (plDoc.m_blRemovePileCap || plDoc.m_intPierEles != null))
             {
+                // without the pile cap the pier rows of the output hold the pile head
                 m_intPierNodeTags = new int[plDoc.m_intNumPierBeamElements + 1];
                 for (int j = 0; j <= plDoc.m_intNumPierBeamElements; j++)
                 {
-                    int beamNode = (j == 0) ? plDoc.m_intPierEles[0, 0] : plDoc.m_intPierEles[j - 1, 1];
-                    m_intPierNodeTags[j] = BeamTag(beamNode);
+                    m_intPierNodeTags[j] = plDoc.m_blRemovePileCap ? MeshNodeTag(plDoc.m_intPointLoadNode) :
+                        BeamTag((j == 0) ? plDoc.m_intPierEles[0, 0] : plDoc.m_intPierEles[j - 1, 1]);
                 }
             }
 
@@ -1085,7 +1093,7 @@ namespace OpenSeesPL
 
             // pier
             m_intEleTagPier = m_intEleTagCapLink + numCapLinks;
-            if (m_intPierNodeTags.Length > 1)
+            if (m_intPierNodeTags.Length > 1 && !plDoc.m_blRemovePileCap)
             {
                 fp.Write("# pier\n");
                 for (int j = 0; j < plDoc.m_intNumPierBeamElements; j++)
@@ -1250,23 +1258,35 @@ namespace OpenSeesPL
                 if (plDoc.m_intFEAType == 3)
                 {
                     fp.Write("recorder Node -file $name.coldispg -time -node {0:d} -dof 1 2 3 4 5 6 disp\n", MeshNodeTag(plDoc.m_intPointLoadNode));
-                    fp.Write("recorder Node -file $name.abutdg -time -node {0} -dof 1 2 3 disp\n", AbutNodes());
+                    fp.Write("recorder Node -file $name.abutdg -time -node {0} -dof 1 2 3 disp\n", AbutNodes(blPile));
                 }
             }
         }
 
-        // pile head, pile at the ground surface, pile base; free field at the ground surface and at the base
-        private string AbutNodes()
+        // pile head; without a pile the ground surface node of the first out location (the pile axis, or the shear beam)
+        private int HeadNode(bool blPile)
         {
-            int head = MeshNodeTag(plDoc.m_intPointLoadNode);
-            int numPiles = plDoc.m_blPileGroup ? plDoc.m_intNumPilesInMesh : 1;
-            int above = (plDoc.m_dbPileHeightAboveSurface > 0) ? plDoc.m_intNumPileElesAboveSurface : 0;
-            int embedded = (plDoc.m_intNumPileEles - numPiles * above) / numPiles;
-            int surf = m_intPileNodeTags[Math.Min(Math.Max(embedded, 0), m_intPileNodeTags.Length - 1)];
-            int bas = m_intPileNodeTags[0];
+            return blPile ? MeshNodeTag(plDoc.m_intPointLoadNode) : plDoc.m_intOutNodes[0, 0];
+        }
+
+        // pile head, pile at the ground surface, pile base; free field at the ground surface and at the base;
+        // without a pile the first three are the surface, surface and base nodes of the first out location
+        private string AbutNodes(bool blPile)
+        {
+            int head = HeadNode(blPile);
+            int surf = head, bas = plDoc.m_intOutNodes[0, plDoc.m_intNumOutNodes - 1];
+            if (blPile)
+            {
+                int numPiles = plDoc.m_blPileGroup ? plDoc.m_intNumPilesInMesh : 1;
+                int above = (plDoc.m_dbPileHeightAboveSurface > 0) ? plDoc.m_intNumPileElesAboveSurface : 0;
+                int embedded = (plDoc.m_intNumPileEles - numPiles * above) / numPiles;
+                surf = m_intPileNodeTags[Math.Min(Math.Max(embedded, 0), m_intPileNodeTags.Length - 1)];
+                bas = m_intPileNodeTags[0];
+            }
             int nLoc = plDoc.m_intNumOutLocations;
-            int ffSurf = plDoc.m_intOutNodes[nLoc - 1, 0];
-            int ffBase = plDoc.m_intOutNodes[nLoc - 1, plDoc.m_intNumOutNodes - 1];
+            int ff = plDoc.m_intMeshScale == 2 ? (nLoc - 1) / 2 : nLoc - 1;
+            int ffSurf = plDoc.m_intOutNodes[ff, 0];
+            int ffBase = plDoc.m_intOutNodes[ff, plDoc.m_intNumOutNodes - 1];
             return String.Format("{0:d} {1:d} {2:d} {3:d} {4:d} {4:d}", head, surf, bas, ffSurf, ffBase);
         }
 
@@ -1312,13 +1332,13 @@ namespace OpenSeesPL
                     fp.Write("recorder Element -file $name.linkforce -time{0} -eleRange {1:d} {2:d} globalForce\n", dT,
                         m_intEleTagLink, m_intEleTagLink + plDoc.m_intNumLinkEles - 1);
                 }
-                if (plDoc.m_intFEAType == 3)
-                {
-                    int head = MeshNodeTag(plDoc.m_intPointLoadNode);
-                    fp.Write("recorder Node -file $name.coldisp -time{0} -node {1:d} -dof 1 2 3 4 5 6 disp\n", dT, head);
-                    fp.Write("recorder Node -file $name.colacc -time{0} -node {1:d} -dof 1 2 3 accel\n", dT, head);
-                    fp.Write("recorder Node -file $name.abutdsp -time{0} -node {1} -dof 1 2 3 disp\n", dT, AbutNodes());
-                }
+            }
+            if (plDoc.m_intFEAType == 3)
+            {
+                int head = HeadNode(blPile);
+                fp.Write("recorder Node -file $name.coldisp -time{0} -node {1:d} -dof 1 2 3 4 5 6 disp\n", dT, head);
+                fp.Write("recorder Node -file $name.colacc -time{0} -node {1:d} -dof 1 2 3 accel\n", dT, head);
+                fp.Write("recorder Node -file $name.abutdsp -time{0} -node {1} -dof 1 2 3 disp\n", dT, AbutNodes(blPile));
             }
             fp.Write("\n");
         }
