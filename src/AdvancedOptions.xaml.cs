@@ -255,6 +255,8 @@ namespace OpenSeesPL
                 grpMassMatrix.Visibility = Visibility.Collapsed;
             }
             btnOK.IsEnabled = !plDoc.m_blModelLocked;
+            if (plDoc.m_blModelLocked)
+                btnApply.Visibility = Visibility.Collapsed;
             grpPile.IsEnabled = !plDoc.m_blShearBeamAnalysis;
             pnlSurfaceInclination.IsEnabled = !plDoc.m_blShearBeamAnalysis;
             m_blIncludeSoilDisplacement = plDoc.m_blIncludeSoilDisplacement;
