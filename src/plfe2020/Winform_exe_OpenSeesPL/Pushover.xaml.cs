@@ -290,6 +290,7 @@ namespace OpenSeesPL
             UItoData();
 
             plDoc.m_blIsModified = true;
+            mainWindow.RedrawFEMesh();
 
             this.Close();
         }
