@@ -198,7 +198,7 @@ namespace OpenSeesPL
             {
                 soilParameters.m_intInterfacingLayerSoilType = 20;
             }
-            else if (m_id == 1)
+            else if (m_id == 102)
             {
                 soilParameters.m_intOutermostZoneSoilType = 20;
             }
@@ -237,7 +237,7 @@ namespace OpenSeesPL
             {
                 tmpstr = string.Format("Interfacing Layer", new object[] { });
             }
-            else if (m_id == 1)
+            else if (m_id == 102)
             {
                 tmpstr = string.Format("Outermost Zone", new object[] { });
             }
@@ -404,7 +404,7 @@ namespace OpenSeesPL
             {
                 zoneName = string.Format("Interfacing Layer", new object[] { });
             }
-            else if (m_id == 1)
+            else if (m_id == 102)
             {
                 zoneName = string.Format("Outermost Zone", new object[] { });
             }
