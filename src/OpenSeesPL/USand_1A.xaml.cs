@@ -367,7 +367,7 @@ namespace OpenSeesPL
 			dlg.m_dbPeakShearStrain = Convert.ToDouble(txtPeakShearStrain.Text);
 			dlg.m_dbReferencePressure = Convert.ToDouble(txtMeanConfinement.Text);
 			dlg.m_dbPressureCoeff = Convert.ToDouble(txtConfinementDependenceCoeff.Text);
-			dlg.m_dbPTAngle = Convert.ToDouble(txtFrictionAngle.Text);
+			dlg.m_dbPTAngle = Convert.ToDouble(txtPhaseTransformationAngle.Text);
 			dlg.m_dbHorizontalPermeability = Convert.ToDouble(txtHorizontalPermeability.Text);
 			dlg.m_dbVerticalPermeability = Convert.ToDouble(txtVerticalPermeability.Text);
 			dlg.m_dbFluidMassDensity = Convert.ToDouble(txtFluidMassDensity.Text);
@@ -413,7 +413,7 @@ namespace OpenSeesPL
 				uSand1AData.VerticalPermeability = dlg.m_dbVerticalPermeability.ToString();
 				uSand1AData.FluidMassDensity = dlg.m_dbFluidMassDensity.ToString();
 				uSand1AData.CombinedBulkModulus = dlg.m_dbCombinedBulkModulus.ToString();
-				uSand1AData.FrictionAngle = dlg.m_dbPTAngle.ToString();
+				uSand1AData.PhaseTransformationAngle = dlg.m_dbPTAngle.ToString();
 				uSand1AData.ContrationParameter = dlg.m_dbC1.ToString();
 				uSand1AData.DilationParameter1 = dlg.m_dbD1.ToString();
 				uSand1AData.DilationParameter2 = dlg.m_dbD2.ToString();
