@@ -657,6 +657,20 @@ namespace OpenSeesPL
             }
             //Stress/strain for response history, backbone and data file
             stressStrainResponseData.oxyLinePlotDynamicModelData.LoadData(this.m_intSoilResponseType, this.X1, this.Backbone1, this.Title1, this.m_dbLevelOfShearStrain * 100);
+            //Plotted curves for Add to Report, an undefined point between two curves
+            foreach (OxyPlot.Series.LineSeries lnser in stressStrainResponseData.oxyLinePlotDynamicModelData.PlotModel.Series)
+            {
+                if (Points.Count > 0) Points.Add(DataPoint.Undefined);
+                foreach (DataPoint pt in lnser.Points) Points.Add(pt);
+            }
+            m_N = Points.Count;
+            m_x = new double[m_N];
+            m_y = new double[m_N];
+            for (i = 0; i < m_N; i++)
+            {
+                m_x[i] = Points[i].X;
+                m_y[i] = Points[i].Y;
+            }
             oxyModel.InvalidatePlot(true);
         }
 
