@@ -114,7 +114,7 @@ namespace OpenSeesPL
             plDoc.m_dbPileJx = m_dbPileJx;
             plDoc.m_dbPileCrackedAFactor = m_dbPileCrackedAFactor;
             plDoc.m_dbPileCrackedIyFactor = m_dbPileCrackedIyFactor;
-            plDoc.m_dbPileCrackedIzFactor = m_dbPileCrackedIzFactor;
+            plDoc.m_dbPileCrackedIzFactor = m_dbPileCrackedIyFactor;
             plDoc.m_dbPileCrackedJxFactor = m_dbPileCrackedJxFactor;
             plDoc.m_dbPileE = m_dbPileE;
             plDoc.m_dbPileG = m_dbPileG;
