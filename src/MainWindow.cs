@@ -118,6 +118,7 @@ namespace OpenSeesPL
             
             plDoc.m_appParentPath = System.Windows.Forms.Application.StartupPath;
             plDoc.m_strMultiMotion_motionFolder = plDoc.m_appParentPath + "\\Motions";
+            plDoc.ReReadMotions();
             plDoc.m_strTempFolder = System.IO.Path.GetTempPath();
 
             DateTime dt = System.DateTime.Today;
@@ -1319,6 +1320,7 @@ n
 
             plDoc.m_appParentPath = System.Windows.Forms.Application.StartupPath;
             plDoc.m_strMultiMotion_motionFolder = plDoc.m_appParentPath + "\\Motions";
+            plDoc.ReReadMotions();
             this.Title = "OpenSeesPL - " + "Untitled";
             InitialUpdate();
         }
@@ -1408,6 +1410,7 @@ n
             this.Title = "OpenSeesPL - " + plDoc.m_strFileName + ".opl";
             plDoc.m_strMultiMotion_motionFolder = m_strModelFolder + "\\" + m_strFileName + plDoc.m_strFileNameSfx + "\\" + m_strFileName+".EQ";
             System.IO.Directory.SetCurrentDirectory(m_strModelFolder);
+            plDoc.ReReadMotions();
             
             updateRecentFileList(filename);
             InitialUpdate();
@@ -1691,6 +1694,14 @@ n
 
             plDoc.m_strMultiMotion_motionFolder = strDestination2;
             System.IO.Directory.SetCurrentDirectory(strDestination);
+            int[] intSelected = plDoc.m_intMultiMotionMotion_Selected;
+            int intNumOfSelected = plDoc.m_intMultiMotionMotion_numOfSelected;
+            plDoc.ReReadMotions();
+            if (intSelected != null && intSelected.Length == plDoc.m_intMultiMotionMotion_Selected.Length)
+            {
+                plDoc.m_intMultiMotionMotion_Selected = intSelected;
+                plDoc.m_intMultiMotionMotion_numOfSelected = intNumOfSelected;
+            }
             return true;
         }
 
@@ -3279,6 +3290,7 @@ n
 
             plDoc.m_appParentPath = System.Windows.Forms.Application.StartupPath;
             plDoc.m_strMultiMotion_motionFolder = plDoc.m_appParentPath + "\\Motions";
+            plDoc.ReReadMotions();
             InitialUpdate();
         }
 

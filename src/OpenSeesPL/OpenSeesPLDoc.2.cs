@@ -767,7 +767,14 @@ namespace OpenSeesPL
 
         public void ReReadMotions()
         {
-            SearchDirectory(m_strMultiMotion_motionFolder, m_strArrMultiMotion_binDirs, m_strArrMultiMotion_binNames,
+            m_strArrMultiMotion_binDirs.Clear();
+            m_strArrMultiMotion_binNames.Clear();
+            m_strArrMultiMotion_earthquakeDirs.Clear();
+            m_strArrMultiMotion_earthquakeNames.Clear();
+            m_strArrMultiMotion_motionDirs.Clear();
+            m_strArrMultiMotion_motionNames.Clear();
+            if (Directory.Exists(m_strMultiMotion_motionFolder))
+                SearchDirectory(m_strMultiMotion_motionFolder, m_strArrMultiMotion_binDirs, m_strArrMultiMotion_binNames,
 m_strArrMultiMotion_earthquakeDirs, m_strArrMultiMotion_earthquakeNames, m_strArrMultiMotion_motionDirs, m_strArrMultiMotion_motionNames);
             m_intMultiMotion_numMotions = m_strArrMultiMotion_motionDirs.Count;
 
