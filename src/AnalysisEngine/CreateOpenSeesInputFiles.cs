@@ -494,12 +494,6 @@ namespace OpenSeesPL
                 if (en) { rhoF = 62.428; bulkF = 319.0; permH *= plDoc.mToft; permV = permH; }
             }
 
-            if (plDoc.m_blGlobalPermeabilityMat)
-            {
-                permH = plDoc.m_dbGlobalPermH;
-                permV = plDoc.m_dbGlobalPermV;
-            }
-
             rho *= m_dbFDen;
             rhoF *= m_dbFDen;
             // fluid bulk modulus: kPa (SI), ksi (English)
@@ -695,6 +689,11 @@ namespace OpenSeesPL
                 }
                 if (m_blUP)
                 {
+                    if (GlobalPermInGravity())
+                    {
+                        permH = plDoc.m_dbGlobalPermH * m_dbFPerm / (m_dbG * rhoF);
+                        permV = plDoc.m_dbGlobalPermV * m_dbFPerm / (m_dbG * rhoF);
+                    }
                     fp.Write(" {0:d} {1:e6} {2:e6} {3:e6} {4:e6} {5:e6} 0.0 0.0 {6:g}\n", id, bulkF, rhoF, permH, permH, permV, -m_dbG);
                 }
                 else if (plDoc.m_intElement94 == 1)
@@ -1445,6 +1444,41 @@ namespace OpenSeesPL
             {
                 fp.Write("foreach n $gravVertFixNodes {remove sp $n 3}\n");
             }
+
+            if (GlobalPermInGravity())
+            {
+                WriteSoilPermeability(fp);
+            }
+        }
+
+        // the global permeability: drained gravity stages of a u-p soil domain
+        private bool GlobalPermInGravity()
+        {
+            return m_blUP && plDoc.m_blGlobalPermeabilityMat && !plDoc.m_blNoGravityApplied;
+        }
+
+        // each soil's own permeability after the gravity stages (parameters 2e-1 hPerm and 2e vPerm of soil element e)
+        private void WriteSoilPermeability(StreamWriter fp)
+        {
+            double rho, rhoF, bulkF, permH, permV;
+            fp.Write("# soil permeability\n");
+            for (int id = 1; id <= 104; id++)
+            {
+                string eles = "";
+                for (int i = 0; i < m_intNumSoilEles; i++)
+                {
+                    if (SoilMaterialID(i) == id) eles += String.Format(" {0:d}", i + 1);
+                }
+                if (eles.Length == 0) continue;
+                GetSoilFluidProperties(id, out rho, out rhoF, out bulkF, out permH, out permV);
+                fp.Write("foreach e {{{0} }} {{\n", eles);
+                fp.Write("    parameter [expr 2*$e-1] element $e hPerm\n");
+                fp.Write("    parameter [expr 2*$e] element $e vPerm\n");
+                fp.Write("    updateParameter [expr 2*$e-1] {0:e6}\n", permH);
+                fp.Write("    updateParameter [expr 2*$e] {0:e6}\n", permV);
+                fp.Write("}\n");
+            }
+            fp.Write("\n");
         }
 
         // the axial load of Pile Parameters (per pile) on the pile head(s), downward (-z), applied after the pile is added
