@@ -1023,12 +1023,12 @@ namespace OpenSeesPL
                 m_dbBuildIn_d1[i] = dbtempd1[i];
                 m_dbBuildIn_d2[i] = dbtempd2[i];
                 m_dbBuildIn_y1[i] = dbtempy1[i];
-                m_dbBuildIn_y1En[i] = dbtempy1En[i];
+                m_dbBuildIn_y1En[i] = dbtempy1En[i] * 1000.0;
                 m_dbBuildIn_y2[i] = dbtempy2[i];
                 m_dbBuildIn_y3[i] = dbtempy3[i];
                 m_dbBuildIn_e[i] = dbtempe[i];
                 m_dbBuildIn_ref_press[i] = dbtempref_press[i];
-                m_dbBuildIn_ref_pressEn[i] = dbtempref_pressEn[i];
+                m_dbBuildIn_ref_pressEn[i] = dbtempref_pressEn[i] * 1000.0;
                 m_dbBuildIn_perm[i] = dbtempperm[i];
                 m_dbBuildIn_permEn[i] = dbtemppermEn[i];
                 m_dbBuildIn_press_depend_coeff[i] = dbtemppress_depend_coeff[i];
@@ -1553,10 +1553,10 @@ namespace OpenSeesPL
                 m_dbBuildIn_B2[i] = dbtempB2[i];
                 m_dbBuildIn_BEn2[i] = dbtempBEn2[i];
                 m_dbBuildIn_ref_press2[i] = dbtempref_press2[i];
-                m_dbBuildIn_ref_pressEn2[i] = dbtempref_pressEn2[i];
+                m_dbBuildIn_ref_pressEn2[i] = dbtempref_pressEn2[i] * 1000.0;
                 m_dbBuildIn_rmax2[i] = dbtemprmax2[i];
                 m_dbBuildIn_cohesion[i] = dbtempcohesion[i];
-                m_dbBuildIn_cohesionEn[i] = dbtempcohesionEn[i];
+                m_dbBuildIn_cohesionEn[i] = dbtempcohesionEn[i] * 1000.0;
                 m_dbBuildIn_press_depend_coeff2[i] = 0.0;
                 m_dbBuildIn_friction_angle2[i] = 0.0;
                 m_dbBuildIn_fmass2[i] = 1.0;

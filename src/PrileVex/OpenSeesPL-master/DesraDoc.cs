@@ -130,8 +130,7 @@ namespace OpenSeesPL
         /// <summary>
         /// Soil values of a soil layer (0-based) in Desra's units: unit weight (pcf), Vs (ft/s), Gmax (psf),
         /// reference pressure (psf), pressure dependence coefficient, friction angle (deg), cohesion (psf).
-        /// The document holds English values: mass density in pcf, moduli in ksi, stresses in psi
-        /// (built-in soils: reference pressure and clay cohesion in ksi).
+        /// The document holds English values: mass density in pcf, moduli in ksi, stresses in psi.
         /// </summary>
         private void GetDesraSoilValues(int j, ref double dbUnitWeight, ref double dbVs, ref double dbGmax,
             ref double dbRefPress, ref double dbPressCoeff, ref double dbFrictionAngle, ref double dbCohesion)
@@ -150,7 +149,7 @@ namespace OpenSeesPL
             {
                 dbUnitWeight = plDoc.m_dbBuildIn_massEn[t];
                 dbGmaxksi = plDoc.m_dbBuildIn_GEn[t];
-                dbRefPress = plDoc.m_dbBuildIn_ref_pressEn[t] * ksiTopsf;
+                dbRefPress = plDoc.m_dbBuildIn_ref_pressEn[t] * psiTopsf;
                 dbPressCoeff = plDoc.m_dbBuildIn_press_depend_coeff[t];
                 dbFrictionAngle = plDoc.m_dbBuildIn_friction_angle[t];
                 dbCohesion = plDoc.m_builtinSand_Cohesion[t] * psiTopsf;
@@ -159,10 +158,10 @@ namespace OpenSeesPL
             {
                 dbUnitWeight = plDoc.m_dbBuildIn_massEn2[t - 15];
                 dbGmaxksi = plDoc.m_dbBuildIn_GEn2[t - 15];
-                dbRefPress = plDoc.m_dbBuildIn_ref_pressEn2[t - 15] * ksiTopsf;
+                dbRefPress = plDoc.m_dbBuildIn_ref_pressEn2[t - 15] * psiTopsf;
                 dbPressCoeff = plDoc.m_dbBuildIn_press_depend_coeff2[t - 15];
                 dbFrictionAngle = plDoc.m_dbBuildIn_friction_angle2[t - 15];
-                dbCohesion = plDoc.m_dbBuildIn_cohesionEn[t - 15] * ksiTopsf;
+                dbCohesion = plDoc.m_dbBuildIn_cohesionEn[t - 15] * psiTopsf;
             }
             else if (t == 18) // USand1A
             {
