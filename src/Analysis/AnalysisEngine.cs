@@ -48,16 +48,7 @@ namespace OpenSeesPL
 
                 for (int j = 0; j < numEles; j++)
                 {
-                    npdsp = 1.0;
-                    if (plDoc.m_intMeshScale == 1) npdsp = 2.0;
-                    else if (plDoc.m_intMeshScale == 2) npdsp = 4.0;
-                    if (plDoc.m_blPileGroup)
-                    {
-                        if (plDoc.m_intMeshScale == 0) { npdsp = 1.0; }
-                        else if (plDoc.m_intNumPilesY / 2 * 2 == plDoc.m_intNumPilesY) { npdsp = 1.0; }
-                        else if ((j >= 0) && (j < plDoc.m_intNumPilesX * plDoc.m_intNumPileEles / plDoc.m_intNumPilesInMesh)) { npdsp = 2.0; }
-                        else { npdsp = 1.0; }
-                    }
+                    npdsp = PileMeshFactor(j);
 
                     for (int k = 0; k < 12; k++)
                     {

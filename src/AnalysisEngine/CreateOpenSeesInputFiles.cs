@@ -18,7 +18,6 @@ namespace OpenSeesPL
         private double m_dbFForce;      // force (kN / kip)
         private double m_dbFMoment;     // moment (kN-m / kip-ft)
         private double m_dbFMass;       // nodal mass (Mg / lbm)
-        private double m_dbFDiameter;   // pile diameter (m / in)
         private double m_dbG;           // gravitational acceleration in Tcl units
         private double m_dbPa;          // atmospheric pressure in Tcl units
 
@@ -103,7 +102,7 @@ namespace OpenSeesPL
             fp.Write("set accGravity {0:g}  ;# acceleration of gravity\n", m_dbG);
             fp.Write("set pi 3.1415926535\n\n");
 
-            WriteTraceProcs(fp, num);
+            WriteTraceProcs(fp);
 
             //
             // soil domain
@@ -142,7 +141,7 @@ namespace OpenSeesPL
 
             if (!plDoc.m_blNoGravityApplied)
             {
-                WriteGravityStages(fp, blPile, num);
+                WriteGravityStages(fp, blPile);
             }
             else if (blPile)
             {
@@ -192,7 +191,7 @@ namespace OpenSeesPL
         private void SetTclUnitFactors()
         {
             m_dbFL = 1.0; m_dbFModulus = 1.0; m_dbFPress = 1.0; m_dbFDen = 1.0; m_dbFPerm = 1.0;
-            m_dbFForce = 1.0; m_dbFMoment = 1.0; m_dbFMass = 1.0; m_dbFDiameter = 1.0;
+            m_dbFForce = 1.0; m_dbFMoment = 1.0; m_dbFMass = 1.0;
             m_dbG = 9.81;
             m_dbPa = 101.0;
 
@@ -208,7 +207,6 @@ namespace OpenSeesPL
                     m_dbFForce = 4.448222;
                     m_dbFMoment = 1.355818;
                     m_dbFMass = 1.0 / 2204.62;
-                    m_dbFDiameter = 0.0254;
                 }
                 else
                 {
@@ -221,7 +219,6 @@ namespace OpenSeesPL
                     m_dbFForce = 1.0;
                     m_dbFMoment = 12.0;
                     m_dbFMass = 1.0 / 1000.0 / 386.4;
-                    m_dbFDiameter = 1.0;
                     m_dbG = 386.4;
                     m_dbPa = 101.0 / 6894.757;
                 }
@@ -280,7 +277,7 @@ namespace OpenSeesPL
         // traceTot.txt: "run number, total time of the run"; traceCurr.txt: time reached in the run.
         // Progress polls both (run 1 .. total run number); MultiProcessProgress (multiple motions)
         // polls run 1 (own weight) and run 2 (base shaking) and stops a run through traceStop.txt.
-        private void WriteTraceProcs(StreamWriter fp, int num)
+        private void WriteTraceProcs(StreamWriter fp)
         {
             fp.Write("#create trace file for progress bar display\n");
             fp.Write("set tracefnameTot \"traceTot.txt\"\n");
@@ -444,7 +441,6 @@ namespace OpenSeesPL
             int t, loc;
             GetSoilType(matID, out t, out loc);
             bool en = plDoc.m_intUnit == 1;
-            double fBulkBuiltin = en ? m_dbFModulus / 1000.0 : m_dbFModulus; // built-in combined bulk modulus: kPa / ksf-like (see below)
 
             rhoF = 1.0; bulkF = 2.2e6; permH = 1.0e-9; permV = 1.0e-9;
             if (t < 15)
@@ -604,7 +600,7 @@ namespace OpenSeesPL
             else if (t == 19 || t == 23)
             {
                 // U-Sand1B (PressureDependMultiYield) and U-Sand2B (PressureDependMultiYield02), given by Vs:
-                // no phase transformation (85 deg) and no dilatancy, as the single-element test runs them
+                // no phase transformation (85 deg) and no dilatancy
                 if (t == 19)
                 {
                     fp.Write("nDMaterial PressureDependMultiYield {0:d} 3 {1:e6} {2:e6} {3:e6} {4:g} {5:g} {6:e6} {7:g} \\\n", id,
@@ -653,7 +649,7 @@ namespace OpenSeesPL
                     m_dbPa, plDoc.m_USand2A_Cohesion[loc] * fP);
                 if (plDoc.m_USand2A_Advanced[loc])
                 {
-                    // dTmax vVucetic cRule peakShear residualShear, as the stress-strain test writes them
+                    // dTmax vVucetic cRule peakShear residualShear
                     fp.Write(" {0:d} {1:g} {2:d} {3:e6} {4:e6}", plDoc.m_USand2A_AdvancedPar_dTmax[loc], plDoc.m_USand2A_AdvancedPar_vVucetic[loc],
                         plDoc.m_USand2A_AdvancedPar_ContractionRule2[loc] ? 1 : 0, plDoc.m_USand2A_AdvancedPar_peakShear[loc] * fP,
                         plDoc.m_USand2A_AdvancedPar_ResidualShear[loc] * fP);
@@ -1373,9 +1369,9 @@ namespace OpenSeesPL
         }
 
         // gravity stages: run 1 elastic soil, (horizontal gravity), run 2 soil gravity, run 3 pile added
-        private void WriteGravityStages(StreamWriter fp, bool blPile, int num)
+        private void WriteGravityStages(StreamWriter fp, bool blPile)
         {
-            int at = OSParamIndex();
+            int at = plDoc.m_intAnalysisType;
             int totalRunNo = GetTotalRunNumber(blPile);
             int runNo = 1;
             double gamma = 5.0 / 6.0;
@@ -1519,25 +1515,6 @@ namespace OpenSeesPL
             WriteAnalyzeSteps(fp, runNo, nSteps, dt);
             fp.Write("loadConst -time 0.0\n");
             fp.Write("puts \"Vertical load on the pile head done.\"\n\n");
-        }
-
-        // the index of the m_intOSanalyzeNum.../m_dbOStest... arrays: the soil material's analysis type,
-        // or the slot that holds the values when that one was never set
-        private int OSParamIndex()
-        {
-            int at = plDoc.m_intAnalysisType;
-            if (at < 0 || at >= plDoc.m_intOSanalyzeNum1.Length || plDoc.m_intOSanalyzeNum1[at] <= 0 || plDoc.m_dbOStestTol1[at] <= 0)
-            {
-                for (int i = 0; i < plDoc.m_intOSanalyzeNum1.Length; i++)
-                {
-                    if (plDoc.m_intOSanalyzeNum1[i] > 0 && plDoc.m_dbOStestTol1[i] > 0)
-                    {
-                        at = i;
-                        break;
-                    }
-                }
-            }
-            return at;
         }
 
         private void WriteAnalyzeSteps(StreamWriter fp, int runNo, int nSteps, double dt)
