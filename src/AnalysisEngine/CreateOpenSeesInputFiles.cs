@@ -199,14 +199,14 @@ namespace OpenSeesPL
             {
                 if (plDoc.m_blTclUseSI)
                 {
-                    m_dbFL = 0.3048;
-                    m_dbFModulus = 6894.757;
-                    m_dbFPress = 6.894757;
-                    m_dbFDen = 1.6018e-2;
-                    m_dbFPerm = 0.3048;
-                    m_dbFForce = 4.448222;
-                    m_dbFMoment = 1.355818;
-                    m_dbFMass = 1.0 / 2204.62;
+                    m_dbFL = plDoc.ftTom;
+                    m_dbFModulus = plDoc.ksiTokPa;
+                    m_dbFPress = plDoc.psiTokPa;
+                    m_dbFDen = plDoc.pcfToton_m3;
+                    m_dbFPerm = plDoc.ftTom;
+                    m_dbFForce = plDoc.kipTokN;
+                    m_dbFMoment = plDoc.kipftTokNm;
+                    m_dbFMass = plDoc.lbmToMg;
                 }
                 else
                 {
@@ -220,7 +220,7 @@ namespace OpenSeesPL
                     m_dbFMoment = 12.0;
                     m_dbFMass = 1.0 / 1000.0 / 386.4;
                     m_dbG = 386.4;
-                    m_dbPa = 101.0 / 6894.757;
+                    m_dbPa = 101.0 * plDoc.kPaToksi;
                 }
             }
         }
@@ -258,15 +258,15 @@ namespace OpenSeesPL
                 fp.Write("set g [expr 32.2*$ft/pow($sec,2)];      # gravitational acceleration\n");
             }
             fp.Write("\n");
-            fp.Write("set psfTokPa   4.788000e-002\n");
-            fp.Write("set psiTokPa   6.894757e+000\n");
-            fp.Write("set ksiTokPa   6.894757e+003\n");
-            fp.Write("set ftTom   3.048000e-001\n");
-            fp.Write("set inTom   2.540000e-002\n");
-            fp.Write("set kipsTokN   4.448222e+000\n");
-            fp.Write("set lbsTokN 4.448222e-3\n");
-            fp.Write("set kipsftTokNm   1.355818e+000\n");
-            fp.Write("set pcfToton_m3   1.601800e-002\n");
+            fp.Write("set psfTokPa   {0:e6}\n", plDoc.psfTokPa);
+            fp.Write("set psiTokPa   {0:e6}\n", plDoc.psiTokPa);
+            fp.Write("set ksiTokPa   {0:e6}\n", plDoc.ksiTokPa);
+            fp.Write("set ftTom   {0:e6}\n", plDoc.ftTom);
+            fp.Write("set inTom   {0:e6}\n", plDoc.inTom);
+            fp.Write("set kipsTokN   {0:e6}\n", plDoc.kipTokN);
+            fp.Write("set lbsTokN {0:e6}\n", plDoc.kipTokN / 1000.0);
+            fp.Write("set kipsftTokNm   {0:e6}\n", plDoc.kipftTokNm);
+            fp.Write("set pcfToton_m3   {0:e6}\n", plDoc.pcfToton_m3);
             fp.Write("\n");
         }
 
@@ -435,62 +435,30 @@ namespace OpenSeesPL
             }
         }
 
-        // mass density, fluid mass density, fluid bulk modulus, horizontal and vertical permeability (Tcl units)
-        private void GetSoilFluidProperties(int matID, out double rho, out double rhoF, out double bulkF, out double permH, out double permV)
+        // mass density, fluid mass density, fluid bulk modulus, horizontal and vertical permeability of soil element ele (Tcl units)
+        private void GetSoilFluidProperties(int ele, out double rho, out double rhoF, out double bulkF, out double permH, out double permV)
         {
             int t, loc;
-            GetSoilType(matID, out t, out loc);
-            bool en = plDoc.m_intUnit == 1;
+            GetSoilType(SoilMaterialID(ele), out t, out loc);
 
-            rhoF = 1.0; bulkF = 2.2e6; permH = 1.0e-9; permV = 1.0e-9;
-            if (t < 15)
+            rho = plDoc.m_dbEleMassDensity[ele] * m_dbFDen;
+            permH = plDoc.m_dbEleHoriPerm[ele];
+            permV = plDoc.m_dbEleVertPerm[ele];
+            rhoF = 1.0; bulkF = 2.2e6;
+            if (plDoc.m_intUnit == 1) { rhoF *= plDoc.ton_m3Topcf; bulkF *= plDoc.kPaToksi; }
+            if (t == 18)
             {
-                rho = en ? plDoc.m_dbBuildIn_massEn[t] : plDoc.m_dbBuildIn_mass[t];
-                rhoF = en ? plDoc.m_dbBuildIn_fmassEn[t] : plDoc.m_dbBuildIn_fmass[t];
-                bulkF = en ? plDoc.m_dbBuildIn_combinedBEn[t] : plDoc.m_dbBuildIn_combinedB[t];
-                permH = en ? plDoc.m_dbBuildIn_permEn[t] : plDoc.m_dbBuildIn_perm[t];
-                permV = permH;
-            }
-            else if (t < 18)
-            {
-                rho = en ? plDoc.m_dbBuildIn_massEn2[t - 15] : plDoc.m_dbBuildIn_mass2[t - 15];
-                rhoF = en ? plDoc.m_dbBuildIn_fmassEn2[t - 15] : plDoc.m_dbBuildIn_fmass2[t - 15];
-                bulkF = en ? plDoc.m_dbBuildIn_combinedBEn2[t - 15] : plDoc.m_dbBuildIn_combinedB2[t - 15];
-                permH = en ? plDoc.m_dbBuildIn_permEn2[t - 15] : plDoc.m_dbBuildIn_perm2[t - 15];
-                permV = permH;
-            }
-            else if (t == 18)
-            {
-                rho = plDoc.m_USand1A_Rho[loc]; rhoF = plDoc.m_USand1A_FluidRho[loc]; bulkF = plDoc.m_USand1A_FluidBulk[loc];
-                permH = plDoc.m_USand1A_HoriPerm[loc]; permV = plDoc.m_USand1A_VertPerm[loc];
-            }
-            else if (t == 19)
-            {
-                rho = plDoc.m_USand1B_Rho[loc]; permH = 6.6e-5; permV = permH;
-                if (en) { rhoF = 62.428; bulkF = 319.0; permH *= plDoc.mToft; permV = permH; }
+                rhoF = plDoc.m_USand1A_FluidRho[loc]; bulkF = plDoc.m_USand1A_FluidBulk[loc];
             }
             else if (t == 20)
             {
-                rho = plDoc.m_UClay1_Rho[loc]; rhoF = plDoc.m_UClay1_FluidRho[loc]; bulkF = plDoc.m_UClay1_FluidBulk[loc];
-                permH = plDoc.m_UClay1_HoriPerm[loc]; permV = plDoc.m_UClay1_VertPerm[loc];
-            }
-            else if (t == 21)
-            {
-                rho = plDoc.m_UClay2_Rho[loc];
-                if (en) { rhoF = 62.428; bulkF = 319.0; permH *= plDoc.mToft; permV = permH; }
+                rhoF = plDoc.m_UClay1_FluidRho[loc]; bulkF = plDoc.m_UClay1_FluidBulk[loc];
             }
             else if (t == 22)
             {
-                rho = plDoc.m_USand2A_Rho[loc]; rhoF = plDoc.m_USand2A_FluidRho[loc]; bulkF = plDoc.m_USand2A_FluidBulk[loc];
-                permH = plDoc.m_USand2A_HoriPerm[loc]; permV = plDoc.m_USand2A_VertPerm[loc];
-            }
-            else
-            {
-                rho = plDoc.m_USand2B_Rho[loc]; permH = 6.6e-5; permV = permH;
-                if (en) { rhoF = 62.428; bulkF = 319.0; permH *= plDoc.mToft; permV = permH; }
+                rhoF = plDoc.m_USand2A_FluidRho[loc]; bulkF = plDoc.m_USand2A_FluidBulk[loc];
             }
 
-            rho *= m_dbFDen;
             rhoF *= m_dbFDen;
             // fluid bulk modulus: kPa (SI), ksi (English)
             bulkF *= m_dbFModulus;
@@ -503,18 +471,18 @@ namespace OpenSeesPL
         {
             int numEles = plDoc.m_blShearBeamAnalysis ? plDoc.m_intShearBeamConn.GetLength(0) : plDoc.m_intNumel;
             m_intNumSoilEles = numEles;
-            bool[] used = new bool[105];
-            for (int i = 0; i < numEles; i++)
+            int[] first = new int[105];    // first element (1-based) of each material ID
+            for (int i = numEles - 1; i >= 0; i--)
             {
                 int id = SoilMaterialID(i);
-                if (id >= 1 && id <= 104) used[id] = true;
+                if (id >= 1 && id <= 104) first[id] = i + 1;
             }
+            plDoc.eleMassDensity();
 
             fp.Write("# soil materials\n");
             for (int id = 1; id <= 104; id++)
             {
-                if (!used[id]) continue;
-                WriteSoilMaterial(fp, id);
+                if (first[id] > 0) WriteSoilMaterial(fp, id, first[id] - 1);
             }
             fp.Write("\n");
         }
@@ -524,26 +492,18 @@ namespace OpenSeesPL
             double[] pts = null;
             int n = 0;
             if (activate && curve != null && curve.Trim().Length > 0 && plDoc.ConvertStringToNumbers(curve, 2, ref n, ref pts) && n > 0)
-            {
-                fp.Write(" -{0:d}", n);
-                for (int i = 0; i < n; i++)
-                {
-                    fp.Write(" {0:g} {1:g}", pts[i * 2] * 0.01, pts[i * 2 + 1]);
-                }
-            }
+                OpenSeesPLDoc.WriteBackboneCurve(fp, n, pts);
             else
-            {
                 fp.Write(" {0:d}", nys);
-            }
         }
 
-        private void WriteSoilMaterial(StreamWriter fp, int id)
+        private void WriteSoilMaterial(StreamWriter fp, int id, int ele)
         {
             int t, loc;
             GetSoilType(id, out t, out loc);
             bool en = plDoc.m_intUnit == 1;
             double rho, rhoF, bulkF, permH, permV;
-            GetSoilFluidProperties(id, out rho, out rhoF, out bulkF, out permH, out permV);
+            GetSoilFluidProperties(ele, out rho, out rhoF, out bulkF, out permH, out permV);
 
             if (plDoc.m_blGlobalElasticMat)
             {
@@ -668,7 +628,7 @@ namespace OpenSeesPL
             for (int i = 0; i < m_intNumSoilEles; i++)
             {
                 int id = SoilMaterialID(i);
-                GetSoilFluidProperties(id, out rho, out rhoF, out bulkF, out permH, out permV);
+                GetSoilFluidProperties(i, out rho, out rhoF, out bulkF, out permH, out permV);
 
                 string eleType;
                 if (plDoc.m_intElement94 == 1)
@@ -1461,12 +1421,15 @@ namespace OpenSeesPL
             for (int id = 1; id <= 104; id++)
             {
                 string eles = "";
+                int ele = -1;
                 for (int i = 0; i < m_intNumSoilEles; i++)
                 {
-                    if (SoilMaterialID(i) == id) eles += String.Format(" {0:d}", i + 1);
+                    if (SoilMaterialID(i) != id) continue;
+                    eles += String.Format(" {0:d}", i + 1);
+                    if (ele < 0) ele = i;
                 }
-                if (eles.Length == 0) continue;
-                GetSoilFluidProperties(id, out rho, out rhoF, out bulkF, out permH, out permV);
+                if (ele < 0) continue;
+                GetSoilFluidProperties(ele, out rho, out rhoF, out bulkF, out permH, out permV);
                 fp.Write("foreach e {{{0} }} {{\n", eles);
                 fp.Write("    parameter [expr 2*$e-1] element $e hPerm\n");
                 fp.Write("    parameter [expr 2*$e] element $e vPerm\n");
@@ -1664,7 +1627,7 @@ namespace OpenSeesPL
                     WriteFileValues(fp, "acc_time" + sfx[d] + ".txt");
                     fp.Write("} -values {");
                     WriteFileValues(fp, "vel_value" + sfx[d] + ".txt");
-                    fp.Write("}} -factor {0:e6}\n", scale[d] * (m_dbFL / (plDoc.m_intUnit == 1 ? 0.3048 : 1.0)));
+                    fp.Write("}} -factor {0:e6}\n", scale[d] * (m_dbFL / (plDoc.m_intUnit == 1 ? plDoc.ftTom : 1.0)));
                     if (d < 2)
                     {
                         fp.Write("pattern Plain {0:d} {1:d} {{\n", 20 + d, 20 + d);
@@ -1998,46 +1961,30 @@ namespace OpenSeesPL
             return true;
         }
 
-        // vel_value*.txt of the motion's acc files (multiple motions on an elastic bedrock), as SplitFile makes them
+        // vel_value*.txt of the motion's acc files (multiple motions on an elastic bedrock)
         private bool CreateVelocityFiles()
         {
             string[] sfx = { "", "Y", "Z" };
             for (int d = 0; d < 3; d++)
             {
-                string[] times, accs;
+                string t = "acc_time" + sfx[d] + ".txt", a = "acc_value" + sfx[d] + ".txt", cpl = "cpl1" + sfx[d] + ".acc";
                 try
                 {
-                    times = File.ReadAllLines("acc_time" + sfx[d] + ".txt");
-                    accs = File.ReadAllLines("acc_value" + sfx[d] + ".txt");
+                    string[] times = File.ReadAllLines(t), accs = File.ReadAllLines(a);
+                    string[] lines = new string[Math.Min(times.Length, accs.Length)];
+                    for (int i = 0; i < lines.Length; i++) lines[i] = times[i] + " " + accs[i];
+                    File.WriteAllLines(cpl, lines);
                 }
                 catch (Exception E)
                 {
                     MessageBox.Show(String.Format("Error in reading file: '{0}'", E), "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
                     return false;
                 }
-                StreamWriter sw = null;
-                try
+                if (!plDoc.SplitFile(cpl, t, a, "vel_value" + sfx[d] + ".txt"))
                 {
-                    sw = new StreamWriter("vel_value" + sfx[d] + ".txt", false);
-                }
-                catch (Exception E)
-                {
-                    MessageBox.Show(String.Format("Error in writing file: '{0}'", E), "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                    MessageBox.Show(String.Format("Error in writing file: '{0}'", "vel_value" + sfx[d] + ".txt"), "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
                     return false;
                 }
-                double t0 = 0.0, a0 = 0.0, vel = 0.0;
-                int n = Math.Min(times.Length, accs.Length);
-                for (int i = 0; i < n; i++)
-                {
-                    if (times[i].Trim().Length == 0 || accs[i].Trim().Length == 0) continue;
-                    double t = Convert.ToDouble(times[i]);
-                    double a = Convert.ToDouble(accs[i]);
-                    vel += (a + a0) * (t - t0) * 9.81 / 2;
-                    t0 = t;
-                    a0 = a;
-                    sw.WriteLine("{0:g}", vel);
-                }
-                sw.Close();
             }
             return true;
         }

@@ -255,6 +255,8 @@ namespace OpenSeesPL
             double[] dbArrRho = new double[numEles];
 
             m_dbEleMassDensity = dbArrRho;
+            m_dbEleHoriPerm = dbArrPermX;
+            m_dbEleVertPerm = dbArrPermY;
 
             int intMatIdx;
 
@@ -626,6 +628,16 @@ namespace OpenSeesPL
                 {
                     smallGmaxPerm = dbPermH;
                 }
+            }
+        }
+
+        // user backbone curve of a multi-yield material: -n, then n pairs of shear strain (given in %) and G/Gmax
+        public static void WriteBackboneCurve(StreamWriter fp, int n, double[] curve)
+        {
+            fp.Write(" -{0:d} ", n);
+            for (int i = 0; i < n; i++)
+            {
+                fp.Write(" {0:g} {1:g}", curve[i * 2] * 0.01, curve[i * 2 + 1]);
             }
         }
 

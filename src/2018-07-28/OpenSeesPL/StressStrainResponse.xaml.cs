@@ -1454,11 +1454,7 @@ namespace OpenSeesPL
 
             if (m_blActivateUserDefinedBackboneCurve && (m_intNumModulusReductionCurvePoints > 0))
             {
-                fp.Write(" -{0:d} ", m_intNumModulusReductionCurvePoints);
-                for (int i = 0; i < m_intNumModulusReductionCurvePoints; i++)
-                {
-                    fp.Write(" {0:g} {1:g}", m_dbModulusReductionCurve[i * 2] * 0.01, m_dbModulusReductionCurve[i * 2 + 1]);
-                }
+                OpenSeesPLDoc.WriteBackboneCurve(fp, m_intNumModulusReductionCurvePoints, m_dbModulusReductionCurve);
             }
             else
             {

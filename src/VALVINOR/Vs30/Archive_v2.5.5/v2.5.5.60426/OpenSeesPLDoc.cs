@@ -530,6 +530,8 @@ namespace OpenSeesPL
         public int[] m_intWaterPressureSurfaceLoadNodes;
 
         public double[] m_dbEleMassDensity;
+        public double[] m_dbEleHoriPerm;
+        public double[] m_dbEleVertPerm;
         public double[] m_dbFreefieldSigmaV0;
 
         public string m_strOpenSeesSystem;
