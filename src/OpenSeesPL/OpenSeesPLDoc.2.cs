@@ -226,15 +226,11 @@ namespace OpenSeesPL
 
             double dbRho = 0;
 
-            bool blTclUseSI = m_blTclUseSI;
             if (m_intUnit == 1)
             {
                 for (k = 0; k < 18; k++)
                 {
-                    if (blTclUseSI == false)
-                    {
-                        dbOtherDenArr[k] *= 62.427962;
-                    }
+                    dbOtherDenArr[k] *= 62.427962;
                 }
             }
 
