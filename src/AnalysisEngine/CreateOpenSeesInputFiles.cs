@@ -88,10 +88,6 @@ namespace OpenSeesPL
             bool blShearBeam = plDoc.m_blShearBeamAnalysis;
             bool blPile = !plDoc.m_blRemovePileAndRigidLinks && !blShearBeam;
 
-            // integration points of the nonlinear pile elements: one section force/deformation file each (.forN, .defN);
-            // an elastic pile has no sections
-            plDoc.m_intBeamSectionNint = plDoc.m_blLinearPile ? 0 : Math.Max(plDoc.m_intNumIntPointsPile, 2);
-
             fp.Write("# remove any existing old files so post-processing would not read wrong files\n");
             fp.Write("file delete traceTot.txt traceCurr.txt traceStop.txt\n");
             fp.Write("wipe\n\n");
@@ -927,42 +923,6 @@ namespace OpenSeesPL
             fp.Write("\n");
         }
 
-        private void WritePileSection(StreamWriter fp, int secTag, double r)
-        {
-            double E = plDoc.m_dbPileE * m_dbFModulus;
-            double G = plDoc.m_dbPileG * m_dbFModulus;
-            double A = plDoc.m_dbPileA * plDoc.m_dbPileCrackedAFactor * m_dbFL * m_dbFL * r;
-            double Iy = plDoc.m_dbPileIy * plDoc.m_dbPileCrackedIyFactor * Math.Pow(m_dbFL, 4) * r;
-            double Iz = plDoc.m_dbPileIz * plDoc.m_dbPileCrackedIzFactor * Math.Pow(m_dbFL, 4) * r;
-            double J = plDoc.m_dbPileJx * plDoc.m_dbPileCrackedJxFactor * Math.Pow(m_dbFL, 4) * r;
-
-            if (plDoc.m_intBeamSectionType == 0)
-            {
-                // elastic section, 6 components (P My Mz Vy Vz T)
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 1, E * A);
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 2, E * Iy);
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 3, E * Iz);
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 4, G * A * 5.0 / 6.0);
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 5, G * J);
-                fp.Write("section Aggregator {0:d} {1:d} P {2:d} My {3:d} Mz {4:d} Vy {4:d} Vz {5:d} T\n", secTag,
-                    secTag * 10 + 1, secTag * 10 + 2, secTag * 10 + 3, secTag * 10 + 4, secTag * 10 + 5);
-            }
-            else
-            {
-                // nonlinear moment-curvature section (P My Mz T)
-                double fEI = m_dbFForce * m_dbFL * m_dbFL;
-                double fMy = m_dbFMoment;
-                if (plDoc.m_intUnit == 1 && !plDoc.m_blTclUseSI) fEI = 144.0;
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 1, plDoc.m_dbAggregatorSectionPYoungsModulus * m_dbFForce * r);
-                fp.Write("uniaxialMaterial Steel01 {0:d} {1:e6} {2:e6} {3:g}\n", secTag * 10 + 2,
-                    plDoc.m_dbAggregatorSectionYieldStress * fMy * r, plDoc.m_dbAggregatorSectionTangentStiffness * fEI * r,
-                    plDoc.m_dbAggregatorSectionModulusSlope);
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 3, plDoc.m_dbAggregatorSectionTYoungsModulus * fEI * r);
-                fp.Write("section Aggregator {0:d} {1:d} P {2:d} My {2:d} Mz {3:d} T\n", secTag,
-                    secTag * 10 + 1, secTag * 10 + 2, secTag * 10 + 3);
-            }
-        }
-
         private void WritePileElements(StreamWriter fp)
         {
             double E = plDoc.m_dbPileE * m_dbFModulus;
@@ -973,20 +933,12 @@ namespace OpenSeesPL
             double J = plDoc.m_dbPileJx * plDoc.m_dbPileCrackedJxFactor * Math.Pow(m_dbFL, 4);
             double rhoA = plDoc.m_dbPileRou * m_dbFDen * A;
             double k = plDoc.m_dbRigidLinkStiffness;
-            int nint = Math.Max(plDoc.m_intNumIntPointsPile, 2);
 
             fp.Write("#############################################################\n");
             fp.Write("# pile structure\n");
             fp.Write("model BasicBuilder -ndm 3 -ndf 6\n");
             fp.Write("geomTransf Linear 1 0 1 0   ;# vertical members\n");
             fp.Write("geomTransf Linear 2 0 0 1   ;# horizontal members (links, pile cap)\n");
-
-            if (!plDoc.m_blLinearPile)
-            {
-                WritePileSection(fp, 1, 1.0);
-                if (plDoc.m_intMeshScale >= 1) WritePileSection(fp, 2, 0.5);
-                if (plDoc.m_intMeshScale == 2) WritePileSection(fp, 4, 0.25);
-            }
 
             m_intEleTagPile = m_intEleTagDashpot + ((plDoc.m_intBedrock > 0) ? 2 * plDoc.m_intNumBaseDashpotEles : 0);
             fp.Write("# pile elements (a pile cut by a symmetry plane of the mesh keeps its part of the section)\n");
@@ -995,7 +947,7 @@ namespace OpenSeesPL
                 int n1 = BeamTag(plDoc.m_intPileEles[i, 0]);
                 int n2 = BeamTag(plDoc.m_intPileEles[i, 1]);
                 double r = 1.0 / PileMeshFactor(i);
-                WriteBeamElement(fp, m_intEleTagPile + i, n1, n2, 1, E, G, A * r, Iy * r, Iz * r, J * r, rhoA * r, nint, r);
+                WriteBeamElement(fp, m_intEleTagPile + i, n1, n2, 1, E, G, A * r, Iy * r, Iz * r, J * r, rhoA * r);
             }
 
             // rigid links from the pile axis to the soil nodes around it
@@ -1047,7 +999,7 @@ namespace OpenSeesPL
                 {
                     double r = MeshLoadScale();
                     WriteBeamElement(fp, m_intEleTagPier + j, BeamTag(plDoc.m_intPierEles[j, 0]), BeamTag(plDoc.m_intPierEles[j, 1]),
-                        1, E, G, A * r, Iy * r, Iz * r, J * r, rhoA * r, nint, r);
+                        1, E, G, A * r, Iy * r, Iz * r, J * r, rhoA * r);
                 }
             }
 
@@ -1115,21 +1067,10 @@ namespace OpenSeesPL
         }
 
         private void WriteBeamElement(StreamWriter fp, int tag, int n1, int n2, int transf, double E, double G, double A,
-            double Iy, double Iz, double J, double rhoA, int nint, double sectionScale)
+            double Iy, double Iz, double J, double rhoA)
         {
-            if (plDoc.m_blLinearPile)
-            {
-                fp.Write("element elasticBeamColumn {0:d} {1:d} {2:d} {3:e6} {4:e6} {5:e6} {6:e6} {7:e6} {8:e6} {9:d} -mass {10:e6}\n",
-                    tag, n1, n2, A, E, G, J, Iy, Iz, transf, rhoA);
-            }
-            else
-            {
-                int secTag = (sectionScale == 1.0) ? 1 : ((sectionScale == 0.5) ? 2 : 4);
-                if (plDoc.m_intBeamElementType == 0)
-                    fp.Write("element dispBeamColumn {0:d} {1:d} {2:d} {3:d} {4:d} {5:d} -mass {6:e6}\n", tag, n1, n2, nint, secTag, transf, rhoA);
-                else
-                    fp.Write("element forceBeamColumn {0:d} {1:d} {2:d} {3:d} {4:d} {5:d} -mass {6:e6}\n", tag, n1, n2, nint, secTag, transf, rhoA);
-            }
+            fp.Write("element elasticBeamColumn {0:d} {1:d} {2:d} {3:e6} {4:e6} {5:e6} {6:e6} {7:e6} {8:e6} {9:d} -mass {10:e6}\n",
+                tag, n1, n2, A, E, G, J, Iy, Iz, transf, rhoA);
         }
 
         #endregion
@@ -1250,15 +1191,6 @@ namespace OpenSeesPL
                 fp.Write("recorder Node -file $name.piledisp -time{0} -node {{*}}$pileOnlyNodes -dof 1 2 3 4 5 6 disp\n", dT);
                 fp.Write("recorder Node -file $name.pileacc -time{0} -node {{*}}$pileOnlyNodes -dof 1 2 3 accel\n", dT);
                 fp.Write("recorder Element -file $name.pileforce -time{0} {1} globalForce\n", dT, pileEles);
-                if (!plDoc.m_blLinearPile && plDoc.m_intBeamElementType != 0)
-                {
-                    int ns = plDoc.m_intBeamSectionNint;
-                    for (int l = 1; l <= ns; l++)
-                    {
-                        fp.Write("recorder Element -file $name.for{0:d} -time{1} {2} section {0:d} force\n", l, dT, pileEles);
-                        fp.Write("recorder Element -file $name.def{0:d} -time{1} {2} section {0:d} deformation\n", l, dT, pileEles);
-                    }
-                }
                 if (plDoc.m_intNumLinkEles > 0)
                 {
                     fp.Write("recorder Node -file $name.linkdisp -time{0} -node", dT);
