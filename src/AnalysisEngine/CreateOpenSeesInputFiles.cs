@@ -153,7 +153,7 @@ namespace OpenSeesPL
 
             if (plDoc.m_intFEAType == 1)
             {
-                WriteModalStage(fp, blPile, totalRunNo);
+                WriteModalStage(fp, totalRunNo);
             }
             else
             {
@@ -170,7 +170,7 @@ namespace OpenSeesPL
                 WriteOutputRecorders(fp, blPile, "");
                 if (plDoc.m_intFEAType == 0)
                 {
-                    WritePushoverStage(fp, blPile, totalRunNo);
+                    WritePushoverStage(fp, totalRunNo);
                 }
                 else
                 {
@@ -325,11 +325,6 @@ namespace OpenSeesPL
         #endregion
 
         #region soil domain
-
-        private bool IsMiddleNode(int tag)
-        {
-            return tag > NumCornerNodes();
-        }
 
         private int NumCornerNodes()
         {
@@ -504,8 +499,7 @@ namespace OpenSeesPL
             if (plDoc.m_blGlobalElasticMat)
             {
                 // one elastic material (E, Poisson's ratio from K0) for the whole soil domain: a multi-yield
-                // material that is never switched to its plastic stage, so that its stress output keeps the
-                // 7 columns (6 stresses and the stress ratio) that the output side reads
+                // material kept in its elastic stage (7 stress columns)
                 double nu = plDoc.m_dbGlobalK0 / (1.0 + plDoc.m_dbGlobalK0);
                 double E = plDoc.m_dbGlobalE * m_dbFModulus;
                 fp.Write("nDMaterial PressureIndependMultiYield {0:d} 3 {1:e6} {2:e6} {3:e6} {4:e6} 0.1\n", id,
@@ -844,13 +838,6 @@ namespace OpenSeesPL
             return tag;
         }
 
-        private int NumPileElesPerPile()
-        {
-            if (plDoc.m_blPileGroup)
-                return plDoc.m_intNumPileEles / plDoc.m_intNumPilesInMesh;
-            return plDoc.m_intNumPileEles;
-        }
-
         private void WritePileNodes(StreamWriter fp)
         {
             m_intBeamTagOffset = NumMiddleNodes();
@@ -1126,7 +1113,7 @@ namespace OpenSeesPL
         {
             string nodes = (sfx.Length > 0 || !blPile) ? "$soilNodes" : "$allNodes";
             fp.Write("recorder Node -file $name.dg{0} -time -node {{*}}{1} -dof 1 2 3 disp\n", sfx, nodes);
-            // non-u-p (dry) soil nodes have no dof 4: the Node recorder writes 0 for it, and the reader reads .pg/.pwp whenever pore pressure is included
+            // pore pressure (dof 4; 0 at dry soil nodes)
             if (m_blUP || plDoc.m_blIncludePorePressure)
                 fp.Write("recorder Node -file $name.pg{0} -time -node {{*}}$cornerNodes -dof 4 vel\n", sfx);
             int np = NumStressPoints();
@@ -1214,8 +1201,7 @@ namespace OpenSeesPL
 
         #region stages
 
-        // constraints, numberer, test and integrator: the one choice each that the document holds
-        // (Transformation, RCM, NormDispIncr, Newmark); system and algorithm as Analysis Options set them
+        // constraints Transformation, numberer RCM, test NormDispIncr; system and algorithm of Analysis Options
         private void WriteSolver(StreamWriter fp, double tol, int maxIter, string system, string algorithm)
         {
             fp.Write("constraints Transformation\n");
@@ -1372,11 +1358,8 @@ namespace OpenSeesPL
             fp.Write("\n");
         }
 
-        // the axial load of Pile Parameters (per pile) on the pile head(s), downward (-z), applied after the pile is added
-        // and kept constant afterwards; steps and tolerances of the stage after the pile is added (3) that initVariables
-        // gives the vertical load (AnalysisType.GravityAnalysis_ForApplyVerticalLoadOnly). The gravity recorders of the
-        // pile stage go on recording, so their last row (read by the output side) holds the load. The progress window
-        // knows no run of its own for it: it is traced as the run of the pile stage.
+        // the axial load of Pile Parameters (per pile) on the pile head(s), downward, after the pile is added, then kept
+        // constant; steps and tolerances of GravityAnalysis_ForApplyVerticalLoadOnly; traced as the run of the pile stage
         private void WritePileHeadLoadStage(StreamWriter fp, int runNo, double gamma)
         {
             int at = (int)OpenSeesPLDoc.AnalysisType.GravityAnalysis_ForApplyVerticalLoadOnly;
@@ -1423,7 +1406,7 @@ namespace OpenSeesPL
             fp.Write("}\n");
         }
 
-        private void WriteModalStage(StreamWriter fp, bool blPile, int totalRunNo)
+        private void WriteModalStage(StreamWriter fp, int totalRunNo)
         {
             int n = plDoc.m_intNumberOfNaturalFrequencies;
             fp.Write("# eigenvalue analysis\n");
@@ -1540,7 +1523,7 @@ namespace OpenSeesPL
             }
             scale[0] = plDoc.m_dbScaleFactor; scale[1] = plDoc.m_dbScaleFactorY; scale[2] = plDoc.m_dbScaleFactorZ;
 
-            // the output recorders were written before, re-write them with the output interval
+            // the output recorders again, with the output interval
             string dT = OutputDT(dt);
             if (dT.Length > 0)
             {
@@ -1760,7 +1743,7 @@ namespace OpenSeesPL
             }
         }
 
-        private void WritePushoverStage(StreamWriter fp, bool blPile, int totalRunNo)
+        private void WritePushoverStage(StreamWriter fp, int totalRunNo)
         {
             double dtLoad;
             double[] f = PushoverFactors(out dtLoad);
