@@ -18,7 +18,6 @@ namespace OpenSeesPL
         private double m_dbFForce;      // force (kN / kip)
         private double m_dbFMoment;     // moment (kN-m / kip-ft)
         private double m_dbFMass;       // nodal mass (Mg / lbm)
-        private double m_dbFDiameter;   // pile diameter (m / in)
         private double m_dbG;           // gravitational acceleration in Tcl units
         private double m_dbPa;          // atmospheric pressure in Tcl units
 
@@ -89,10 +88,6 @@ namespace OpenSeesPL
             bool blShearBeam = plDoc.m_blShearBeamAnalysis;
             bool blPile = !plDoc.m_blRemovePileAndRigidLinks && !blShearBeam;
 
-            // integration points of the nonlinear pile elements: one section force/deformation file each (.forN, .defN);
-            // an elastic pile has no sections
-            plDoc.m_intBeamSectionNint = plDoc.m_blLinearPile ? 0 : Math.Max(plDoc.m_intNumIntPointsPile, 2);
-
             fp.Write("# remove any existing old files so post-processing would not read wrong files\n");
             fp.Write("file delete traceTot.txt traceCurr.txt traceStop.txt\n");
             fp.Write("wipe\n\n");
@@ -103,7 +98,7 @@ namespace OpenSeesPL
             fp.Write("set accGravity {0:g}  ;# acceleration of gravity\n", m_dbG);
             fp.Write("set pi 3.1415926535\n\n");
 
-            WriteTraceProcs(fp, num);
+            WriteTraceProcs(fp);
 
             //
             // soil domain
@@ -142,7 +137,7 @@ namespace OpenSeesPL
 
             if (!plDoc.m_blNoGravityApplied)
             {
-                WriteGravityStages(fp, blPile, num);
+                WriteGravityStages(fp, blPile);
             }
             else if (blPile)
             {
@@ -158,7 +153,7 @@ namespace OpenSeesPL
 
             if (plDoc.m_intFEAType == 1)
             {
-                WriteModalStage(fp, blPile, totalRunNo);
+                WriteModalStage(fp, totalRunNo);
             }
             else
             {
@@ -175,7 +170,7 @@ namespace OpenSeesPL
                 WriteOutputRecorders(fp, blPile, "");
                 if (plDoc.m_intFEAType == 0)
                 {
-                    WritePushoverStage(fp, blPile, totalRunNo);
+                    WritePushoverStage(fp, totalRunNo);
                 }
                 else
                 {
@@ -195,7 +190,7 @@ namespace OpenSeesPL
         private void SetTclUnitFactors()
         {
             m_dbFL = 1.0; m_dbFModulus = 1.0; m_dbFPress = 1.0; m_dbFDen = 1.0; m_dbFPerm = 1.0;
-            m_dbFForce = 1.0; m_dbFMoment = 1.0; m_dbFMass = 1.0; m_dbFDiameter = 1.0;
+            m_dbFForce = 1.0; m_dbFMoment = 1.0; m_dbFMass = 1.0;
             m_dbG = 9.81;
             m_dbPa = 101.0;
 
@@ -203,15 +198,14 @@ namespace OpenSeesPL
             {
                 if (plDoc.m_blTclUseSI)
                 {
-                    m_dbFL = 0.3048;
-                    m_dbFModulus = 6894.757;
-                    m_dbFPress = 6.894757;
-                    m_dbFDen = 1.6018e-2;
-                    m_dbFPerm = 0.3048;
-                    m_dbFForce = 4.448222;
-                    m_dbFMoment = 1.355818;
-                    m_dbFMass = 1.0 / 2204.62;
-                    m_dbFDiameter = 0.0254;
+                    m_dbFL = plDoc.ftTom;
+                    m_dbFModulus = plDoc.ksiTokPa;
+                    m_dbFPress = plDoc.psiTokPa;
+                    m_dbFDen = plDoc.pcfToton_m3;
+                    m_dbFPerm = plDoc.ftTom;
+                    m_dbFForce = plDoc.kipTokN;
+                    m_dbFMoment = plDoc.kipftTokNm;
+                    m_dbFMass = plDoc.lbmToMg;
                 }
                 else
                 {
@@ -224,9 +218,8 @@ namespace OpenSeesPL
                     m_dbFForce = 1.0;
                     m_dbFMoment = 12.0;
                     m_dbFMass = 1.0 / 1000.0 / 386.4;
-                    m_dbFDiameter = 1.0;
                     m_dbG = 386.4;
-                    m_dbPa = 101.0 / 6894.757;
+                    m_dbPa = 101.0 * plDoc.kPaToksi;
                 }
             }
         }
@@ -264,15 +257,15 @@ namespace OpenSeesPL
                 fp.Write("set g [expr 32.2*$ft/pow($sec,2)];      # gravitational acceleration\n");
             }
             fp.Write("\n");
-            fp.Write("set psfTokPa   4.788000e-002\n");
-            fp.Write("set psiTokPa   6.894757e+000\n");
-            fp.Write("set ksiTokPa   6.894757e+003\n");
-            fp.Write("set ftTom   3.048000e-001\n");
-            fp.Write("set inTom   2.540000e-002\n");
-            fp.Write("set kipsTokN   4.448222e+000\n");
-            fp.Write("set lbsTokN 4.448222e-3\n");
-            fp.Write("set kipsftTokNm   1.355818e+000\n");
-            fp.Write("set pcfToton_m3   1.601800e-002\n");
+            fp.Write("set psfTokPa   {0:e6}\n", plDoc.psfTokPa);
+            fp.Write("set psiTokPa   {0:e6}\n", plDoc.psiTokPa);
+            fp.Write("set ksiTokPa   {0:e6}\n", plDoc.ksiTokPa);
+            fp.Write("set ftTom   {0:e6}\n", plDoc.ftTom);
+            fp.Write("set inTom   {0:e6}\n", plDoc.inTom);
+            fp.Write("set kipsTokN   {0:e6}\n", plDoc.kipTokN);
+            fp.Write("set lbsTokN {0:e6}\n", plDoc.kipTokN / 1000.0);
+            fp.Write("set kipsftTokNm   {0:e6}\n", plDoc.kipftTokNm);
+            fp.Write("set pcfToton_m3   {0:e6}\n", plDoc.pcfToton_m3);
             fp.Write("\n");
         }
 
@@ -283,7 +276,7 @@ namespace OpenSeesPL
         // traceTot.txt: "run number, total time of the run"; traceCurr.txt: time reached in the run.
         // Progress polls both (run 1 .. total run number); MultiProcessProgress (multiple motions)
         // polls run 1 (own weight) and run 2 (base shaking) and stops a run through traceStop.txt.
-        private void WriteTraceProcs(StreamWriter fp, int num)
+        private void WriteTraceProcs(StreamWriter fp)
         {
             fp.Write("#create trace file for progress bar display\n");
             fp.Write("set tracefnameTot \"traceTot.txt\"\n");
@@ -339,11 +332,6 @@ namespace OpenSeesPL
         #endregion
 
         #region soil domain
-
-        private bool IsMiddleNode(int tag)
-        {
-            return tag > NumCornerNodes();
-        }
 
         private int NumCornerNodes()
         {
@@ -445,69 +433,30 @@ namespace OpenSeesPL
             }
         }
 
-        // mass density, fluid mass density, fluid bulk modulus, horizontal and vertical permeability (Tcl units)
-        private void GetSoilFluidProperties(int matID, out double rho, out double rhoF, out double bulkF, out double permH, out double permV)
+        // mass density, fluid mass density, fluid bulk modulus, horizontal and vertical permeability of soil element ele (Tcl units)
+        private void GetSoilFluidProperties(int ele, out double rho, out double rhoF, out double bulkF, out double permH, out double permV)
         {
             int t, loc;
-            GetSoilType(matID, out t, out loc);
-            bool en = plDoc.m_intUnit == 1;
-            double fBulkBuiltin = en ? m_dbFModulus / 1000.0 : m_dbFModulus; // built-in combined bulk modulus: kPa / ksf-like (see below)
+            GetSoilType(SoilMaterialID(ele), out t, out loc);
 
-            rhoF = 1.0; bulkF = 2.2e6; permH = 1.0e-9; permV = 1.0e-9;
-            if (t < 15)
+            rho = plDoc.m_dbEleMassDensity[ele] * m_dbFDen;
+            permH = plDoc.m_dbEleHoriPerm[ele];
+            permV = plDoc.m_dbEleVertPerm[ele];
+            rhoF = 1.0; bulkF = 2.2e6;
+            if (plDoc.m_intUnit == 1) { rhoF *= plDoc.ton_m3Topcf; bulkF *= plDoc.kPaToksi; }
+            if (t == 18)
             {
-                rho = en ? plDoc.m_dbBuildIn_massEn[t] : plDoc.m_dbBuildIn_mass[t];
-                rhoF = en ? plDoc.m_dbBuildIn_fmassEn[t] : plDoc.m_dbBuildIn_fmass[t];
-                bulkF = en ? plDoc.m_dbBuildIn_combinedBEn[t] : plDoc.m_dbBuildIn_combinedB[t];
-                permH = en ? plDoc.m_dbBuildIn_permEn[t] : plDoc.m_dbBuildIn_perm[t];
-                permV = permH;
-            }
-            else if (t < 18)
-            {
-                rho = en ? plDoc.m_dbBuildIn_massEn2[t - 15] : plDoc.m_dbBuildIn_mass2[t - 15];
-                rhoF = en ? plDoc.m_dbBuildIn_fmassEn2[t - 15] : plDoc.m_dbBuildIn_fmass2[t - 15];
-                bulkF = en ? plDoc.m_dbBuildIn_combinedBEn2[t - 15] : plDoc.m_dbBuildIn_combinedB2[t - 15];
-                permH = en ? plDoc.m_dbBuildIn_permEn2[t - 15] : plDoc.m_dbBuildIn_perm2[t - 15];
-                permV = permH;
-            }
-            else if (t == 18)
-            {
-                rho = plDoc.m_USand1A_Rho[loc]; rhoF = plDoc.m_USand1A_FluidRho[loc]; bulkF = plDoc.m_USand1A_FluidBulk[loc];
-                permH = plDoc.m_USand1A_HoriPerm[loc]; permV = plDoc.m_USand1A_VertPerm[loc];
-            }
-            else if (t == 19)
-            {
-                rho = plDoc.m_USand1B_Rho[loc]; permH = 6.6e-5; permV = permH;
-                if (en) { rhoF = 62.428; bulkF = 319.0; permH *= plDoc.mToft; permV = permH; }
+                rhoF = plDoc.m_USand1A_FluidRho[loc]; bulkF = plDoc.m_USand1A_FluidBulk[loc];
             }
             else if (t == 20)
             {
-                rho = plDoc.m_UClay1_Rho[loc]; rhoF = plDoc.m_UClay1_FluidRho[loc]; bulkF = plDoc.m_UClay1_FluidBulk[loc];
-                permH = plDoc.m_UClay1_HoriPerm[loc]; permV = plDoc.m_UClay1_VertPerm[loc];
-            }
-            else if (t == 21)
-            {
-                rho = plDoc.m_UClay2_Rho[loc];
-                if (en) { rhoF = 62.428; bulkF = 319.0; permH *= plDoc.mToft; permV = permH; }
+                rhoF = plDoc.m_UClay1_FluidRho[loc]; bulkF = plDoc.m_UClay1_FluidBulk[loc];
             }
             else if (t == 22)
             {
-                rho = plDoc.m_USand2A_Rho[loc]; rhoF = plDoc.m_USand2A_FluidRho[loc]; bulkF = plDoc.m_USand2A_FluidBulk[loc];
-                permH = plDoc.m_USand2A_HoriPerm[loc]; permV = plDoc.m_USand2A_VertPerm[loc];
-            }
-            else
-            {
-                rho = plDoc.m_USand2B_Rho[loc]; permH = 6.6e-5; permV = permH;
-                if (en) { rhoF = 62.428; bulkF = 319.0; permH *= plDoc.mToft; permV = permH; }
+                rhoF = plDoc.m_USand2A_FluidRho[loc]; bulkF = plDoc.m_USand2A_FluidBulk[loc];
             }
 
-            if (plDoc.m_blGlobalPermeabilityMat)
-            {
-                permH = plDoc.m_dbGlobalPermH;
-                permV = plDoc.m_dbGlobalPermV;
-            }
-
-            rho *= m_dbFDen;
             rhoF *= m_dbFDen;
             // fluid bulk modulus: kPa (SI), ksi (English)
             bulkF *= m_dbFModulus;
@@ -520,18 +469,18 @@ namespace OpenSeesPL
         {
             int numEles = plDoc.m_blShearBeamAnalysis ? plDoc.m_intShearBeamConn.GetLength(0) : plDoc.m_intNumel;
             m_intNumSoilEles = numEles;
-            bool[] used = new bool[105];
-            for (int i = 0; i < numEles; i++)
+            int[] first = new int[105];    // first element (1-based) of each material ID
+            for (int i = numEles - 1; i >= 0; i--)
             {
                 int id = SoilMaterialID(i);
-                if (id >= 1 && id <= 104) used[id] = true;
+                if (id >= 1 && id <= 104) first[id] = i + 1;
             }
+            plDoc.eleMassDensity();
 
             fp.Write("# soil materials\n");
             for (int id = 1; id <= 104; id++)
             {
-                if (!used[id]) continue;
-                WriteSoilMaterial(fp, id);
+                if (first[id] > 0) WriteSoilMaterial(fp, id, first[id] - 1);
             }
             fp.Write("\n");
         }
@@ -541,32 +490,23 @@ namespace OpenSeesPL
             double[] pts = null;
             int n = 0;
             if (activate && curve != null && curve.Trim().Length > 0 && plDoc.ConvertStringToNumbers(curve, 2, ref n, ref pts) && n > 0)
-            {
-                fp.Write(" -{0:d}", n);
-                for (int i = 0; i < n; i++)
-                {
-                    fp.Write(" {0:g} {1:g}", pts[i * 2] * 0.01, pts[i * 2 + 1]);
-                }
-            }
+                OpenSeesPLDoc.WriteBackboneCurve(fp, n, pts);
             else
-            {
                 fp.Write(" {0:d}", nys);
-            }
         }
 
-        private void WriteSoilMaterial(StreamWriter fp, int id)
+        private void WriteSoilMaterial(StreamWriter fp, int id, int ele)
         {
             int t, loc;
             GetSoilType(id, out t, out loc);
             bool en = plDoc.m_intUnit == 1;
             double rho, rhoF, bulkF, permH, permV;
-            GetSoilFluidProperties(id, out rho, out rhoF, out bulkF, out permH, out permV);
+            GetSoilFluidProperties(ele, out rho, out rhoF, out bulkF, out permH, out permV);
 
             if (plDoc.m_blGlobalElasticMat)
             {
                 // one elastic material (E, Poisson's ratio from K0) for the whole soil domain: a multi-yield
-                // material that is never switched to its plastic stage, so that its stress output keeps the
-                // 7 columns (6 stresses and the stress ratio) that the output side reads
+                // material kept in its elastic stage (7 stress columns)
                 double nu = plDoc.m_dbGlobalK0 / (1.0 + plDoc.m_dbGlobalK0);
                 double E = plDoc.m_dbGlobalE * m_dbFModulus;
                 fp.Write("nDMaterial PressureIndependMultiYield {0:d} 3 {1:e6} {2:e6} {3:e6} {4:e6} 0.1\n", id,
@@ -617,7 +557,7 @@ namespace OpenSeesPL
             else if (t == 19 || t == 23)
             {
                 // U-Sand1B (PressureDependMultiYield) and U-Sand2B (PressureDependMultiYield02), given by Vs:
-                // no phase transformation (85 deg) and no dilatancy, as the single-element test runs them
+                // no phase transformation (85 deg) and no dilatancy
                 if (t == 19)
                 {
                     fp.Write("nDMaterial PressureDependMultiYield {0:d} 3 {1:e6} {2:e6} {3:e6} {4:g} {5:g} {6:e6} {7:g} \\\n", id,
@@ -666,7 +606,7 @@ namespace OpenSeesPL
                     m_dbPa, plDoc.m_USand2A_Cohesion[loc] * fP);
                 if (plDoc.m_USand2A_Advanced[loc])
                 {
-                    // dTmax vVucetic cRule peakShear residualShear, as the stress-strain test writes them
+                    // dTmax vVucetic cRule peakShear residualShear
                     fp.Write(" {0:d} {1:g} {2:d} {3:e6} {4:e6}", plDoc.m_USand2A_AdvancedPar_dTmax[loc], plDoc.m_USand2A_AdvancedPar_vVucetic[loc],
                         plDoc.m_USand2A_AdvancedPar_ContractionRule2[loc] ? 1 : 0, plDoc.m_USand2A_AdvancedPar_peakShear[loc] * fP,
                         plDoc.m_USand2A_AdvancedPar_ResidualShear[loc] * fP);
@@ -685,7 +625,7 @@ namespace OpenSeesPL
             for (int i = 0; i < m_intNumSoilEles; i++)
             {
                 int id = SoilMaterialID(i);
-                GetSoilFluidProperties(id, out rho, out rhoF, out bulkF, out permH, out permV);
+                GetSoilFluidProperties(i, out rho, out rhoF, out bulkF, out permH, out permV);
 
                 string eleType;
                 if (plDoc.m_intElement94 == 1)
@@ -702,6 +642,11 @@ namespace OpenSeesPL
                 }
                 if (m_blUP)
                 {
+                    if (GlobalPermInGravity())
+                    {
+                        permH = plDoc.m_dbGlobalPermH * m_dbFPerm / (m_dbG * rhoF);
+                        permV = plDoc.m_dbGlobalPermV * m_dbFPerm / (m_dbG * rhoF);
+                    }
                     fp.Write(" {0:d} {1:e6} {2:e6} {3:e6} {4:e6} {5:e6} 0.0 0.0 {6:g}\n", id, bulkF, rhoF, permH, permH, permV, -m_dbG);
                 }
                 else if (plDoc.m_intElement94 == 1)
@@ -900,13 +845,6 @@ namespace OpenSeesPL
             return tag;
         }
 
-        private int NumPileElesPerPile()
-        {
-            if (plDoc.m_blPileGroup)
-                return plDoc.m_intNumPileEles / plDoc.m_intNumPilesInMesh;
-            return plDoc.m_intNumPileEles;
-        }
-
         private void WritePileNodes(StreamWriter fp)
         {
             m_intBeamTagOffset = NumMiddleNodes();
@@ -980,42 +918,6 @@ namespace OpenSeesPL
             fp.Write("\n");
         }
 
-        private void WritePileSection(StreamWriter fp, int secTag, double r)
-        {
-            double E = plDoc.m_dbPileE * m_dbFModulus;
-            double G = plDoc.m_dbPileG * m_dbFModulus;
-            double A = plDoc.m_dbPileA * plDoc.m_dbPileCrackedAFactor * m_dbFL * m_dbFL * r;
-            double Iy = plDoc.m_dbPileIy * plDoc.m_dbPileCrackedIyFactor * Math.Pow(m_dbFL, 4) * r;
-            double Iz = plDoc.m_dbPileIz * plDoc.m_dbPileCrackedIzFactor * Math.Pow(m_dbFL, 4) * r;
-            double J = plDoc.m_dbPileJx * plDoc.m_dbPileCrackedJxFactor * Math.Pow(m_dbFL, 4) * r;
-
-            if (plDoc.m_intBeamSectionType == 0)
-            {
-                // elastic section, 6 components (P My Mz Vy Vz T)
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 1, E * A);
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 2, E * Iy);
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 3, E * Iz);
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 4, G * A * 5.0 / 6.0);
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 5, G * J);
-                fp.Write("section Aggregator {0:d} {1:d} P {2:d} My {3:d} Mz {4:d} Vy {4:d} Vz {5:d} T\n", secTag,
-                    secTag * 10 + 1, secTag * 10 + 2, secTag * 10 + 3, secTag * 10 + 4, secTag * 10 + 5);
-            }
-            else
-            {
-                // nonlinear moment-curvature section (P My Mz T)
-                double fEI = m_dbFForce * m_dbFL * m_dbFL;
-                double fMy = m_dbFMoment;
-                if (plDoc.m_intUnit == 1 && !plDoc.m_blTclUseSI) fEI = 144.0;
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 1, plDoc.m_dbAggregatorSectionPYoungsModulus * m_dbFForce * r);
-                fp.Write("uniaxialMaterial Steel01 {0:d} {1:e6} {2:e6} {3:g}\n", secTag * 10 + 2,
-                    plDoc.m_dbAggregatorSectionYieldStress * fMy * r, plDoc.m_dbAggregatorSectionTangentStiffness * fEI * r,
-                    plDoc.m_dbAggregatorSectionModulusSlope);
-                fp.Write("uniaxialMaterial Elastic {0:d} {1:e6}\n", secTag * 10 + 3, plDoc.m_dbAggregatorSectionTYoungsModulus * fEI * r);
-                fp.Write("section Aggregator {0:d} {1:d} P {2:d} My {2:d} Mz {3:d} T\n", secTag,
-                    secTag * 10 + 1, secTag * 10 + 2, secTag * 10 + 3);
-            }
-        }
-
         private void WritePileElements(StreamWriter fp)
         {
             double E = plDoc.m_dbPileE * m_dbFModulus;
@@ -1026,20 +928,12 @@ namespace OpenSeesPL
             double J = plDoc.m_dbPileJx * plDoc.m_dbPileCrackedJxFactor * Math.Pow(m_dbFL, 4);
             double rhoA = plDoc.m_dbPileRou * m_dbFDen * A;
             double k = plDoc.m_dbRigidLinkStiffness;
-            int nint = Math.Max(plDoc.m_intNumIntPointsPile, 2);
 
             fp.Write("#############################################################\n");
             fp.Write("# pile structure\n");
             fp.Write("model BasicBuilder -ndm 3 -ndf 6\n");
             fp.Write("geomTransf Linear 1 0 1 0   ;# vertical members\n");
             fp.Write("geomTransf Linear 2 0 0 1   ;# horizontal members (links, pile cap)\n");
-
-            if (!plDoc.m_blLinearPile)
-            {
-                WritePileSection(fp, 1, 1.0);
-                if (plDoc.m_intMeshScale >= 1) WritePileSection(fp, 2, 0.5);
-                if (plDoc.m_intMeshScale == 2) WritePileSection(fp, 4, 0.25);
-            }
 
             m_intEleTagPile = m_intEleTagDashpot + ((plDoc.m_intBedrock > 0) ? 2 * plDoc.m_intNumBaseDashpotEles : 0);
             fp.Write("# pile elements (a pile cut by a symmetry plane of the mesh keeps its part of the section)\n");
@@ -1048,7 +942,7 @@ namespace OpenSeesPL
                 int n1 = BeamTag(plDoc.m_intPileEles[i, 0]);
                 int n2 = BeamTag(plDoc.m_intPileEles[i, 1]);
                 double r = 1.0 / PileMeshFactor(i);
-                WriteBeamElement(fp, m_intEleTagPile + i, n1, n2, 1, E, G, A * r, Iy * r, Iz * r, J * r, rhoA * r, nint, r);
+                WriteBeamElement(fp, m_intEleTagPile + i, n1, n2, 1, E, G, A * r, Iy * r, Iz * r, J * r, rhoA * r);
             }
 
             // rigid links from the pile axis to the soil nodes around it
@@ -1100,7 +994,7 @@ namespace OpenSeesPL
                 {
                     double r = MeshLoadScale();
                     WriteBeamElement(fp, m_intEleTagPier + j, BeamTag(plDoc.m_intPierEles[j, 0]), BeamTag(plDoc.m_intPierEles[j, 1]),
-                        1, E, G, A * r, Iy * r, Iz * r, J * r, rhoA * r, nint, r);
+                        1, E, G, A * r, Iy * r, Iz * r, J * r, rhoA * r);
                 }
             }
 
@@ -1168,21 +1062,10 @@ namespace OpenSeesPL
         }
 
         private void WriteBeamElement(StreamWriter fp, int tag, int n1, int n2, int transf, double E, double G, double A,
-            double Iy, double Iz, double J, double rhoA, int nint, double sectionScale)
+            double Iy, double Iz, double J, double rhoA)
         {
-            if (plDoc.m_blLinearPile)
-            {
-                fp.Write("element elasticBeamColumn {0:d} {1:d} {2:d} {3:e6} {4:e6} {5:e6} {6:e6} {7:e6} {8:e6} {9:d} -mass {10:e6}\n",
-                    tag, n1, n2, A, E, G, J, Iy, Iz, transf, rhoA);
-            }
-            else
-            {
-                int secTag = (sectionScale == 1.0) ? 1 : ((sectionScale == 0.5) ? 2 : 4);
-                if (plDoc.m_intBeamElementType == 0)
-                    fp.Write("element dispBeamColumn {0:d} {1:d} {2:d} {3:d} {4:d} {5:d} -mass {6:e6}\n", tag, n1, n2, nint, secTag, transf, rhoA);
-                else
-                    fp.Write("element forceBeamColumn {0:d} {1:d} {2:d} {3:d} {4:d} {5:d} -mass {6:e6}\n", tag, n1, n2, nint, secTag, transf, rhoA);
-            }
+            fp.Write("element elasticBeamColumn {0:d} {1:d} {2:d} {3:e6} {4:e6} {5:e6} {6:e6} {7:e6} {8:e6} {9:d} -mass {10:e6}\n",
+                tag, n1, n2, A, E, G, J, Iy, Iz, transf, rhoA);
         }
 
         #endregion
@@ -1238,7 +1121,7 @@ namespace OpenSeesPL
         {
             string nodes = (sfx.Length > 0 || !blPile) ? "$soilNodes" : "$allNodes";
             fp.Write("recorder Node -file $name.dg{0} -time -node {{*}}{1} -dof 1 2 3 disp\n", sfx, nodes);
-            // non-u-p (dry) soil nodes have no dof 4: the Node recorder writes 0 for it, and the reader reads .pg/.pwp whenever pore pressure is included
+            // pore pressure (dof 4; 0 at dry soil nodes)
             if (m_blUP || plDoc.m_blIncludePorePressure)
                 fp.Write("recorder Node -file $name.pg{0} -time -node {{*}}$cornerNodes -dof 4 vel\n", sfx);
             int np = NumStressPoints();
@@ -1315,15 +1198,6 @@ namespace OpenSeesPL
                 fp.Write("recorder Node -file $name.piledisp -time{0} -node {{*}}$pileOnlyNodes -dof 1 2 3 4 5 6 disp\n", dT);
                 fp.Write("recorder Node -file $name.pileacc -time{0} -node {{*}}$pileOnlyNodes -dof 1 2 3 accel\n", dT);
                 fp.Write("recorder Element -file $name.pileforce -time{0} {1} globalForce\n", dT, pileEles);
-                if (!plDoc.m_blLinearPile && plDoc.m_intBeamElementType != 0)
-                {
-                    int ns = plDoc.m_intBeamSectionNint;
-                    for (int l = 1; l <= ns; l++)
-                    {
-                        fp.Write("recorder Element -file $name.for{0:d} -time{1} {2} section {0:d} force\n", l, dT, pileEles);
-                        fp.Write("recorder Element -file $name.def{0:d} -time{1} {2} section {0:d} deformation\n", l, dT, pileEles);
-                    }
-                }
                 if (plDoc.m_intNumLinkEles > 0)
                 {
                     fp.Write("recorder Node -file $name.linkdisp -time{0} -node", dT);
@@ -1347,8 +1221,7 @@ namespace OpenSeesPL
 
         #region stages
 
-        // constraints, numberer, test and integrator: the one choice each that the document holds
-        // (Transformation, RCM, NormDispIncr, Newmark); system and algorithm as Analysis Options set them
+        // constraints Transformation, numberer RCM, test NormDispIncr; system and algorithm of Analysis Options
         private void WriteSolver(StreamWriter fp, double tol, int maxIter, string system, string algorithm)
         {
             fp.Write("constraints Transformation\n");
@@ -1394,9 +1267,9 @@ namespace OpenSeesPL
         }
 
         // gravity stages: run 1 elastic soil, (horizontal gravity), run 2 soil gravity, run 3 pile added
-        private void WriteGravityStages(StreamWriter fp, bool blPile, int num)
+        private void WriteGravityStages(StreamWriter fp, bool blPile)
         {
-            int at = OSParamIndex();
+            int at = plDoc.m_intAnalysisType;
             int totalRunNo = GetTotalRunNumber(blPile);
             int runNo = 1;
             double gamma = 5.0 / 6.0;
@@ -1465,13 +1338,48 @@ namespace OpenSeesPL
             {
                 fp.Write("foreach n $gravVertFixNodes {remove sp $n 3}\n");
             }
+
+            if (GlobalPermInGravity())
+            {
+                WriteSoilPermeability(fp);
+            }
         }
 
-        // the axial load of Pile Parameters (per pile) on the pile head(s), downward (-z), applied after the pile is added
-        // and kept constant afterwards; steps and tolerances of the stage after the pile is added (3) that initVariables
-        // gives the vertical load (AnalysisType.GravityAnalysis_ForApplyVerticalLoadOnly). The gravity recorders of the
-        // pile stage go on recording, so their last row (read by the output side) holds the load. The progress window
-        // knows no run of its own for it: it is traced as the run of the pile stage.
+        // the global permeability: drained gravity stages of a u-p soil domain
+        private bool GlobalPermInGravity()
+        {
+            return m_blUP && plDoc.m_blGlobalPermeabilityMat && !plDoc.m_blNoGravityApplied;
+        }
+
+        // each soil's own permeability after the gravity stages (parameters 2e-1 hPerm and 2e vPerm of soil element e)
+        private void WriteSoilPermeability(StreamWriter fp)
+        {
+            double rho, rhoF, bulkF, permH, permV;
+            fp.Write("# soil permeability\n");
+            for (int id = 1; id <= 104; id++)
+            {
+                string eles = "";
+                int ele = -1;
+                for (int i = 0; i < m_intNumSoilEles; i++)
+                {
+                    if (SoilMaterialID(i) != id) continue;
+                    eles += String.Format(" {0:d}", i + 1);
+                    if (ele < 0) ele = i;
+                }
+                if (ele < 0) continue;
+                GetSoilFluidProperties(ele, out rho, out rhoF, out bulkF, out permH, out permV);
+                fp.Write("foreach e {{{0} }} {{\n", eles);
+                fp.Write("    parameter [expr 2*$e-1] element $e hPerm\n");
+                fp.Write("    parameter [expr 2*$e] element $e vPerm\n");
+                fp.Write("    updateParameter [expr 2*$e-1] {0:e6}\n", permH);
+                fp.Write("    updateParameter [expr 2*$e] {0:e6}\n", permV);
+                fp.Write("}\n");
+            }
+            fp.Write("\n");
+        }
+
+        // the axial load of Pile Parameters (per pile) on the pile head(s), downward, after the pile is added, then kept
+        // constant; steps and tolerances of GravityAnalysis_ForApplyVerticalLoadOnly; traced as the run of the pile stage
         private void WritePileHeadLoadStage(StreamWriter fp, int runNo, double gamma)
         {
             int at = (int)OpenSeesPLDoc.AnalysisType.GravityAnalysis_ForApplyVerticalLoadOnly;
@@ -1507,25 +1415,6 @@ namespace OpenSeesPL
             fp.Write("puts \"Vertical load on the pile head done.\"\n\n");
         }
 
-        // the index of the m_intOSanalyzeNum.../m_dbOStest... arrays: the soil material's analysis type,
-        // or the slot that holds the values when that one was never set
-        private int OSParamIndex()
-        {
-            int at = plDoc.m_intAnalysisType;
-            if (at < 0 || at >= plDoc.m_intOSanalyzeNum1.Length || plDoc.m_intOSanalyzeNum1[at] <= 0 || plDoc.m_dbOStestTol1[at] <= 0)
-            {
-                for (int i = 0; i < plDoc.m_intOSanalyzeNum1.Length; i++)
-                {
-                    if (plDoc.m_intOSanalyzeNum1[i] > 0 && plDoc.m_dbOStestTol1[i] > 0)
-                    {
-                        at = i;
-                        break;
-                    }
-                }
-            }
-            return at;
-        }
-
         private void WriteAnalyzeSteps(StreamWriter fp, int runNo, int nSteps, double dt)
         {
             if (nSteps < 1) nSteps = 1;
@@ -1537,7 +1426,7 @@ namespace OpenSeesPL
             fp.Write("}\n");
         }
 
-        private void WriteModalStage(StreamWriter fp, bool blPile, int totalRunNo)
+        private void WriteModalStage(StreamWriter fp, int totalRunNo)
         {
             int n = plDoc.m_intNumberOfNaturalFrequencies;
             fp.Write("# eigenvalue analysis\n");
@@ -1654,7 +1543,7 @@ namespace OpenSeesPL
             }
             scale[0] = plDoc.m_dbScaleFactor; scale[1] = plDoc.m_dbScaleFactorY; scale[2] = plDoc.m_dbScaleFactorZ;
 
-            // the output recorders were written before, re-write them with the output interval
+            // the output recorders again, with the output interval
             string dT = OutputDT(dt);
             if (dT.Length > 0)
             {
@@ -1673,7 +1562,7 @@ namespace OpenSeesPL
                     WriteFileValues(fp, "acc_time" + sfx[d] + ".txt");
                     fp.Write("} -values {");
                     WriteFileValues(fp, "vel_value" + sfx[d] + ".txt");
-                    fp.Write("}} -factor {0:e6}\n", scale[d] * (m_dbFL / (plDoc.m_intUnit == 1 ? 0.3048 : 1.0)));
+                    fp.Write("}} -factor {0:e6}\n", scale[d] * (m_dbFL / (plDoc.m_intUnit == 1 ? plDoc.ftTom : 1.0)));
                     if (d < 2)
                     {
                         fp.Write("pattern Plain {0:d} {1:d} {{\n", 20 + d, 20 + d);
@@ -1874,7 +1763,7 @@ namespace OpenSeesPL
             }
         }
 
-        private void WritePushoverStage(StreamWriter fp, bool blPile, int totalRunNo)
+        private void WritePushoverStage(StreamWriter fp, int totalRunNo)
         {
             double dtLoad;
             double[] f = PushoverFactors(out dtLoad);
@@ -2007,46 +1896,30 @@ namespace OpenSeesPL
             return true;
         }
 
-        // vel_value*.txt of the motion's acc files (multiple motions on an elastic bedrock), as SplitFile makes them
+        // vel_value*.txt of the motion's acc files (multiple motions on an elastic bedrock)
         private bool CreateVelocityFiles()
         {
             string[] sfx = { "", "Y", "Z" };
             for (int d = 0; d < 3; d++)
             {
-                string[] times, accs;
+                string t = "acc_time" + sfx[d] + ".txt", a = "acc_value" + sfx[d] + ".txt", cpl = "cpl1" + sfx[d] + ".acc";
                 try
                 {
-                    times = File.ReadAllLines("acc_time" + sfx[d] + ".txt");
-                    accs = File.ReadAllLines("acc_value" + sfx[d] + ".txt");
+                    string[] times = File.ReadAllLines(t), accs = File.ReadAllLines(a);
+                    string[] lines = new string[Math.Min(times.Length, accs.Length)];
+                    for (int i = 0; i < lines.Length; i++) lines[i] = times[i] + " " + accs[i];
+                    File.WriteAllLines(cpl, lines);
                 }
                 catch (Exception E)
                 {
                     MessageBox.Show(String.Format("Error in reading file: '{0}'", E), "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
                     return false;
                 }
-                StreamWriter sw = null;
-                try
+                if (!plDoc.SplitFile(cpl, t, a, "vel_value" + sfx[d] + ".txt"))
                 {
-                    sw = new StreamWriter("vel_value" + sfx[d] + ".txt", false);
-                }
-                catch (Exception E)
-                {
-                    MessageBox.Show(String.Format("Error in writing file: '{0}'", E), "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                    MessageBox.Show(String.Format("Error in writing file: '{0}'", "vel_value" + sfx[d] + ".txt"), "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
                     return false;
                 }
-                double t0 = 0.0, a0 = 0.0, vel = 0.0;
-                int n = Math.Min(times.Length, accs.Length);
-                for (int i = 0; i < n; i++)
-                {
-                    if (times[i].Trim().Length == 0 || accs[i].Trim().Length == 0) continue;
-                    double t = Convert.ToDouble(times[i]);
-                    double a = Convert.ToDouble(accs[i]);
-                    vel += (a + a0) * (t - t0) * 9.81 / 2;
-                    t0 = t;
-                    a0 = a;
-                    sw.WriteLine("{0:g}", vel);
-                }
-                sw.Close();
             }
             return true;
         }
