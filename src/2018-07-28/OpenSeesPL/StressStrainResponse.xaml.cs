@@ -1729,8 +1729,8 @@ namespace OpenSeesPL
             fp.Write("\n");
             fp.Write("parameter 20 element 1 hPerm\n");
             fp.Write("parameter 21 element 1 vPerm\n");
-            fp.Write("updateParameter 20 [expr  $hperm/$accGravity/$rhoF]\n");
-            fp.Write("updateParameter 21 [expr  $vperm/$accGravity/$rhoF]\n");
+            fp.Write("updateParameter 20 $hperm\n");
+            fp.Write("updateParameter 21 $vperm\n");
             fp.Write("\n");
             fp.Write("#############################################################\n");
             fp.Write("# NOW APPLY LOADING SEQUENCE AND ANALYZE (plastic)\n");
@@ -2479,8 +2479,11 @@ namespace OpenSeesPL
                     p.WaitForExit();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(string.Format("Error in running analysis: '{0}'", ex), "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Warning);
+                System.IO.Directory.SetCurrentDirectory(iname);
+                return false;
             }
             
 
