@@ -107,6 +107,28 @@ namespace OpenSeesPL
 
         private void btnApply_Click(object sender, RoutedEventArgs e)
         {
+            if (rbtLucoDamping.IsChecked == true
+                && (rbt20NodedElement.IsChecked == false
+                    || chkNonupElement.IsChecked == false))
+            {
+                MessageBox.Show("To use Luco Damping, please choose \"20-Node Brick\" and also check \"Non u-p Element for Dry Case\". Other elements not implemented yet (for Luco Damping).", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
+
+            if (plDoc.m_intNumLayersInsidePile >= 2
+                && rbt20NodedElement.IsChecked == true)
+            {
+                MessageBox.Show("When the Number of Mesh Layers for the pile zone is larger than 1, 20-Node Brick element cannot be used.", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
+
+            if (chkNonupElement.IsChecked == true
+                && rbtLumpedMassMatrix.IsChecked == true)
+            {
+                MessageBox.Show("Lumped Mass Matrix is only available for u-p elements.", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
+
             if (advancedOptionsData.Valid == false || CheckValid() == false)
             {
                 MessageBox.Show("Invalid input! Please correct your input and try again.", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Information);
