@@ -1576,6 +1576,11 @@ namespace OpenSeesPL
             }
             row3 = line1.Where(line => line.Trim().Length > 0).ToArray<string>();
             numRows = row3.Length;
+            if (numRows == 0)
+            {
+                System.Windows.MessageBox.Show("Output unavailable. Analysis may have failed.", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return false;
+            }
             n1 = row3[numRows - 1].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 
 
@@ -1598,6 +1603,11 @@ namespace OpenSeesPL
             }
             row4 = line1.Where(line => line.Trim().Length > 0).ToArray<string>();
             numRows = row4.Length;
+            if (numRows == 0)
+            {
+                System.Windows.MessageBox.Show("Output unavailable. Analysis may have failed.", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return false;
+            }
             var n2 = row4[numRows - 1].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 
             if (m_blUse3DElement)
@@ -1678,6 +1688,11 @@ namespace OpenSeesPL
             }
             row3 = line2.Where(line => line.Trim().Length > 0).ToArray<string>();
             numRows = row3.Length;
+            if (numRows == 0)
+            {
+                System.Windows.MessageBox.Show("Output unavailable. Analysis may have failed.", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return false;
+            }
             n1 = row3[numRows - 1].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 
             for (j = 0; j < nys; j++)
@@ -1918,7 +1933,14 @@ namespace OpenSeesPL
             f_tcl.Write("1 2.0");
             f_tcl.Close();
 
-            CreateBackboneFiles();
+            if (!CreateBackboneFiles())
+            {
+                m_intNumOfOutputSteps = 0;
+                nys = 0;
+                m_N = 0;
+                m_x = new double[0];
+                m_y = new double[0];
+            }
 
             Directory.SetCurrentDirectory(path);
 
