@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Collections.Generic;
 
 namespace OpenSeesPL
 {
@@ -184,6 +185,7 @@ namespace OpenSeesPL
             }
         }
         private bool valid;
+        private HashSet<string> invalidFields = new HashSet<string>();
         public bool Valid
         {
             get { return this.valid; }
@@ -330,6 +332,8 @@ namespace OpenSeesPL
                         if (tempint < 1) { msg = "Number of Yield Surfaces cannot be less than 1."; this.valid = false; }
                         break;
                 }
+                if (this.valid) invalidFields.Remove(name); else invalidFields.Add(name);
+                this.valid = invalidFields.Count == 0;
                 return msg;
             }
         }
