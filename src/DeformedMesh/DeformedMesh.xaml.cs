@@ -1373,7 +1373,7 @@ namespace OpenSeesPL
             if (!loaded) return;
             m_intDefMesh = cboAnalysisStage.SelectedIndex;
             if (m_intDefMesh == 0 || (m_intDefMesh == 1 && (plDoc.m_blRemovePileAndRigidLinks == false
-                                                              || plDoc.m_blShearBeamAnalysis == false)))
+                                                              && plDoc.m_blShearBeamAnalysis == false)))
             {
                 grpAnimation.IsEnabled = false;
             }
