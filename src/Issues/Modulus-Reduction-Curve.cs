@@ -1259,7 +1259,7 @@ namespace OpenSeesPL
             {
                 if (dbMaxStress > dbCohesion)
                 {
-                    for (; dbStress[m_intNumModulusReductionCurvePoints - 1 - i] > dbCohesion; i++)
+                    for (; i < m_intNumModulusReductionCurvePoints && dbStress[m_intNumModulusReductionCurvePoints - 1 - i] > dbCohesion; i++)
                     {
                         dbStress[m_intNumModulusReductionCurvePoints - 1 - i] = dbCohesion;
                     }
