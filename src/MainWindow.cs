@@ -479,14 +479,17 @@ namespace OpenSeesPL
 
             UpdateMenuDisplay();
 
-            glc.Load += new EventHandler(glc_Load);
-            glc.Paint += new System.Windows.Forms.PaintEventHandler(glc_Paint);
-            glc.MouseMove += new System.Windows.Forms.MouseEventHandler(glc_MouseMove);
-            glc.MouseDown += new System.Windows.Forms.MouseEventHandler(glc_MouseDown);
-            glc.MouseUp += new System.Windows.Forms.MouseEventHandler(glc_MouseUp);
-            glc.MouseWheel += new System.Windows.Forms.MouseEventHandler(glc_MouseWheel);
-            glc.Resize += new EventHandler(glc_Resize);
-            host.Child = glc;
+            if (!loaded)
+            {
+                glc.Load += new EventHandler(glc_Load);
+                glc.Paint += new System.Windows.Forms.PaintEventHandler(glc_Paint);
+                glc.MouseMove += new System.Windows.Forms.MouseEventHandler(glc_MouseMove);
+                glc.MouseDown += new System.Windows.Forms.MouseEventHandler(glc_MouseDown);
+                glc.MouseUp += new System.Windows.Forms.MouseEventHandler(glc_MouseUp);
+                glc.MouseWheel += new System.Windows.Forms.MouseEventHandler(glc_MouseWheel);
+                glc.Resize += new EventHandler(glc_Resize);
+                host.Child = glc;
+            }
 
             if (plDoc.m_intUnit == 0)
             {
@@ -1605,7 +1608,8 @@ n
 
         public bool CopyMotions(string oldModelFolder, string newModelFolder)
         {
-            if (newModelFolder == oldModelFolder)
+            if (newModelFolder == oldModelFolder
+                && plDoc.m_strMultiMotion_motionFolder == newModelFolder + "\\" + plDoc.m_strFileName + plDoc.m_strFileNameSfx + "\\" + plDoc.m_strFileName + ".EQ")
             {
                 return false;
             }
@@ -2165,6 +2169,7 @@ n
 
             if (plDoc.m_blOutputDeformedMeshOpened)
             {
+                deformedMesh = this.OwnedWindows.OfType<DeformedMesh>().FirstOrDefault();
                 deformedMesh.Activate();
             }
             else
@@ -2429,6 +2434,11 @@ n
                 if (result == System.Windows.MessageBoxResult.Yes)
                 {
                     SaveModel();
+                }
+                else if (result == System.Windows.MessageBoxResult.Cancel)
+                {
+                    e.Cancel = true;
+                    return;
                 }
             }
             
