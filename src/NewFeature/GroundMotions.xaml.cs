@@ -201,10 +201,14 @@ namespace OpenSeesPL
                 if (Math.Abs(DispMagt[i]) > dbGroundIM[2])
                     dbGroundIM[2] = Math.Abs(DispMagt[i]);
 
+            double resPGV = dbGroundIM[1];
+            double resPGD = dbGroundIM[2];
             CalculateIntensityMeasures(AccMagt, numPoints, timestep, ref dbGroundIM);
             j = 3;
             for (i = 0; i < 11; i++)
                 dbIM[j, i] = dbGroundIM[i];
+            dbIM[j, 1] = resPGV;
+            dbIM[j, 2] = resPGD;
             return true;
         }
         // ----------------------------------------------------------------
@@ -258,7 +262,7 @@ namespace OpenSeesPL
             {
                 if (Energy[i] < 0.05 * maxEnergy)
                     ClipInit = i;
-                if (Energy[i] > 0.95 * maxEnergy)
+                if (Energy[i] > 0.95 * maxEnergy && ClipFin == NumPoints - 1)
                     ClipFin = i;
             }
             ModeFreq = (ClipFin - ClipInit) * Timestep;
