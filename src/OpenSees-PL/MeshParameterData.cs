@@ -168,7 +168,7 @@ namespace OpenSeesPL {
                 return false;
             }
             set {
-                if (!this.EnableApply) {
+                if (!value) {
                     for (int k = 0; k < dataSourceHoriMeshSinglePile.Count; ++k) {
                         dataSourceHoriMeshSinglePile[k].EnableApply = false;
                     }
