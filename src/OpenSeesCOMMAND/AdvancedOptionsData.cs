@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Collections.Generic;
 
 namespace OpenSeesPL
 {
@@ -17,6 +18,7 @@ namespace OpenSeesPL
         private string modelInclinationAngle;
         private bool enableApply;
         private bool valid;
+        private readonly HashSet<string> invalidFields = new HashSet<string>();
 
         #endregion
 
@@ -382,6 +384,13 @@ namespace OpenSeesPL
 
                         break;
                 }
+
+                if (valid)
+                    invalidFields.Remove(name);
+                else
+                    invalidFields.Add(name);
+
+                valid = invalidFields.Count == 0;
 
                 return result;
 

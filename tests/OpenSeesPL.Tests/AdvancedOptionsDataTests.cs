@@ -55,5 +55,14 @@ namespace OpenSeesPL.Tests
             data.RigidLinkStiffness = "1";
             Assert.True(data.EnableApply);
         }
+
+        [Fact]
+        public void FieldLeftInvalidKeepsTheFormInvalid()
+        {
+            var data = new AdvancedOptionsData();
+            Field.Check(data, "DampingRatio", "0");
+            Assert.Null(Field.Check(data, "K0", "1"));
+            Assert.False(data.Valid);
+        }
     }
 }
