@@ -72,6 +72,19 @@ namespace OpenSeesPL {
                 streader = new StreamReader(str);  // Can not count lines in the trace file as it is not yet closed (locked) by OpenSeesPL process
             }
             catch {
+                if (plDoc.m_exeProcess.HasExited) {
+                    this.Close();
+                    dispatcherTimer.Stop();
+                    MessageBox.Show("Analysis stopped. Please check the model input and try again.\n", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+
+                    if (mainWindow.m_blTesting) {
+                        dispatcherTesterTimer.Stop();
+                        mainWindow.m_blTesting = false;
+                        mainWindow.txtStatus.Text = "Ready";
+                        mainWindow.btnTester.Content = "Tester";
+                    }
+                    mainWindow.Activate();
+                }
                 return;
             }
             line = streader.ReadLine();
@@ -84,8 +97,9 @@ namespace OpenSeesPL {
             if (strArray.Length < 2) {
                 return;
             }
-            m_intRunNo = Convert.ToInt32(strArray[0]);
-            m_dbTotalTime = Convert.ToDouble(strArray[1]);
+            if (!int.TryParse(strArray[0], out m_intRunNo) || !double.TryParse(strArray[1], out m_dbTotalTime)) {
+                return;
+            }
 
             if (m_intRunNo == 11) {
                 m_intRunNo = 1;
@@ -230,7 +244,7 @@ namespace OpenSeesPL {
             if (streader != null) {
                 line = streader.ReadLine();
                 if (line != null) {
-                    dbCurrTime = Convert.ToDouble(line);
+                    double.TryParse(line, out dbCurrTime);
                 }
                 streader.Close();
                 if (m_intRunNo == 1) {
