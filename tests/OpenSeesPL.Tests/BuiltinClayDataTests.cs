@@ -50,7 +50,9 @@ namespace OpenSeesPL.Tests
         [Fact]
         public void AcceptedValueIsValid()
         {
-            var data = new BuiltinClayData();
+            var data = new BuiltinClayData { MassDensity = "1", MeanConfinement = "1", ConfinementDependenceCoeff = "1", Gmax = "1",
+                Bmax = "1", FrictionAngle = "1", PeakShearStrain = "1", Cohesion = "1", FluidMassDensity = "1", CombinedBulkModulus = "1",
+                HorizontalPermeability = "1", VerticalPermeability = "1", NumberOfYieldSurfaces = "1" };
             Field.Check(data, "MassDensity", "abc");
             Assert.Null(Field.Check(data, "MassDensity", "2"));
             Assert.True(data.Valid);

@@ -506,7 +506,16 @@ namespace OpenSeesPL
         }
         public bool Valid
         {
-            get { return valid; }
+            get
+            {
+                string[] names = { "MassDensity", "MeanConfinement", "ConfinementDependenceCoeff", "Gmax", "Bmax", "FrictionAngle", "PeakShearStrain", "Cohesion", "FluidMassDensity", "CombinedBulkModulus", "HorizontalPermeability", "VerticalPermeability", "NumberOfYieldSurfaces" };
+                foreach (string n in names)
+                {
+                    if (this[n] != null)
+                        return false;
+                }
+                return true;
+            }
         }
         public string Error
         {
