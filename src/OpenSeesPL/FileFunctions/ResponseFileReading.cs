@@ -452,6 +452,13 @@ namespace OpenSeesPL
                                         forceData[2] /= 9.806;
                                     }
                                     jInt = (jIntOld + 1) / (plDoc.m_intNumPileElesAboveSurface + 1);
+                                    if (plDoc.m_intFEAType == 3)  //seismic response analysis
+                                    {
+                                        double dbRowTime = Convert.ToDouble(strdmBuffer[0]);
+                                        dbDisp[0] = plDoc.Interp(timeIn, acc_value_in, dbRowTime, valSize);
+                                        dbDisp[1] = plDoc.Interp(timeIny, acc_value_iny, dbRowTime, valYSize);
+                                        dbDisp[2] = plDoc.Interp(timeInz, acc_value_inz, dbRowTime, valZSize);
+                                    }
                                     dbZero[0] = Math.Abs(forceData[0] + dbDisp[0]);
                                     dbZero[1] = Math.Abs(forceData[1] + dbDisp[1]);
                                     dbZero[2] = Math.Abs(forceData[2] + dbDisp[2]);
