@@ -79,7 +79,7 @@ namespace OpenSeesPL
             get
             {
                 string result = null;
-                valid = true;
+                valid = IsNumber(meanConfinement) && IsNumber(gmax) && IsNumber(frictionAngle) && IsNumber(cohesion);
                 switch (name)
                 {
                     case "MeanConfinement":
@@ -128,6 +128,19 @@ namespace OpenSeesPL
                         break;
                 }
                 return result;
+            }
+        }
+
+        private static bool IsNumber(string s)
+        {
+            try
+            {
+                Convert.ToDouble(s);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
             }
         }
 
