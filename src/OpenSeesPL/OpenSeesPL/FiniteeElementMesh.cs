@@ -1540,8 +1540,11 @@ namespace OpenSeesPL
                 }
             }
 
-            plDoc.m_ElePileCapLink[plDoc.m_TotalPileCapLinks - 1, 0] = plDoc.m_intPileCapCenterNode - 1 - plDoc.m_TotalNumNodes;
-            plDoc.m_ElePileCapLink[plDoc.m_TotalPileCapLinks - 1, 1] = jj2 - 1 - plDoc.m_TotalNumNodes;
+            if (!plDoc.m_blRemovePileCap)
+            {
+                plDoc.m_ElePileCapLink[plDoc.m_TotalPileCapLinks - 1, 0] = plDoc.m_intPileCapCenterNode - 1 - plDoc.m_TotalNumNodes;
+                plDoc.m_ElePileCapLink[plDoc.m_TotalPileCapLinks - 1, 1] = jj2 - 1 - plDoc.m_TotalNumNodes;
+            }
 
             double tolerance = 1.0e-6, pileGroupX = 0, pileGroupY = 0, pileGroupTemp1 = 0, pileGroupTemp2 = 0, pileGroupTemp3 = 0, pileGroupTemp4 = 0;
             if (plDoc.m_blEnablePiledRaft && !plDoc.m_blRemovePileAndRigidLinks && !plDoc.m_blRemovePileCap)
