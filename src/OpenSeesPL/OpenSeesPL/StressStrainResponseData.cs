@@ -87,6 +87,8 @@ namespace OpenSeesPL
 
         private bool valid = true;
 
+        private readonly HashSet<string> invalidNames = new HashSet<string>();
+
         public string Error { get { return null; } }
 
         public string this[string name]
@@ -507,6 +509,8 @@ namespace OpenSeesPL
                         }
                         break;
                 }
+                if (result != null) invalidNames.Add(name); else invalidNames.Remove(name);
+                valid = invalidNames.Count == 0;
                 return result;
             }
         }
