@@ -57,7 +57,8 @@ namespace OpenSeesPL
         {
             try
             {
-                Convert.ToDouble(txtURockVs.Text);
+                if (Convert.ToDouble(txtURockVs.Text) <= 0)
+                    return false;
             }
             catch (Exception)
             {
@@ -66,7 +67,8 @@ namespace OpenSeesPL
 
             try
             {
-                Convert.ToDouble(txtURockRho.Text);
+                if (Convert.ToDouble(txtURockRho.Text) <= 0)
+                    return false;
             }
             catch (Exception)
             {
