@@ -340,7 +340,7 @@ namespace OpenSeesPL
         private bool valid;
         public bool Valid
         {
-            get { return valid; }
+            get { return this["CrackedAFactor"] == null && this["CrackedIyFactor"] == null && this["CrackedJxFactor"] == null; }
         }
 
         public string Error

@@ -32,7 +32,7 @@ namespace OpenSeesPL.Tests
         [Fact]
         public void AcceptedValueIsValid()
         {
-            var data = new PileSectionPropertiesData();
+            var data = new PileSectionPropertiesData { CrackedIyFactor = "1", CrackedJxFactor = "1" };
             Field.Check(data, "CrackedAFactor", "abc");
             Assert.Null(Field.Check(data, "CrackedAFactor", "2"));
             Assert.True(data.Valid);
