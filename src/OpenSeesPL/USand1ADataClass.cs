@@ -308,7 +308,18 @@ namespace OpenSeesPL {
         }
         public bool Valid {
             get {
-                return valid;
+                string[] names = { "MassDensity", "NumberOfYieldSurfaces", "MeanConfinement",
+                    "ConfinementDependenceCoeff", "Gmax", "Bmax", "PeakShearStrain", "FrictionAngle",
+                    "Cohesion", "FluidMassDensity", "CombinedBulkModulus", "HorizontalPermeability",
+                    "VerticalPermeability", "PhaseTransformationAngle", "ContrationParameter",
+                    "DilationParameter1", "DilationParameter2", "LiquefactionParameter1",
+                    "LiquefactionParameter2", "LiquefactionParameter3" };
+                foreach (string n in names) {
+                    if (this[n] != null) {
+                        return false;
+                    }
+                }
+                return true;
             }
         }
 

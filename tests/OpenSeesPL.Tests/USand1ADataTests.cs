@@ -64,10 +64,23 @@ namespace OpenSeesPL.Tests
         [Fact]
         public void AcceptedValueIsValid()
         {
-            var data = new USand1AData();
+            var data = new USand1AData { MassDensity = "1", MeanConfinement = "1", ConfinementDependenceCoeff = "1", Gmax = "1",
+                Bmax = "1", FrictionAngle = "1", Cohesion = "1", PeakShearStrain = "1", FluidMassDensity = "1", CombinedBulkModulus = "1",
+                HorizontalPermeability = "1", VerticalPermeability = "1", PhaseTransformationAngle = "1", ContrationParameter = "1",
+                DilationParameter1 = "1", DilationParameter2 = "1", LiquefactionParameter1 = "1", LiquefactionParameter2 = "1",
+                LiquefactionParameter3 = "1", NumberOfYieldSurfaces = "1" };
             Field.Check(data, "MassDensity", "abc");
             Assert.Null(Field.Check(data, "MassDensity", "2"));
             Assert.True(data.Valid);
+        }
+
+        [Fact]
+        public void FieldLeftInvalidKeepsTheFormInvalid()
+        {
+            var data = new USand1AData();
+            Field.Check(data, "MassDensity", "0");
+            Assert.Null(Field.Check(data, "Gmax", "1"));
+            Assert.False(data.Valid);
         }
     }
 }
