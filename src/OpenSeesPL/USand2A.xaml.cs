@@ -298,7 +298,7 @@ namespace OpenSeesPL {
                 window.m_dbModulusReductionCurve = xy;
                 window.m_strModulusReductionCurve = txtUBackbone.Text;
             }
-            window.m_blPDMY02Res = true;
+            if (uSand2AData.Advanced)
                 window.m_blPDMY02Res = true;
             window.m_USand2A_AdvancedPar_dTmax = uSand2AData.dTmax;
             window.m_USand2A_AdvancedPar_vVucetic = uSand2AData.vVucetic;
@@ -330,6 +330,12 @@ namespace OpenSeesPL {
         }
 
         private void btnUBackbone_Click(object sender, RoutedEventArgs e){
+            if (!uSand2AData.Valid || !CheckValid()) {
+                MessageBox.Show("Invalid input! Please correct your input and try again.", "OpenSeesPL",
+                             MessageBoxButton.OK, MessageBoxImage.Information);
+                return;
+            }
+
             ModulusReductionCurve window = new ModulusReductionCurve();
             window.Owner = this;
             window.plDoc = this.plDoc;
