@@ -231,6 +231,15 @@ namespace OpenSeesPL
             foreach (string line in strUShakeLines)
             {
                 words = line.Split(null as char[], StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0)
+                {
+                    continue;
+                }
+                if (words.Length < 2)
+                {
+                    MessageBox.Show("Each line must have 2 numbers.", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                    return false;
+                }
                 m_dbInputMotion[i, 0] = Convert.ToDouble(words[0]);
                 m_dbInputMotion[i, 1] = Convert.ToDouble(words[1]);
                 m_intNumInputMotionPoints = m_intNumInputMotionPoints + 1;
