@@ -1440,7 +1440,7 @@ namespace OpenSeesPL
                 m_dbBuildIn02_y1[i] = dbtempy102[i];
                 m_dbBuildIn02_e[i] = dbtempe02[i];
                 m_dbBuildIn02_ref_press[i] = dbtempref_press02[i];
-                m_dbBuildIn02_ref_pressEn[i] = dbtempref_pressEn02[i];
+                m_dbBuildIn02_ref_pressEn[i] = dbtempref_pressEn02[i] * 1000.0;
                 m_dbBuildIn02_perm[i] = dbtempperm02[i];
                 m_dbBuildIn02_permEn[i] = dbtemppermEn02[i];
                 m_dbBuildIn02_press_depend_coeff[i] = dbtemppress_depend_coeff02[i];
