@@ -114,7 +114,7 @@ namespace OpenSeesPL
             get
             {
                 string result = null;
-                valid = true;
+                valid = freeVibrationDuration >= 0.0 && startTime >= 0.0 && endTime > 0.0 && endTime > startTime && timeStep > 0.0;
 
                 switch (name)
                 {

@@ -30,11 +30,20 @@ namespace OpenSeesPL.Tests
         [Fact]
         public void AcceptedValueIsValid()
         {
-            var data = new GroundInputMotionsData { StartTime = 10, EndTime = 10 };
+            var data = new GroundInputMotionsData { StartTime = 10, EndTime = 10, TimeStep = 1 };
             Assert.NotNull(data["EndTime"]);
             data.EndTime = 20;
             Assert.Null(data["EndTime"]);
             Assert.True(data.Valid);
+        }
+
+        [Fact]
+        public void FieldLeftInvalidKeepsTheFormInvalid()
+        {
+            var data = new GroundInputMotionsData { EndTime = 10, TimeStep = 1, FreeVibrationDuration = -1 };
+            Assert.NotNull(data["FreeVibrationDuration"]);
+            Assert.Null(data["EndTime"]);
+            Assert.False(data.Valid);
         }
     }
 }
