@@ -571,7 +571,7 @@ namespace OpenSeesPL
 
         public bool Valid
         {
-            get { return valid; }
+            get { return invalidFields.Count == 0; }
         }
 
         public string Error
@@ -606,6 +606,7 @@ namespace OpenSeesPL
                         try { d = Convert.ToDouble(poissonsRatio); }
                         catch (Exception) { result = "Please enter a number."; valid = false; break; }
                         if (d <= 0.0) { result = "Poisson's Ratio must be greater than zero."; valid = false; }
+                        else if (d >= 0.5) { result = "Poisson's Ratio must be less than 0.5."; valid = false; }
                         break;
                     case "Cohesion":
                         try { d = Convert.ToDouble(cohesion); }
@@ -641,6 +642,8 @@ namespace OpenSeesPL
                         break;
                 }
 
+                if (valid) { invalidFields.Remove(name); } else { invalidFields.Add(name); }
+
                 return result;
             }
         }
@@ -656,6 +659,8 @@ namespace OpenSeesPL
         private string frictionAngle;
 
         private bool valid;
+
+        private HashSet<string> invalidFields = new HashSet<string>();
 
         private System.ComponentModel.PropertyChangedEventHandler propertyChangedHandler;
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged

@@ -26,6 +26,7 @@ namespace OpenSeesPL.Tests
         [InlineData("MassDensity", "0", "Mass Density must be greater than zero.")]
         [InlineData("ShearWaveVelocity", "0", "Shear Wave Velocity must be greater than zero.")]
         [InlineData("PoissonsRatio", "0", "Poisson's Ratio must be greater than zero.")]
+        [InlineData("PoissonsRatio", "1", "Poisson's Ratio must be less than 0.5.")]
         [InlineData("Cohesion", "-1", "Cohesion cannot be less than zero.")]
         [InlineData("PeakShearStrain", "0", "Peak Shear Strain must be greater than zero.")]
         [InlineData("NumberOfYieldSurfaces", "0", "Number of Yield Surfaces cannot be less than 1.")]
