@@ -332,7 +332,7 @@ namespace OpenSeesPL
                 //
                 //Loop for link
                 //
-                if (plDoc.m_intElement94 == 1)
+                if (plDoc.m_intElement94 == 1 && intLinkNo == 0)
                 {
                     link1 = 0;
                     if ((depth1 + i) % 2 == 0)
@@ -347,7 +347,7 @@ namespace OpenSeesPL
                 for (k = link1; k < link2; k++)
                 {
                     intLinkNo2 = k;
-                    if (plDoc.m_intElement94 == 1 && (depth1 + i) % 2 == 0)
+                    if (plDoc.m_intElement94 == 1 && intLinkNo == 0 && (depth1 + i) % 2 == 0)
                     {
                         if (k % 2 == 0)
                         {
