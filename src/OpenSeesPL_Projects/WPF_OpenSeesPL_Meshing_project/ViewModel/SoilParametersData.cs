@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 
@@ -7,6 +8,7 @@ namespace OpenSeesPL
 	public class SoilParametersData : IDataErrorInfo, INotifyPropertyChanged
 	{
 		private bool enableApply, valid;
+		private readonly HashSet<string> invalidNames = new HashSet<string>();
 		public ObservableCollection<SoilStrataData> soilStrataData { get; set; }
 		private string waterTableDepth, interfacingLayerThickness, outermostZoneThickness;
 
@@ -132,6 +134,11 @@ namespace OpenSeesPL
 						}
 						break;
 				}
+				if (result == null)
+					invalidNames.Remove(name);
+				else
+					invalidNames.Add(name);
+				valid = invalidNames.Count == 0;
 				return result;
 			}
 		}
