@@ -533,7 +533,7 @@ namespace OpenSeesPL
             var chk = sender as CheckBox;
             if (chk != null)
             {
-                int indexSelected = dgInputMotions.SelectedIndex;
+                int indexSelected = dgInputMotions.Items.IndexOf(chk.DataContext);
                 string strTitle;
 
                 if (chk.IsChecked == true)
