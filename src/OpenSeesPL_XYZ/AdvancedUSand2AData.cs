@@ -50,7 +50,10 @@ namespace OpenSeesPL
                 }
             }
         }
-        public bool Valid { get { return valid; } }
+        public bool Valid
+        {
+            get { return this["VuceticPower"] == null && this["PeakShear"] == null && this["ResidualShear"] == null; }
+        }
 
         #endregion
 
