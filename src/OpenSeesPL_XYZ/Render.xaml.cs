@@ -41,6 +41,7 @@ namespace OpenSeesPL
         string liquefactionParameter2;
         string liquefactionParameter3;
         bool valid;
+        System.Collections.Generic.HashSet<string> invalidFields = new System.Collections.Generic.HashSet<string>();
 
         public string MassDensity
         {
@@ -710,6 +711,8 @@ namespace OpenSeesPL
                     default:
                         break;
                 }
+                if (valid) invalidFields.Remove(name); else invalidFields.Add(name);
+                valid = invalidFields.Count == 0;
                 return result;
             }
 
