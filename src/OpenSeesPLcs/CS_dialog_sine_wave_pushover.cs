@@ -158,7 +158,7 @@ namespace OpenSeesPL
         {
             get
             {
-                return this.valid;
+                return this["Frequency"] == null && this["Duration"] == null && this["Slope"] == null;
             }
         }
         public string Error

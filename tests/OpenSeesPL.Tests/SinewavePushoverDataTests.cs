@@ -30,7 +30,7 @@ namespace OpenSeesPL.Tests
         [Fact]
         public void AcceptedValueIsValid()
         {
-            var data = new SinewavePushoverData();
+            var data = new SinewavePushoverData { Duration = "1", Slope = "1" };
             Field.Check(data, "Frequency", "abc");
             Assert.Null(Field.Check(data, "Frequency", "2"));
             Assert.True(data.Valid);
