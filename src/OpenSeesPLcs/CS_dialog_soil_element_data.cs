@@ -540,6 +540,7 @@ namespace OpenSeesPL
         }
 
         private bool valid = true;
+        private readonly HashSet<string> invalidFields = new HashSet<string>();
         public bool Valid
         {
             get
@@ -984,6 +985,11 @@ namespace OpenSeesPL
                     default:
                         break;
                 }
+                if (result != null)
+                    invalidFields.Add(name);
+                else
+                    invalidFields.Remove(name);
+                valid = invalidFields.Count == 0;
                 return result;
             }
         }
