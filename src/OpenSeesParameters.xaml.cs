@@ -209,7 +209,7 @@ namespace OpenSeesPL {
         }
 
         public bool Valid {
-            get { return valid; }
+            get { return this["Gamma"] == null && this["Tolerance"] == null; }
         }
 
         public string Error {

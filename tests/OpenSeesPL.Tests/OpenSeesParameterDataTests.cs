@@ -30,7 +30,7 @@ namespace OpenSeesPL.Tests
         [Fact]
         public void AcceptedValueIsValid()
         {
-            var data = new OpenSeesParameterData();
+            var data = new OpenSeesParameterData { Gamma = "1" };
             Field.Check(data, "Tolerance", "0");
             Assert.Null(Field.Check(data, "Tolerance", "2"));
             Assert.True(data.Valid);
