@@ -218,12 +218,25 @@ namespace OpenSeesPL
                             {
                                 swIM = new StreamWriter(IMFileName);
                             }
-                            catch (Exception) { }
+                            catch (Exception E)
+                            {
+                                String tmpStr = String.Format("Error in writing file: '{0}'", E);
+                                MessageBox.Show(tmpStr, "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                                Directory.SetCurrentDirectory(strModelFolder);
+                                return false;
+                            }
                             try
                             {
                                 swIMSRSS = new StreamWriter(IMSRSSFileName);
                             }
-                            catch (Exception) { }
+                            catch (Exception E)
+                            {
+                                swIM.Close();
+                                String tmpStr = String.Format("Error in writing file: '{0}'", E);
+                                MessageBox.Show(tmpStr, "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                                Directory.SetCurrentDirectory(strModelFolder);
+                                return false;
+                            }
 
                             int j = 0;
                             int i;
@@ -306,7 +319,11 @@ namespace OpenSeesPL
 
                 if (plDoc.m_intFEAType == 3)
                 {
-                    CreateMotionFiles(iMotionNumber);
+                    if (CreateMotionFiles(iMotionNumber) == false)
+                    {
+                        Directory.SetCurrentDirectory(strModelFolder);
+                        return false;
+                    }
                 }
 
                 if (plDoc.m_intFEAType != 3)
@@ -613,7 +630,7 @@ namespace OpenSeesPL
                 processInfo2.UseShellExecute = false;
                 processInfo2.FileName = exe2run;
                 processInfo2.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-                processInfo2.Arguments = tclFileName;
+                processInfo2.Arguments = "\"" + tclFileName + "\"";
                 try
                 {
                     // Start the process
@@ -623,11 +640,15 @@ namespace OpenSeesPL
                 catch (Exception E)
                 {
                     System.Console.WriteLine(E.Message);
+                    MessageBox.Show(E.Message, "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
                     bStatus = false;
                 }
 
-                plDoc.m_intMultiMotion_RunningThreadFlag[useThread] = 0;
-                plDoc.m_intMultiMotion_currRunningNum[useThread] = num;
+                if (bStatus)
+                {
+                    plDoc.m_intMultiMotion_RunningThreadFlag[useThread] = 0;
+                    plDoc.m_intMultiMotion_currRunningNum[useThread] = num;
+                }
 
 
             }
@@ -641,15 +662,16 @@ namespace OpenSeesPL
                 processInfo.UseShellExecute = false;
                 processInfo.FileName = exe2run;
                 processInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
-                processInfo.Arguments = tclFileName;
+                processInfo.Arguments = "\"" + tclFileName + "\"";
                 try
                 {
                     // Start the process.
                     plDoc.m_exeProcess = System.Diagnostics.Process.Start(processInfo);
                     bStatus = true;
                 }
-                catch
+                catch (Exception E)
                 {
+                    MessageBox.Show(E.Message, "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
                     bStatus = false;
                 }
 
@@ -669,7 +691,7 @@ namespace OpenSeesPL
 
             Directory.SetCurrentDirectory(plDoc.m_strModelFolder);
 
-            return true;
+            return bStatus;
         }
 
         private bool ReadUShake(int Direction)
