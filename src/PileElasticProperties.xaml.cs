@@ -160,7 +160,7 @@ namespace OpenSeesPL
 
         public bool Valid
         {
-            get { return valid; }
+            get { return this["YoungsModulus"] == null && this["ShearModulus"] == null && this["UnitWeight"] == null; }
         }
 
         #region IDataErrorInfo Members

@@ -30,7 +30,7 @@ namespace OpenSeesPL.Tests
         [Fact]
         public void AcceptedValueIsValid()
         {
-            var data = new PileElasticPropertiesData();
+            var data = new PileElasticPropertiesData { ShearModulus = "1", UnitWeight = "1" };
             Field.Check(data, "YoungsModulus", "abc");
             Assert.Null(Field.Check(data, "YoungsModulus", "2"));
             Assert.True(data.Valid);
