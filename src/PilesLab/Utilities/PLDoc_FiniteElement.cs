@@ -755,11 +755,6 @@ namespace OpenSeesPL
                 {
                     plDoc.m_intTiedNodes[i, 1] = Bc_NodeNumberTemp[plDoc.m_intTiedNodes[i, 1]];
                 }
-                if (plDoc.m_blNoSolidElementForPile)
-                {
-                    plDoc.m_intTiedNodes[i, 0] = plDoc.m_intTiedNodes[i, 0] - NumPileNodesSeg;
-                    plDoc.m_intTiedNodes[i, 1] = plDoc.m_intTiedNodes[i, 1] - NumPileNodesSeg;
-                }
             }
 
             // create 2D node slices
@@ -809,11 +804,12 @@ namespace OpenSeesPL
             PileRigidLinkCounter = 0;
             double Distance;
             int PlotIndex;
+            int NodeShift = plDoc.m_blNoSolidElementForPile ? NumPileNodesSeg : 0;
             for (k = plDoc.m_PileStartLayer; k <= plDoc.m_NumLayers + 1; k++)
             {
                 for (i = 0; i < plDoc.m_NumLinksPerLayer; i++)
                 {
-                    PlotIndex = k + (i + 1) * (plDoc.m_NumLayers + 1);
+                    PlotIndex = k + (i + 1) * (plDoc.m_NumLayers + 1) - NodeShift;
                     plDoc.m_BeamCoor[BeamCounter, 0] = plDoc.m_X[PlotIndex];
                     plDoc.m_BeamCoor[BeamCounter, 1] = plDoc.m_Y[PlotIndex];
                     plDoc.m_BeamCoor[BeamCounter, 2] = plDoc.m_Z[PlotIndex];
@@ -849,7 +845,7 @@ namespace OpenSeesPL
                     {
                         for (i = 0; i < plDoc.m_NumLinksPerLayer; i++)
                         {
-                            PlotIndex = k + (i + 1) * (plDoc.m_NumLayers + 1) + (m + 1) * plDoc.m_NumLinksPerLayer * (plDoc.m_NumLayers + 1);
+                            PlotIndex = k + (i + 1) * (plDoc.m_NumLayers + 1) + (m + 1) * plDoc.m_NumLinksPerLayer * (plDoc.m_NumLayers + 1) - NodeShift;
                             plDoc.m_BeamCoor[BeamCounter, 0] = plDoc.m_X[PlotIndex];
                             plDoc.m_BeamCoor[BeamCounter, 1] = plDoc.m_Y[PlotIndex];
                             plDoc.m_BeamCoor[BeamCounter, 2] = plDoc.m_Z[PlotIndex];
@@ -875,11 +871,11 @@ namespace OpenSeesPL
                     // add new nodes
                     for (i = 0; i < DividingFactor; i++)
                     {
-                        PlotIndex = k + (i + 1) * (plDoc.m_NumLayers + 1);
-                        int PlotIndex2 = k + (i + 2) * (plDoc.m_NumLayers + 1);
+                        PlotIndex = k + (i + 1) * (plDoc.m_NumLayers + 1) - NodeShift;
+                        int PlotIndex2 = k + (i + 2) * (plDoc.m_NumLayers + 1) - NodeShift;
                         if (plDoc.m_intMeshScale == 0 && i == DividingFactor - 1)
                         {
-                            PlotIndex2 = k + (plDoc.m_NumLayers + 1);
+                            PlotIndex2 = k + (plDoc.m_NumLayers + 1) - NodeShift;
                         }
 
                         plDoc.m_BeamCoor[BeamCounter, 0] = (plDoc.m_X[PlotIndex] + plDoc.m_X[PlotIndex2]) / 2;
@@ -904,7 +900,7 @@ namespace OpenSeesPL
                     {
                         for (i = 0; i < plDoc.m_NumLinksPerLayer; i++)
                         {
-                            PlotIndex = k + (i + 1) * (plDoc.m_NumLayers + 1);
+                            PlotIndex = k + (i + 1) * (plDoc.m_NumLayers + 1) - NodeShift;
 
                             plDoc.m_BeamCoor[BeamCounter, 0] = plDoc.m_X[PlotIndex];
                             plDoc.m_BeamCoor[BeamCounter, 1] = plDoc.m_Y[PlotIndex];
@@ -1101,7 +1097,7 @@ namespace OpenSeesPL
             }
 
             int NumPileEleNodes = 8;
-            int NumPileEles = (DividingFactor / 2) * (plDoc.m_NumLayers - plDoc.m_PileStartLayer + 1);
+            int NumPileEles = (DividingFactor / 2 + ModiControl * DividingFactor) * (plDoc.m_NumLayers - plDoc.m_PileStartLayer + 1);
 
             plDoc.m_NumElementsPerLayer = DividingFactor * (NumSoilNodes + 2) - DividingFactor / 2;
 
