@@ -833,6 +833,7 @@ namespace OpenSeesPL
                             }
                         }
                     }
+                }
                     if (!plDoc.m_blRemovePileAndRigidLinks && !plDoc.m_blShearBeamAnalysis)
                     {
                         sss = 0;
@@ -1133,7 +1134,6 @@ namespace OpenSeesPL
                             }
                         }
                     }
-                }
             }
             double sigmaV01 = 0;
             double cmassz01 = 0;
@@ -1759,13 +1759,13 @@ namespace OpenSeesPL
                                 k = (n * plDoc.m_intNumOutEles + i) * strainVarNum;
                                 for (j = 0; j < strainVarNum; j++)
                                 {
-                                    plDoc.m_dbStrainHist2[sss + 1, k + j] = stressData5[(n1 - 1) * strsVarNum + j];
+                                    plDoc.m_dbStrainHist2[sss + 1, k + j] = stressData5[(n1 - 1) * strsVarNum + j + padcount];
                                 }
                                 if (sss == 0)
                                 {
                                     for (j = 0; j < strainVarNum; j++)
                                     {
-                                        plDoc.m_dbStrainHist2[sss, k + j] = stressData6[(n1 - 1) * strsVarNum + j];
+                                        plDoc.m_dbStrainHist2[sss, k + j] = stressData6[(n1 - 1) * strsVarNum + j + padcount];
                                     }
                                 }
                             }
