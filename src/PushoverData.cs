@@ -29,6 +29,7 @@ namespace OpenSeesPL
         private string surfaceLoadZ;
         private bool enableApply;
         private bool valid;
+        private HashSet<string> invalidFields = new HashSet<string>();
         private PropertyChangedEventHandler eh;
 
         ////////////////////////////////////////////////////////////////////////////////////////////////
@@ -388,6 +389,9 @@ namespace OpenSeesPL
                     default:
                         break;
                 }
+
+                if (valid) invalidFields.Remove(name); else invalidFields.Add(name);
+                valid = invalidFields.Count == 0;
 
                 return message;
             }

@@ -62,5 +62,14 @@ namespace OpenSeesPL.Tests
             data.TimeStep = "1";
             Assert.True(data.EnableApply);
         }
+
+        [Fact]
+        public void FieldLeftInvalidKeepsTheFormInvalid()
+        {
+            var data = new PushoverData();
+            Field.Check(data, "TimeStep", "0");
+            Assert.Null(Field.Check(data, "TotalNumberOfSteps", "10"));
+            Assert.False(data.Valid);
+        }
     }
 }
