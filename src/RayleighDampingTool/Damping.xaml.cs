@@ -291,10 +291,12 @@ namespace OpenSeesPL
 
             //find amk
             amk = new double[2];
-            ratio1 = Convert.ToDouble(txtDampingRatio1.Text);
-            ratio2 = Convert.ToDouble(txtDampingRatio2.Text);
-            freq1 = Convert.ToDouble(txtFrequency1.Text);
-            freq2 = Convert.ToDouble(txtFrequency2.Text);
+            if (!double.TryParse(txtDampingRatio1.Text, out ratio1) || !double.TryParse(txtDampingRatio2.Text, out ratio2) ||
+                !double.TryParse(txtFrequency1.Text, out freq1) || !double.TryParse(txtFrequency2.Text, out freq2))
+            {
+                MessageBox.Show("Damping ratios and frequencies have to be numbers.", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                return false;
+            }
             if (!LinearEquationsSolver(freq1, ratio1, freq2, ratio2, amk))
             {
                 return false;
@@ -384,10 +386,12 @@ namespace OpenSeesPL
             double freq1, freq2, Am, Ak;
 
             r = new double[2];
-            Am = Convert.ToDouble(txtAm.Text);
-            Ak = Convert.ToDouble(txtAk.Text);
-            freq1 = Convert.ToDouble(txtFrequency1.Text);
-            freq2 = Convert.ToDouble(txtFrequency2.Text);
+            if (!double.TryParse(txtAm.Text, out Am) || !double.TryParse(txtAk.Text, out Ak) ||
+                !double.TryParse(txtFrequency1.Text, out freq1) || !double.TryParse(txtFrequency2.Text, out freq2))
+            {
+                MessageBox.Show("Am, Ak and frequencies have to be numbers.", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                return false;
+            }
             if (!calculateDampingRatio(freq1, freq2, r, Am, Ak))
             {
                 return false;
@@ -488,7 +492,13 @@ namespace OpenSeesPL
 
         private void txtPeriod1_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
-            txtFrequency1.Text = string.Format("{0:g6}", 1 / Convert.ToDouble(txtPeriod1.Text));
+            double period1;
+            if (!double.TryParse(txtPeriod1.Text, out period1))
+            {
+                MessageBox.Show("Period has to be a number.", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                return;
+            }
+            txtFrequency1.Text = string.Format("{0:g6}", 1 / period1);
 
             if (m_blByDampingRatios)
             {
@@ -542,7 +552,13 @@ namespace OpenSeesPL
 
         private void txtPeriod2_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
-            txtFrequency2.Text = string.Format("{0:g6}", 1 / Convert.ToDouble(txtPeriod2.Text));
+            double period2;
+            if (!double.TryParse(txtPeriod2.Text, out period2))
+            {
+                MessageBox.Show("Period has to be a number.", "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Question);
+                return;
+            }
+            txtFrequency2.Text = string.Format("{0:g6}", 1 / period2);
 
             if (m_blByDampingRatios)
             {
