@@ -112,6 +112,7 @@ namespace OpenSeesPL
             double AreaFactor;
             int check1;
 
+            int NumOrigNodes = NumNodes;
             NumNodes = plDoc.m_intNumnp;
             if (plDoc.m_intElement94 == 1)
             {
@@ -220,9 +221,9 @@ namespace OpenSeesPL
                 m = Dashpot[k, 2];
                 for (i = 0; i < 3; i++)
                 {
-                    if (plDoc.m_intElement94 == 1)
+                    if (plDoc.m_intElement94 == 1 && m > NumOrigNodes)
                     {
-                        DashpotCoor[k, i] = idbcoor9n[m - 1, i];
+                        DashpotCoor[k, i] = idbcoor9n[m - 1 - NumOrigNodes, i];
                     }
                     else
                     {
@@ -281,6 +282,12 @@ namespace OpenSeesPL
             }
             plDoc.m_intNen9N = 20;
             NewConn = new int[NumElements, plDoc.m_intNen9N];
+            MaxNumNodes = Math.Max(MaxNumNodes, NumElements * 12);
+            NewTags = new int[MaxNumNodes];
+            RigidNodes = new int[MaxNumNodes];
+            xcoor = new double[MaxNumNodes];
+            ycoor = new double[MaxNumNodes];
+            zcoor = new double[MaxNumNodes];
             CurrentTag = 0;
             NewNumNodes = NumNodes + 1;
             NumRigidLocations = 0;
@@ -455,7 +462,7 @@ namespace OpenSeesPL
             double[] ext3d;
             int DampingNodeLocation;
             LoopCheck = (plDoc.m_intNumSlices + 1) * 16 + 1;
-            tempTies = new int[LoopCheck];
+            tempTies = new int[Math.Max(LoopCheck, NumNodes + NumNewNodes)];
             plDoc.m_intNumTiedNodes9N = NumNewNodes + NumNodes;
             plDoc.m_intTiedNodes9N = new int[plDoc.m_intNumTiedNodes9N, 5];
             if (plDoc.m_blShearBeamAnalysis)
