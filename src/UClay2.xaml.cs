@@ -425,7 +425,12 @@ namespace OpenSeesPL
 
         public bool Valid
         {
-            get { return valid; }
+            get
+            {
+                return this["MassDensity"] == null && this["ShearWaveVelocity"] == null &&
+                       this["PoissonsRatio"] == null && this["Cohesion"] == null &&
+                       this["PeakShearStrain"] == null && this["NumberOfYieldSurfaces"] == null;
+            }
         }
 
         #region IDataErrorInfo Members
@@ -494,6 +499,11 @@ namespace OpenSeesPL
                         if (value <= 0)
                         {
                             result = "Poisson's Ratio must be greater than zero.";
+                            valid = false;
+                        }
+                        else if (value >= 0.5)
+                        {
+                            result = "Poisson's Ratio must be less than 0.5.";
                             valid = false;
                         }
                         break;

@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Threading;
 using OpenSeesPL;
 using Xunit;
 
@@ -23,6 +25,7 @@ namespace OpenSeesPL.Tests
         [InlineData("MassDensity", "0", "Mass Density must be greater than zero.")]
         [InlineData("ShearWaveVelocity", "0", "Shear Wave Velocity must be greater than zero.")]
         [InlineData("PoissonsRatio", "0", "Poisson's Ratio must be greater than zero.")]
+        [InlineData("PoissonsRatio", "1", "Poisson's Ratio must be less than 0.5.")]
         [InlineData("Cohesion", "0", "Cohesion must be greater than zero.")]
         [InlineData("PeakShearStrain", "0", "Peak Shear Strain must be greater than zero.")]
         [InlineData("NumberOfYieldSurfaces", "0", "Number of Yield Surfaces cannot be less than 1.")]
@@ -36,7 +39,9 @@ namespace OpenSeesPL.Tests
         [Fact]
         public void AcceptedValueIsValid()
         {
-            var data = new UClay2Data();
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            var data = new UClay2Data { ShearWaveVelocity = "1", PoissonsRatio = "0.4", Cohesion = "1", PeakShearStrain = "1",
+                NumberOfYieldSurfaces = "1" };
             Field.Check(data, "MassDensity", "abc");
             Assert.Null(Field.Check(data, "MassDensity", "2"));
             Assert.True(data.Valid);
