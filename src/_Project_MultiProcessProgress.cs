@@ -83,7 +83,7 @@ namespace OpenSeesPL
 			grpCurrentMotion8.Visibility = Visibility.Hidden;
 			grpCurrentMotion8.Visibility = Visibility.Collapsed;			
 
-			blQuietExit = true;
+			blQuietExit = false;
 		}
 
 		private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -288,12 +288,20 @@ namespace OpenSeesPL
 				return -1;
 			}
 
-			text = sr.ReadLine();
-			text.Trim();
-			string[] split = text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			try
+			{
+				text = sr.ReadLine();
+				text.Trim();
+				string[] split = text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 
-			m_intRunNo[threadNum] = Convert.ToInt32(split[0]);
-			m_dbTotalTime[threadNum] = Convert.ToDouble(split[1]);
+				m_intRunNo[threadNum] = Convert.ToInt32(split[0]);
+				m_dbTotalTime[threadNum] = Convert.ToDouble(split[1]);
+			}
+			catch (System.Exception)
+			{
+				sr.Close();
+				return -1;
+			}
 
 			sr.Close();
 
@@ -350,8 +358,18 @@ namespace OpenSeesPL
 				return 0;
 			}
 
-			text = sr.ReadLine();
-			dbTime = Convert.ToDouble(text);
+			try
+			{
+				text = sr.ReadLine();
+				dbTime = Convert.ToDouble(text);
+			}
+			catch (System.Exception)
+			{
+				sr.Close();
+				progress = m_intLastPos[threadNum];
+				prgMotion[threadNum].Value = progress;
+				return 0;
+			}
 
 			sr.Close();
 
@@ -416,7 +434,12 @@ namespace OpenSeesPL
 			// Check if the motion analysis finished.
 			// If it finished and there are remaining motions to analyze,
 			// then move to the next motion in the waiting queue
-			if (progress >= 100 && m_intRunNo[threadNum] >= 2)
+			if (progress < 100 && plDoc.m_exeMultiProcess[threadNum].HasExited == true)
+			{
+				strText = String.Format("{0}    (Convergence not achieved: {1:g} / {2:g} sec)", str, dbTime, m_dbTotalTime[threadNum]);
+				lblDescription[threadNum].Content = strText;
+			}
+			if ((progress >= 100 && m_intRunNo[threadNum] >= 2) || plDoc.m_exeMultiProcess[threadNum].HasExited == true)
 			{
 				if (plDoc.m_exeMultiProcess[threadNum].HasExited == true)
 				{
@@ -447,10 +470,6 @@ namespace OpenSeesPL
 						plDoc.m_intMultiMotion_RunningThreadFlag[threadNum] = 1;
 					}
 				}
-			}
-			else if (progress < 100 && plDoc.m_exeMultiProcess[threadNum].HasExited == true)
-			{
-				strText = String.Format("{0}    (Convergence not achieved: {1:g} / {2:g} sec)", str, dbTime, m_dbTotalTime[threadNum]);
 			}
 
 			return 0;
