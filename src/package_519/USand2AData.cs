@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Collections.Generic;
 
 namespace OpenSeesPL
 {
@@ -33,6 +34,7 @@ namespace OpenSeesPL
 
         private string phaseTransformationAngle;
         private bool valid;
+        private readonly HashSet<string> invalidFields = new HashSet<string>();
         private string verticalPermeability;
 
 
@@ -316,7 +318,7 @@ namespace OpenSeesPL
             {
                 string result = null;
 
-                valid = true;
+                invalidFields.Remove(name);
 
                 double val = 0;
                 int i=0;
@@ -694,6 +696,9 @@ namespace OpenSeesPL
 
 
                 }
+                if (result != null)
+                    invalidFields.Add(name);
+                valid = invalidFields.Count == 0;
                 return result;
             }
         }
