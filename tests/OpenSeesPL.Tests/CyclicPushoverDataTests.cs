@@ -33,5 +33,14 @@ namespace OpenSeesPL.Tests
             Assert.Null(Field.Check(data, "NumberOfStepsAt1stCycle", "2"));
             Assert.True(data.Valid);
         }
+
+        [Fact]
+        public void FieldLeftInvalidKeepsTheFormInvalid()
+        {
+            var data = new CyclicPushoverData();
+            Field.Check(data, "NumberOfStepsAt1stCycle", "0");
+            Assert.Null(Field.Check(data, "StepIncrement", "10"));
+            Assert.False(data.Valid);
+        }
     }
 }

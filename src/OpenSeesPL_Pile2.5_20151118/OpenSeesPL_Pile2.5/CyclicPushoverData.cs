@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 
 namespace OpenSeesPL
@@ -36,6 +37,7 @@ namespace OpenSeesPL
         }
 
         private bool valid;
+        private HashSet<string> invalidFields = new HashSet<string>();
 
         public bool Valid { get { return this.valid; } }
 
@@ -90,6 +92,8 @@ namespace OpenSeesPL
                         }
                         break;
                 }
+                if (valid) invalidFields.Remove(name); else invalidFields.Add(name);
+                valid = invalidFields.Count == 0;
                 return result;
             }
         }
