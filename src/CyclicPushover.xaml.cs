@@ -43,10 +43,9 @@ namespace OpenSeesPL
 
         private bool CheckValid()
         {
-            #pragma warning disable 219
             try
             {
-                double dbTemp = (double)Convert.ToDouble(this.txtNumberOfStepsAt1stCycle.Text);
+                Convert.ToDouble(this.txtNumberOfStepsAt1stCycle.Text);
             }
             catch (Exception)
             {
@@ -54,13 +53,12 @@ namespace OpenSeesPL
             }
             try
             {
-                double dbTemp = (double)Convert.ToDouble(this.txtStepIncrement.Text);
+                Convert.ToDouble(this.txtStepIncrement.Text);
             }
             catch (Exception)
             {
                 return false;
             }
-            #pragma warning restore 219
 
             return true;
         }

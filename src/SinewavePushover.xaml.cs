@@ -45,10 +45,9 @@ namespace OpenSeesPL
 
         private bool CheckValid()
         {
-            #pragma warning disable 219
             try
             {
-                double dbTemp = (double)Convert.ToDouble(this.txtFrequency.Text);
+                Convert.ToDouble(this.txtFrequency.Text);
             }
             catch (Exception)
             {
@@ -56,7 +55,7 @@ namespace OpenSeesPL
             }
             try
             {
-                double dbTemp = (double)Convert.ToDouble(this.txtDuration.Text);
+                Convert.ToDouble(this.txtDuration.Text);
             }
             catch (Exception)
             {
@@ -64,13 +63,12 @@ namespace OpenSeesPL
             }
             try
             {
-                double dbTemp = (double)Convert.ToDouble(this.txtAmplitudeIncreasingSlope.Text);
+                Convert.ToDouble(this.txtAmplitudeIncreasingSlope.Text);
             }
             catch (Exception)
             {
                 return false;
             }
-            #pragma warning restore 219
 
             return true;
         }
