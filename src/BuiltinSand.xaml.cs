@@ -569,17 +569,17 @@ namespace OpenSeesPL
 
         #region INotifyPropertyChanged interface
 
-        private PropertyChangedEventHandler dp;
+        private PropertyChangedEventHandler propertyChangedHandler;
 
         public event PropertyChangedEventHandler PropertyChanged
         {
-            add { PropertyChangedEventHandler handler = dp; PropertyChangedEventHandler assumed; do { assumed = handler; PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(assumed, value); handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref dp, value2, assumed); } while (handler != assumed); } remove { PropertyChangedEventHandler handler = dp; PropertyChangedEventHandler assumed; do { assumed = handler; PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(assumed, value); handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref dp, value2, assumed); } while (handler != assumed); }
+            add { PropertyChangedEventHandler handler = propertyChangedHandler; PropertyChangedEventHandler assumed; do { assumed = handler; PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(assumed, value); handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref propertyChangedHandler, value2, assumed); } while (handler != assumed); } remove { PropertyChangedEventHandler handler = propertyChangedHandler; PropertyChangedEventHandler assumed; do { assumed = handler; PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(assumed, value); handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref propertyChangedHandler, value2, assumed); } while (handler != assumed); }
         }
 
         private void NotifyPropertyChanged(String str)
         {
-            if (dp != null)
-            { dp(this, new PropertyChangedEventArgs(str)); }
+            if (propertyChangedHandler != null)
+            { propertyChangedHandler(this, new PropertyChangedEventArgs(str)); }
         }
 
         #endregion

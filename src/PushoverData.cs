@@ -30,7 +30,7 @@ namespace OpenSeesPL
         private bool enableApply;
         private bool valid;
         private HashSet<string> invalidFields = new HashSet<string>();
-        private PropertyChangedEventHandler eh;
+        private PropertyChangedEventHandler propertyChangedHandler;
 
         ////////////////////////////////////////////////////////////////////////////////////////////////
         // Public properties (the widget controls will be bound to these)
@@ -143,9 +143,9 @@ namespace OpenSeesPL
             set
             {
                 enableApply = value;
-                if (eh != null)
+                if (propertyChangedHandler != null)
                 {
-                    eh(this, new PropertyChangedEventArgs(nameof(EnableApply)));
+                    propertyChangedHandler(this, new PropertyChangedEventArgs(nameof(EnableApply)));
                 }
             }
         }
@@ -401,26 +401,26 @@ namespace OpenSeesPL
         {
             add
             {
-                PropertyChangedEventHandler handler = this.eh;
+                PropertyChangedEventHandler handler = this.propertyChangedHandler;
                 PropertyChangedEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)System.Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.eh, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChangedHandler, value2, handler2);
                 }
                 while (handler != handler2);
 
             }
             remove
             {
-                PropertyChangedEventHandler handler = this.eh;
+                PropertyChangedEventHandler handler = this.propertyChangedHandler;
                 PropertyChangedEventHandler handler2;
                 do
                 {
                     handler2 = handler;
                     PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)System.Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.eh, value2, handler2);
+                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChangedHandler, value2, handler2);
                 }
                 while (handler != handler2);
             }
@@ -429,11 +429,11 @@ namespace OpenSeesPL
         private void NotifyPropertyChanged(string str)
         {
             // Notify changes and enable the apply button when data is updated
-            if (eh != null)
+            if (propertyChangedHandler != null)
             {
-                eh(this, new PropertyChangedEventArgs(str));
+                propertyChangedHandler(this, new PropertyChangedEventArgs(str));
                 enableApply = true;
-                eh(this, new PropertyChangedEventArgs(nameof(EnableApply)));
+                propertyChangedHandler(this, new PropertyChangedEventArgs(nameof(EnableApply)));
             }
         }
     }
