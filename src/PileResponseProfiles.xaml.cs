@@ -1026,21 +1026,21 @@ namespace OpenSeesPL
 
                 for (kk = 0; kk < this.plDoc.m_intNumPilesInMesh; kk++)
                 {
-                    fp.Write(" {0,3:d}  {1, 20:g4}", kk + 1, pileMoment_tran[kk]);
+                    fp.Write(" {0,3:d}  {1, 20:g4}", kk + 1, pileMoment_long[kk]);
 
-                    if (Math.Abs(dbTotalMoment_tran) > 0.01)
+                    if (Math.Abs(dbTotalMoment_long) > 0.01)
                     {
-                        fp.Write("{0,11:f2}", pileMoment_tran[kk] * 100 / dbTotalMoment_tran);
+                        fp.Write("{0,11:f2}", pileMoment_long[kk] * 100 / dbTotalMoment_long);
                     }
                     else
                     {
                         fp.Write("        N/A");
                     }
 
-                    fp.Write("{0, 20:g4}", pileMoment_long[kk]);
-                    if (Math.Abs(dbTotalMoment_long) > 0.01)
+                    fp.Write("{0, 20:g4}", pileMoment_tran[kk]);
+                    if (Math.Abs(dbTotalMoment_tran) > 0.01)
                     {
-                        fp.Write("{0,11:f2}", pileMoment_long[kk] * 100 / dbTotalMoment_long);
+                        fp.Write("{0,11:f2}", pileMoment_tran[kk] * 100 / dbTotalMoment_tran);
                     }
                     else
                     {
@@ -1060,8 +1060,8 @@ namespace OpenSeesPL
 
                 fp.Write("Total for all {0:d} piles:\r\n", numPiles);
                 fp.Write("      {0, 20:g4}           {1, 20:g4}           {2, 20:g4}\r\n",
-                           dbTotalMoment_tran,
                            dbTotalMoment_long,
+                           dbTotalMoment_tran,
                            dbTotalMoment_tors);
             }
 
