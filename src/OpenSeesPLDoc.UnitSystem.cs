@@ -36,6 +36,7 @@ namespace OpenSeesPL
             for (int i = 0; i < numberLines; i++)
             {
                 string[] OneLine = CoRDataLocal1[i].Split(null as Char[], StringSplitOptions.RemoveEmptyEntries);
+                if (OneLine.Length < 2) return false;
                 motion1[i] = OneLine[0];
                 motion2[i] = OneLine[1];
                 if (m_intBedrock > 0)
@@ -153,9 +154,9 @@ namespace OpenSeesPL
             // Pile Constitutive Models
             m_dbAggregatorSectionTangentStiffness *= kNTokip * mToft * mToft;
             m_dbAggregatorSectionYieldStress *= kNTokip * mToft;
-            m_dbAggregatorSectionVYoungsModulus *= kipTokN;
+            m_dbAggregatorSectionVYoungsModulus *= kNTokip;
             m_dbAggregatorSectionTYoungsModulus *= kNTokip * mToft * mToft;
-            m_dbAggregatorSectionPYoungsModulus *= kipTokN;
+            m_dbAggregatorSectionPYoungsModulus *= kNTokip;
             // Nonlinear Beam-Column Elements
             m_dbTransverseBarSpacing *= mToin;
             m_dbSteelUnitWeight *= kN_m3Topcf;
@@ -346,9 +347,9 @@ namespace OpenSeesPL
             // Pile Constitutive Models
             m_dbAggregatorSectionTangentStiffness *= kipTokN * ftTom * ftTom;
             m_dbAggregatorSectionYieldStress *= kipTokN * ftTom;
-            m_dbAggregatorSectionVYoungsModulus *= kNTokip;
+            m_dbAggregatorSectionVYoungsModulus *= kipTokN;
             m_dbAggregatorSectionTYoungsModulus *= kipTokN * ftTom * ftTom;
-            m_dbAggregatorSectionPYoungsModulus *= kNTokip;
+            m_dbAggregatorSectionPYoungsModulus *= kipTokN;
             // Nonlinear Beam-Column Elements
             m_dbTransverseBarSpacing *= inTom;
             m_dbSteelUnitWeight *= pcfTokN_m3;
