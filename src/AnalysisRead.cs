@@ -114,6 +114,8 @@ namespace OpenSeesPL
             string filenamelinkforce = subFolder + plDoc.m_strWorkingFilename + ".linkforce";
             //path for OpenSees pile-to-pile soil link force gravity node
             string filenamelinkforceg = subFolder + plDoc.m_strWorkingFilename + ".linkforceg";
+            //path for OpenSees pile-to-pile soil link displacement gravity node
+            string filenamelinkdispg = subFolder + plDoc.m_strWorkingFilename + ".linkdispg";
 
             int countxData = 2000000, countyData, countxData2 = 2000000,
                  countxData3 = 2000000;
@@ -1098,14 +1100,14 @@ namespace OpenSeesPL
                                 }
                                 try
                                 {
-                                    lines = File.ReadAllLines(filenamelinkforceg);
+                                    lines = File.ReadAllLines(filenamelinkdispg);
                                 }
                                 catch (Exception)
                                 {
                                     System.Threading.Thread.Sleep(readtimecount);
                                     try
                                     {
-                                        lines = File.ReadAllLines(filenamelinkforceg);
+                                        lines = File.ReadAllLines(filenamelinkdispg);
                                     }
                                     catch (Exception ex)
                                     { MessageBox.Show(string.Format("Error in reading file: \n '{0}'", ex), "OpenSeesPL", MessageBoxButton.OK, MessageBoxImage.Warning); return false; }

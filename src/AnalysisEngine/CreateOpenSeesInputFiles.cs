@@ -1116,7 +1116,7 @@ namespace OpenSeesPL
             return plDoc.m_intNint;
         }
 
-        // gravity recorders: sfx "0" (soil only, .dg0 .pg0 .sNg0 .strNg0) or "" (with the pile, .dg .pg .sNg .strNg .pileforceg .linkforceg)
+        // gravity recorders: sfx "0" (soil only, .dg0 .pg0 .sNg0 .strNg0) or "" (with the pile, .dg .pg .sNg .strNg .pileforceg .linkforceg .linkdispg)
         private void WriteGravityRecorders(StreamWriter fp, bool blPile, string sfx)
         {
             string nodes = (sfx.Length > 0 || !blPile) ? "$soilNodes" : "$allNodes";
@@ -1136,8 +1136,13 @@ namespace OpenSeesPL
                     fp.Write("recorder Element -file $name.pileforceg -time -eleRange {0:d} {1:d} globalForce\n",
                         m_intEleTagPile, m_intEleTagPile + plDoc.m_intNumPileEles - 1);
                 if (plDoc.m_intNumLinkEles > 0)
+                {
                     fp.Write("recorder Element -file $name.linkforceg -time -eleRange {0:d} {1:d} globalForce\n",
                         m_intEleTagLink, m_intEleTagLink + plDoc.m_intNumLinkEles - 1);
+                    fp.Write("recorder Node -file $name.linkdispg -time -node");
+                    for (int i = 0; i < plDoc.m_intNumLinkEles; i++) fp.Write(" {0:d}", BeamTag(plDoc.m_intLinkEles[i, 1]));
+                    fp.Write(" -dof 1 2 3 disp\n");
+                }
                 if (plDoc.m_intFEAType == 3)
                 {
                     fp.Write("recorder Node -file $name.coldispg -time -node {0:d} -dof 1 2 3 4 5 6 disp\n", MeshNodeTag(plDoc.m_intPointLoadNode));
