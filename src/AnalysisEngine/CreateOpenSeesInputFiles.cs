@@ -1139,9 +1139,7 @@ namespace OpenSeesPL
                 {
                     fp.Write("recorder Element -file $name.linkforceg -time -eleRange {0:d} {1:d} globalForce\n",
                         m_intEleTagLink, m_intEleTagLink + plDoc.m_intNumLinkEles - 1);
-                    fp.Write("recorder Node -file $name.linkdispg -time -node");
-                    for (int i = 0; i < plDoc.m_intNumLinkEles; i++) fp.Write(" {0:d}", BeamTag(plDoc.m_intLinkEles[i, 1]));
-                    fp.Write(" -dof 1 2 3 disp\n");
+                    fp.Write("recorder Node -file $name.linkdispg -time -node {0} -dof 1 2 3 disp\n", LinkNodes());
                 }
                 if (plDoc.m_intFEAType == 3)
                 {
@@ -1155,6 +1153,14 @@ namespace OpenSeesPL
         private int HeadNode(bool blPile)
         {
             return blPile ? MeshNodeTag(plDoc.m_intPointLoadNode) : plDoc.m_intOutNodes[0, 0];
+        }
+
+        // the link elements' pile-side nodes (.linkdisp, .linkdispg)
+        private string LinkNodes()
+        {
+            string nodes = "";
+            for (int i = 0; i < plDoc.m_intNumLinkEles; i++) nodes += (i > 0 ? " " : "") + BeamTag(plDoc.m_intLinkEles[i, 1]);
+            return nodes;
         }
 
         // pile head, pile at the ground surface, pile base; free field at the ground surface and at the base;
@@ -1205,9 +1211,7 @@ namespace OpenSeesPL
                 fp.Write("recorder Element -file $name.pileforce -time{0} {1} globalForce\n", dT, pileEles);
                 if (plDoc.m_intNumLinkEles > 0)
                 {
-                    fp.Write("recorder Node -file $name.linkdisp -time{0} -node", dT);
-                    for (int i = 0; i < plDoc.m_intNumLinkEles; i++) fp.Write(" {0:d}", BeamTag(plDoc.m_intLinkEles[i, 1]));
-                    fp.Write(" -dof 1 2 3 disp\n");
+                    fp.Write("recorder Node -file $name.linkdisp -time{0} -node {1} -dof 1 2 3 disp\n", dT, LinkNodes());
                     fp.Write("recorder Element -file $name.linkforce -time{0} -eleRange {1:d} {2:d} globalForce\n", dT,
                         m_intEleTagLink, m_intEleTagLink + plDoc.m_intNumLinkEles - 1);
                 }
